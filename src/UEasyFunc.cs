@@ -1,0 +1,4 @@
+/// <summary>
+/// Parameterless factory returning a value of the given type.
+/// </summary>
+public delegate TResult UEasyFunc<TResult>();

@@ -1,0 +1,208 @@
+using UnityEngine;
+using Vuforia;
+using System.Xml;
+using System;
+using System.Collections.Generic;
+
+
+public class VuforiaManager : MonoBehaviour {
+    DataSet m_Dataset = null;
+    ObjectTracker tracker;
+    //保存数据集是否加载过
+    bool isLoaded = false;
+    //xml文件路径
+    string xmlPath;
+    public string xmlName;
+    //标靶种类
+    private int targetCount = 0;
+
+    private List<VMDataInfo> modelName;
+
+    public Dictionary<string, GameObject> dicTB;
+    // Use this for initialization
+    void Start() {
+        VuforiaBehaviour.Instance.RegisterVuforiaStartedCallback(OnVuforiaStarted);
+        VuforiaBehaviour.Instance.RegisterOnPauseCallback(OnVuforiaPaused);
+    }
+
+    /// <summary>
+    /// Runs every frame, so a held touch or pressed button keeps reapplying autofocus, and dataset
+    /// setup is retried until Load succeeds.
+    /// </summary>
+    private void Update()
+    {
+        //轻点为自动对焦
+        if (Input.touchCount == 1)
+        {
+            OnVuforiaStarted();
+        }
+        if (Input.GetMouseButtonDown(0))
+        {
+            OnVuforiaStarted();
+        }
+
+        // Stays idle until DatasetLoad has found at least one target.
+        if (targetCount > 0)
+        {
+            if (VuforiaRuntimeUtilities.IsVuforiaEnabled() && !isLoaded)
+            {
+                if (m_Dataset == null)
+                {
+                    tracker = TrackerManager.Instance.GetTracker<ObjectTracker>();
+                    if (tracker == null)
+                    {
+                        // The tracker may not exist yet; the setup is tried again next frame.
+                        return;
+                    }
+                    m_Dataset = tracker.CreateDataSet();
+                }
+                //加载数据集
+                isLoaded = m_Dataset.Load(xmlPath, VuforiaUnity.StorageType.STORAGE_ABSOLUTE);
+                tracker.ActivateDataSet(m_Dataset);
+
+                //为标靶添加组件
+                dicTB = new Dictionary<string, GameObject>();
+                // index walks the config entries from last to first and only moves down on a
+                // match.
+                int index = targetCount;
+                foreach (DataSetTrackableBehaviour tb in UnityEngine.Object.FindObjectsOfType(typeof(DataSetTrackableBehaviour)))
+                {
+
+                    // Only a behaviour whose name equals the current entry is renamed and given a
+                    // component; the others are still added to dicTB.
+                    if (index > 0 && tb.TrackableName == modelName[index - 1].name)
+                    {
+                        tb.name = modelName[index - 1].name;
+                        //为包含标靶的游戏对象添加对应的组件
+                        AddComponentByType(tb.gameObject, modelName[index - 1].type);
+                        index = index - 1;
+                    }
+                    // Dictionary.Add throws if two behaviours share a name.
+                    dicTB.Add(tb.name, tb.gameObject);
+                }
+            }
+
+        }
+
+    }
+    void OnVuforiaStarted()
+    {
+        Debug.Log("自动对焦");
+        //相机开启自动对焦
+        CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO);
+    }
+
+    void OnVuforiaPaused(bool obj)
+    {
+        CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO);
+    }
+    /// <summary>
+    /// xml配置映射
+    /// </summary>
+    public void DatasetLoad(string path)
+    {
+        if (path == null)
+            return;
+        xmlPath = path;
+
+        int mark = 0;
+        //载入xml配置文件，作为加载数据集的接口
+        XmlDocument doc = new XmlDocument();
+        // A null resolver stops external DTDs and entities from being fetched while parsing.
+        doc.XmlResolver = null;
+        doc.Load(path);
+        // A file without a QCARConfig root makes this throw.
+        XmlNodeList qcar = doc.SelectSingleNode("QCARConfig").ChildNodes;
+
+        modelName = new List<VMDataInfo>();
+        //访问数据集
+        foreach (XmlElement element in qcar)
+        {
+            //访问标靶
+            foreach (XmlElement tb in element.ChildNodes)
+            {
+                VMDataInfo data = new VMDataInfo();
+                data.name = tb.GetAttribute("name");
+                // The tag name, for example CylinderTarget or ImageTarget, picks the component in
+                // AddComponentByType.
+                data.type = tb.Name;
+                modelName.Add(data);
+                mark = mark + 1;
+            }
+        }
+        // Equals modelName.Count; zero keeps Update from loading anything.
+        targetCount = mark;
+    }
+    /// <summary>
+    /// 根据模型类型添加组件
+    /// </summary>
+    void AddComponentByType(GameObject go, string type)
+    {
+        switch (type)
+        {
+            case "CylinderTarget":
+                //获取标靶配置信息
+                CylinderTargetBehaviour ctb = go.GetComponent<CylinderTargetBehaviour>();
+                //生成圆锥MeshFilter
+                MeshFilter mf = go.AddComponent<MeshFilter>();
+                // The sizes are divided by the object's scale because the transform scales the
+                // mesh again. For example, TopDiameter 0.2 at scale 0.1 gives a top radius of 1.
+                float scale = go.transform.localScale.x;
+                mf.mesh = MeshGenerator.CreateCone(ctb.TopDiameter / scale / 2, ctb.BottomDiameter / scale / 2, ctb.SideLength / scale, 32, false, true, true, false);
+                //添加mask组件将扫描到的物体赋予遮罩效果
+                go.AddComponent<MaskOutBehaviour>();
+                break;
+            case "ImageTarget":
+                //图片标靶安装TurnOffBehaviour
+                go.AddComponent<TurnOffBehaviour>();
+                break;
+            default:
+                break;
+        }
+
+    }
+
+    /// <summary>
+    /// 切换前后摄像机
+    /// </summary>
+    public void SelectFrontOrBackCamera()
+    {
+        // The camera is stopped and deinitialized before Init with the other direction, and Start
+        // comes last.
+        CameraDevice.Instance.Stop();
+        CameraDevice.Instance.Deinit();
+        if (CameraDevice.Instance.GetCameraDirection() == CameraDevice.CameraDirection.CAMERA_BACK)
+        {
+            CameraDevice.Instance.Init(CameraDevice.CameraDirection.CAMERA_FRONT);
+        }
+        else
+        {
+            CameraDevice.Instance.Init(CameraDevice.CameraDirection.CAMERA_BACK);
+        }
+        CameraDevice.Instance.Start();
+    }
+
+    public void OpenArCamera()
+    {
+        CameraDevice.Instance.Init(CameraDevice.CameraDirection.CAMERA_DEFAULT);
+        CameraDevice.Instance.Start();
+        // Focus mode is set after Start.
+        CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO);
+        
+    }
+
+    public void CloseArCamera()
+    {
+        CameraDevice.Instance.Stop();
+        CameraDevice.Instance.Deinit();
+    }
+
+    public void OpenFlash()
+    {
+       CameraDevice.Instance.SetFlashTorchMode(true);
+    }
+    public void CloseFlash()
+    {
+        CameraDevice.Instance.SetFlashTorchMode(false);
+    }
+}

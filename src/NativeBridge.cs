@@ -255,19 +255,19 @@ public static class NativeBridge
     /// <param name="name"></param>
     public static void LoadQCAR(string path, string name, Action<int> callback)
     {
-        if (LVuforiaManager.Instance != null)
+        if (VuforiaManager.Instance != null)
         {
             // The path is taken relative to the runtime resource folder. Without a manager
             // instance nothing loads and callback is never called.
             path = AppPlatform.GetRuntimeResPath() + path;
-            LVuforiaManager.Instance.LoadDataset(path, name, callback);
+            VuforiaManager.Instance.LoadDataset(path, name, callback);
         }
     }
 
     public static void UnLoadQCAR(string name, Action<int> callback)
     {
-        if (LVuforiaManager.Instance != null)
-            LVuforiaManager.Instance.DestroyDatasetByName(name, callback);
+        if (VuforiaManager.Instance != null)
+            VuforiaManager.Instance.DestroyDatasetByName(name, callback);
     }
 
     public static void InitVuforia(Action<int> callback)
@@ -281,12 +281,12 @@ public static class NativeBridge
         }
 
         cameraGo.SetActive(true);
-        var tracker = go.GetComponent<LVuforiaManager>();
+        var tracker = go.GetComponent<VuforiaManager>();
         if (tracker == null)
         {
-            tracker = go.AddComponent<LVuforiaManager>();
+            tracker = go.AddComponent<VuforiaManager>();
             // Instance is set only when the component is added here.
-            LVuforiaManager.Instance = tracker;
+            VuforiaManager.Instance = tracker;
         }
 
         Vuforia.VuforiaBehaviour.Instance.RegisterVuforiaStartedCallback(()=> {
@@ -359,7 +359,7 @@ public static class NativeBridge
 
     public static void SwitchFrontOrBackCamera()
     {
-        LVuforiaManager.Instance.SelectFrontOrBackCamera();
+        VuforiaManager.Instance.SelectFrontOrBackCamera();
     }
 
     public static void DisableRender(GameObject go,bool includeChildren)

@@ -63,7 +63,7 @@ public class NativeBridgeWrap
 	/// compiled ahead of time need this attribute to generate that entry point. Every wrapper below
 	/// carries it for the same reason.
 	/// </summary>
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int GetLoadManager(System.IntPtr L)
 	{
 		// Declared outside the try so that both the normal path and the catch assign it before the
@@ -92,7 +92,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int GetUnityType(System.IntPtr L)
 	{
 		int result;
@@ -113,7 +113,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int GetUGUIType(System.IntPtr L)
 	{
 		int result;
@@ -134,7 +134,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int RemoveComponentByName(System.IntPtr L)
 	{
 		int result;
@@ -159,7 +159,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int IsRuntimeEnv(System.IntPtr L)
 	{
 		int result;
@@ -181,7 +181,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int SetLayerRecursively(System.IntPtr L)
 	{
 		int result;
@@ -204,7 +204,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int GetChildrenRecursion(System.IntPtr L)
 	{
 		int result;
@@ -226,7 +226,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int ScreenRayCast(System.IntPtr L)
 	{
 		int result;
@@ -251,7 +251,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int MD5String(System.IntPtr L)
 	{
 		int result;
@@ -272,7 +272,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int GetAnimatCurrentStateInfoHash(System.IntPtr L)
 	{
 		int result;
@@ -294,7 +294,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int GetAnimatCurrentStateNormalizedTiem(System.IntPtr L)
 	{
 		int result;
@@ -317,7 +317,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int GameObjectInstantiateByParent(System.IntPtr L)
 	{
 		int result;
@@ -341,7 +341,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int FindAllUITemplate(System.IntPtr L)
 	{
 		int result;
@@ -363,7 +363,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int AddNewTemplate(System.IntPtr L)
 	{
 		int result;
@@ -386,7 +386,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int GetTrackTargetById(System.IntPtr L)
 	{
 		int result;
@@ -407,7 +407,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int GetExisitAssetBundleAsset(System.IntPtr L)
 	{
 		int result;
@@ -429,7 +429,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int GetModelDelay(System.IntPtr L)
 	{
 		int result;
@@ -450,7 +450,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int SwitchModelDelay(System.IntPtr L)
 	{
 		int result;
@@ -472,7 +472,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int AddDropDownOption(System.IntPtr L)
 	{
 		int result;
@@ -493,7 +493,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int LoadQCAR(System.IntPtr L)
 	{
 		int result;
@@ -535,7 +535,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int UnLoadQCAR(System.IntPtr L)
 	{
 		int result;
@@ -570,7 +570,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int InitVuforia(System.IntPtr L)
 	{
 		int result;
@@ -603,7 +603,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int EnableVuforia(System.IntPtr L)
 	{
 		int result;
@@ -622,7 +622,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int DisableVuforia(System.IntPtr L)
 	{
 		int result;
@@ -641,7 +641,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int EnableVuforiaTracker(System.IntPtr L)
 	{
 		int result;
@@ -660,7 +660,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int DisableVuforiaTracker(System.IntPtr L)
 	{
 		int result;
@@ -679,7 +679,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int CameraAutoFocus(System.IntPtr L)
 	{
 		int result;
@@ -698,7 +698,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int SetVuforiaMaxImageTargetNum(System.IntPtr L)
 	{
 		int result;
@@ -719,7 +719,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int PauseVuforiaCamera(System.IntPtr L)
 	{
 		int result;
@@ -738,7 +738,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int PlayVuforiaCamera(System.IntPtr L)
 	{
 		int result;
@@ -757,7 +757,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int SwitchFrontOrBackCamera(System.IntPtr L)
 	{
 		int result;
@@ -776,7 +776,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int DisableRender(System.IntPtr L)
 	{
 		int result;
@@ -799,7 +799,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int EnableRender(System.IntPtr L)
 	{
 		int result;
@@ -820,7 +820,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int SetPartcileLoop(System.IntPtr L)
 	{
 		int result;
@@ -844,7 +844,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int AddTextLink(System.IntPtr L)
 	{
 		int result;
@@ -867,7 +867,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int RemoveTextLink(System.IntPtr L)
 	{
 		int result;
@@ -887,7 +887,7 @@ public class NativeBridgeWrap
 		return result;
 	}
 
-	[LuaInterface.MonoPInvokeCallbackAttribute((System.Type)typeof(LuaInterface.LuaCSFunction))]
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int ResetScrollViewContent(System.IntPtr L)
 	{
 		int result;

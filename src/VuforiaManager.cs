@@ -19,6 +19,19 @@ public class VuforiaManager : MonoBehaviour {
     private List<VMDataInfo> modelName;
 
     public Dictionary<string, GameObject> dicTB;
+
+    // The instance NativeBridge calls, set in Awake.
+    public static VuforiaManager Instance;
+    // Name and callback of the dataset that LoadDataset asked for, and the loaded datasets by name.
+    string loadingName;
+    Action<int> loadCallback;
+    Dictionary<string, DataSet> datasets = new Dictionary<string, DataSet>();
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
     // Use this for initialization
     void Start() {
         VuforiaBehaviour.Instance.RegisterVuforiaStartedCallback(OnVuforiaStarted);
@@ -80,6 +93,12 @@ public class VuforiaManager : MonoBehaviour {
                     // Dictionary.Add throws if two behaviours share a name.
                     dicTB.Add(tb.name, tb.gameObject);
                 }
+
+                // Tells LoadDataset's caller once the dataset is in.
+                if (isLoaded)
+                {
+                    OnDatasetLoaded();
+                }
             }
 
         }
@@ -133,6 +152,66 @@ public class VuforiaManager : MonoBehaviour {
         // Equals modelName.Count; zero keeps Update from loading anything.
         targetCount = mark;
     }
+    /// <summary>
+    /// Loads the dataset XML at path under name; Update loads it and then calls callback(0).
+    /// </summary>
+    public void LoadDataset(string path, string name, Action<int> callback)
+    {
+        loadingName = name;
+        loadCallback = callback;
+        // Each load gets a new dataset object.
+        m_Dataset = null;
+        isLoaded = false;
+        DatasetLoad(path);
+    }
+
+    void OnDatasetLoaded()
+    {
+        if (loadingName != null)
+        {
+            datasets[loadingName] = m_Dataset;
+        }
+        loadingName = null;
+        Action<int> callback = loadCallback;
+        loadCallback = null;
+        if (callback != null)
+        {
+            callback(0);
+        }
+    }
+
+    /// <summary>
+    /// Deactivates and destroys the named dataset with its target objects, then calls callback(0);
+    /// callback(-1) when no dataset has that name.
+    /// </summary>
+    public void DestroyDatasetByName(string name, Action<int> callback)
+    {
+        DataSet dataset;
+        if (name == null || !datasets.TryGetValue(name, out dataset))
+        {
+            if (callback != null)
+            {
+                callback(-1);
+            }
+            return;
+        }
+
+        datasets.Remove(name);
+        tracker.DeactivateDataSet(dataset);
+        tracker.DestroyDataSet(dataset, true);
+        if (dataset == m_Dataset)
+        {
+            // Keeps Update from loading it again.
+            m_Dataset = null;
+            isLoaded = false;
+            targetCount = 0;
+        }
+        if (callback != null)
+        {
+            callback(0);
+        }
+    }
+
     /// <summary>
     /// 根据模型类型添加组件
     /// </summary>

@@ -1,0 +1,31 @@
+using LuaInterface;
+
+/// <summary>
+/// Registers every wrap with the Lua state, each under the module its type's full name implies.
+/// </summary>
+public static class LuaBinder
+{
+    public static void Bind(LuaState L)
+    {
+        L.BeginModule(null);
+        ARRecordWrap.Register(L);
+        FullPageDragWrap.Register(L);
+        GPSLocationManagerWrap.Register(L);
+        GestureManagerWrap.Register(L);
+        LoadingLayerWrap.Register(L);
+        LocalFileManagerWrap.Register(L);
+        NativeBridgeWrap.Register(L);
+        NetWorkManangerWrap.Register(L);
+        ServerUserInfoWrap.Register(L);
+        ShareUtilWrap.Register(L);
+        SoundManagerWrap.Register(L);
+        L.BeginModule("DG");
+        L.BeginModule("Tweening");
+        L.BeginModule("Core");
+        DG_Tweening_Core_DOTweenAnimationTypeWrap.Register(L);
+        L.EndModule();
+        L.EndModule();
+        L.EndModule();
+        L.EndModule();
+    }
+}

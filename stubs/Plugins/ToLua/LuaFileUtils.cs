@@ -1,0 +1,106 @@
+// Stand-in for ToLua's LuaInterface.LuaFileUtils (ToLua not available here): where Lua files are read from.
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+namespace LuaInterface
+{
+    /// <summary>
+    /// Finds a Lua file by module name ("a.b" or "a/b", with or without ".lua"): as "a/b.lua" or
+    /// "a/b.lua.bytes" in the bundles added with AddSearchBundle, then, when
+    /// beZip is false, on disk under the search paths (Application.dataPath/Lua and those added).
+    /// </summary>
+    public class LuaFileUtils
+    {
+        private static LuaFileUtils instance;
+
+        public static LuaFileUtils Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new LuaFileUtils();
+                }
+                return instance;
+            }
+            protected set
+            {
+                instance = value;
+            }
+        }
+
+        /// <summary>True: Lua comes from bundles only.</summary>
+        public bool beZip = false;
+
+        protected Dictionary<string, AssetBundle> zipMap = new Dictionary<string, AssetBundle>();
+        protected List<string> searchPaths = new List<string>();
+
+        public void AddSearchBundle(string name, AssetBundle bundle)
+        {
+            zipMap[name] = bundle;
+        }
+
+        public AssetBundle RemoveSearchBundle(string name)
+        {
+            AssetBundle bundle;
+            if (zipMap.TryGetValue(name, out bundle))
+            {
+                zipMap.Remove(name);
+            }
+            return bundle;
+        }
+
+        public void AddSearchPath(string path)
+        {
+            if (!searchPaths.Contains(path))
+            {
+                searchPaths.Add(path);
+            }
+        }
+
+        /// <summary>The file's bytes, or null when no bundle or search path has it.</summary>
+        public virtual byte[] ReadFile(string fileName)
+        {
+            string path = fileName.Replace('\\', '/');
+            if (path.EndsWith(".lua"))
+            {
+                path = path.Substring(0, path.Length - 4);
+            }
+            path = path.Replace('.', '/');
+
+            // The bundles match names without regard to case.
+            string[] names = { path + ".lua", path + ".lua.bytes" };
+            foreach (AssetBundle bundle in zipMap.Values)
+            {
+                if (bundle == null)
+                {
+                    continue;
+                }
+                foreach (string name in names)
+                {
+                    TextAsset text = bundle.LoadAsset<TextAsset>(name);
+                    if (text != null)
+                    {
+                        return text.bytes;
+                    }
+                }
+            }
+
+            if (!beZip)
+            {
+                List<string> roots = new List<string>(searchPaths);
+                roots.Add(Path.Combine(Application.dataPath, "Lua"));
+                foreach (string root in roots)
+                {
+                    string file = Path.Combine(root, path + ".lua");
+                    if (File.Exists(file))
+                    {
+                        return File.ReadAllBytes(file);
+                    }
+                }
+            }
+            return null;
+        }
+    }
+}

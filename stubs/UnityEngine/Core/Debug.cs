@@ -1,0 +1,73 @@
+// Stand-in for Unity's UnityEngine.Debug (engine not available here): one line per message on standard output.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            Write(null, message);
+        }
+
+        public static void Log(object message, Object context)
+        {
+            Write(null, message);
+        }
+
+        public static void LogFormat(string format, params object[] args)
+        {
+            Write(null, string.Format(format, args));
+        }
+
+        public static void LogWarning(object message)
+        {
+            Write("Warning: ", message);
+        }
+
+        public static void LogWarning(object message, Object context)
+        {
+            Write("Warning: ", message);
+        }
+
+        public static void LogError(object message)
+        {
+            Write("Error: ", message);
+        }
+
+        public static void LogError(object message, Object context)
+        {
+            Write("Error: ", message);
+        }
+
+        public static void LogException(Exception exception)
+        {
+            Write("Exception: ", Describe(exception));
+        }
+
+        public static void LogException(Exception exception, Object context)
+        {
+            LogException(exception);
+        }
+
+        // "Type: message (at first stack line)", used for errors thrown inside component code.
+        internal static string Describe(Exception e)
+        {
+            string text = e.GetType().FullName + ": " + e.Message;
+            string stack = e.StackTrace;
+            if (!string.IsNullOrEmpty(stack))
+            {
+                string first = stack.Split('\n')[0].Trim();
+                text += " (" + first + ")";
+            }
+            return text;
+        }
+
+        private static void Write(string prefix, object message)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            text = text.Replace("\r\n", "\n").Replace("\r", "\n").Replace("\n", "\\n");
+            Console.Out.WriteLine(prefix + text);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Unity's UnityEngine.Light (engine not available here): settings only, nothing is lit.
+namespace UnityEngine
+{
+    public sealed class Light : Behaviour
+    {
+        public float range { get; set; } = 10f;
+
+        public float intensity { get; set; } = 1f;
+
+        public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
+    }
+}

@@ -248,16 +248,14 @@ public class AssetLoadManager : MonoBehaviour
             {
                 yield return null;
             }
-            // The loader reports no error when downloaded bytes miss the MD5 (it just does not write
-            // them), so the file is checked as well.
             string error = loader.GetErrorMsg();
-            if (string.IsNullOrEmpty(error) && HasMD5(path, md5))
+            if (string.IsNullOrEmpty(error))
             {
                 bundle = loader.GetAssetBundle();
             }
             else
             {
-                Debug.LogError("AssetLoadManager: cannot get " + abName + " (md5 " + md5 + "): " + (string.IsNullOrEmpty(error) ? "the bytes do not match the MD5" : error));
+                Debug.LogError("AssetLoadManager: cannot get " + abName + " (md5 " + md5 + "): " + error);
             }
             loader.Dispose();
         }

@@ -11,6 +11,7 @@ public class DWNResourceLoader : IResourceLoader
 	private string md5;
 	private WWW www;
 	private bool isDone;
+	private string md5Error;
 
 
 	public DWNResourceLoader(string path, string md5)
@@ -68,6 +69,10 @@ public class DWNResourceLoader : IResourceLoader
 
 				File.WriteAllBytes(path, www.bytes);
 			}
+			else
+			{
+				md5Error = "md5 mismatch: " + remoteMD5;
+			}
 		}
 
 		// Set on every path, failures included, so callers must also read GetErrorMsg.
@@ -86,12 +91,12 @@ public class DWNResourceLoader : IResourceLoader
 
 	public AssetBundle GetAssetBundle()
 	{
-		return www.assetBundle;
+		return md5Error == null ? www.assetBundle : null;
 	}
 
 	public string GetErrorMsg()
 	{
-		return www.error;
+		return md5Error ?? www.error;
 	}
 
 	public void Dispose()

@@ -67,7 +67,7 @@ public class LocalFileManager
         // If res_config.txt does not list the Build manifest, this reports 0 (success) without
         // loading any manifest.
         if (!subAppRes.ContainsKey(appid) || subAppRes[appid].Count == 0 ||
-            !subAppRes[appid].Contains(subWgtPath))
+            !subAppRes[appid].Contains("Build"))
         {
             callback(0);
             return;

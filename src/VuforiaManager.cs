@@ -75,20 +75,17 @@ public class VuforiaManager : MonoBehaviour {
 
                 //为标靶添加组件
                 dicTB = new Dictionary<string, GameObject>();
-                // index walks the config entries from last to first and only moves down on a
-                // match.
-                int index = targetCount;
                 foreach (DataSetTrackableBehaviour tb in UnityEngine.Object.FindObjectsOfType(typeof(DataSetTrackableBehaviour)))
                 {
 
-                    // Only a behaviour whose name equals the current entry is renamed and given a
-                    // component; the others are still added to dicTB.
-                    if (index > 0 && tb.TrackableName == modelName[index - 1].name)
+                    // A behaviour whose name has a config entry is renamed and given a component,
+                    // whatever order the objects come in; the others are still added to dicTB.
+                    VMDataInfo info = modelName.Find(m => m.name == tb.TrackableName);
+                    if (info != null)
                     {
-                        tb.name = modelName[index - 1].name;
+                        tb.name = info.name;
                         //为包含标靶的游戏对象添加对应的组件
-                        AddComponentByType(tb.gameObject, modelName[index - 1].type);
-                        index = index - 1;
+                        AddComponentByType(tb.gameObject, info.type);
                     }
                     // Dictionary.Add throws if two behaviours share a name.
                     dicTB.Add(tb.name, tb.gameObject);

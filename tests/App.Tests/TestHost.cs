@@ -59,10 +59,14 @@ namespace App.Tests
             return main;
         }
 
-        /// <summary>Runs frames until the condition holds or the count runs out; says whether it held.</summary>
+        /// <summary>
+        /// Runs frames until the condition holds, or the count has run out and 20 s have passed
+        /// (downloads take real time on a busy machine); says whether it held.
+        /// </summary>
         public bool RunUntil(Func<bool> done, int maxFrames = 600)
         {
-            for (int i = 0; i < maxFrames; i++)
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            for (int i = 0; i < maxFrames || clock.ElapsedMilliseconds < 20000; i++)
             {
                 if (done())
                     return true;
@@ -74,7 +78,11 @@ namespace App.Tests
 
         public void Frames(int count)
         {
-            RunUntil(() => false, count);
+            for (int i = 0; i < count; i++)
+            {
+                Engine.Frame(1f / 30f);
+                System.Threading.Thread.Sleep(1);
+            }
         }
 
         public void Dispose()

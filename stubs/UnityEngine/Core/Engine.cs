@@ -525,7 +525,8 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (!CanUpdate(entry.owner))
+                // As in Unity, invokes run on disabled and inactive behaviours; only destruction drops them.
+                if (entry.owner.m_Destroyed)
                 {
                     s_Invokes.Remove(entry);
                     continue;

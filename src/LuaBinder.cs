@@ -19,6 +19,9 @@ public static class LuaBinder
         ServerUserInfoWrap.Register(L);
         ShareUtilWrap.Register(L);
         SoundManagerWrap.Register(L);
+        L.BeginModule("UnityEngine");
+        UnityEngine_GameObjectWrap.Register(L);
+        L.EndModule();
         L.BeginModule("DG");
         L.BeginModule("Tweening");
         L.BeginModule("Core");

@@ -171,6 +171,7 @@ namespace App.Tests
                 { "ServerUserInfo", "ServerUserInfo.Instance:GetWorkNo()" },
                 { "ShareUtil", "ShareUtil.GetSaveVideoPath()" },
                 { "DG.Tweening.Core.DOTweenAnimationType", "DG.Tweening.Core.DOTweenAnimationType.Move" },
+                { "UnityEngine.GameObject", "UnityEngine.GameObject.Find('Objs')" },
             };
             List<string> wrapped = typeof(LuaBinder).Assembly.GetTypes()
                 .Where(t => t.Name.EndsWith("Wrap") && t.GetMethod("Register", new[] { typeof(LuaState) }) != null)
@@ -181,10 +182,12 @@ namespace App.Tests
             {
                 LuaState lua = StartShipped(host);
                 GameObject go = new GameObject("Objs");
-                lua.DoString("o = {} function SetObj(n, x) o[n] = x end");
+                // The components reach Lua as a script takes them: the object by name, the component by type name.
+                lua.DoString("o = {} function SetObj(n) o[n] = UnityEngine.GameObject.Find('Objs'):GetComponent(n) end");
                 foreach (Type t in new[] { typeof(ARRecord), typeof(FullPageDrag), typeof(GPSLocationManager), typeof(GestureManager), typeof(SoundManager) })
                 {
-                    lua.GetFunction("SetObj").Call(t.Name, go.AddComponent(t));
+                    go.AddComponent(t);
+                    lua.GetFunction("SetObj").Call(t.Name);
                 }
                 List<string> failed = new List<string>();
                 foreach (KeyValuePair<string, string> m in member)

@@ -112,7 +112,7 @@ public class AssetLoadManager : MonoBehaviour
     private IEnumerator LoadAssetAsync(string abName, string assetName, Action<Object> callback, Action<float> progress)
     {
         bool ok = false;
-        yield return LoadWithDependencies(abName, ResourceManager.GetDownloadKey(abName, abName), progress, (res) => ok = res);
+        yield return LoadWithDependencies(abName, ResourceManager.GetDownloadKey(abName, abName), false, progress, (res) => ok = res);
 
         Object asset = null;
         AssetBundleInfo info = FindBundle(abName);
@@ -171,11 +171,6 @@ public class AssetLoadManager : MonoBehaviour
         {
             return abName;
         }
-        if (string.IsNullOrEmpty(Global.BundleExtName))
-        {
-            return null;
-        }
-
         string ext = "." + Global.BundleExtName;
         string other = abName.EndsWith(ext, StringComparison.OrdinalIgnoreCase) ? abName.Substring(0, abName.Length - ext.Length) : abName + ext;
         return bundles.ContainsKey(other) ? other : null;
@@ -197,16 +192,17 @@ public class AssetLoadManager : MonoBehaviour
 
     /// <summary>
     /// Loads the bundles abName depends on, then abName; done(true) when all of them are loaded.
-    /// dwnKey is abName's name in DWNResourceManager, or null when it comes from the package.
+    /// dwnKey is abName's name in DWNResourceManager, or null when it comes from the package;
+    /// fetched as in LoadBundle.
     /// </summary>
-    internal IEnumerator LoadWithDependencies(string abName, string dwnKey, Action<float> progress, Action<bool> done)
+    internal IEnumerator LoadWithDependencies(string abName, string dwnKey, bool fetched, Action<float> progress, Action<bool> done)
     {
         string[] deps = GetDependencies(abName);
         bool allLoaded = true;
         for (int i = 0; i < deps.Length; i++)
         {
             bool ok = false;
-            yield return LoadBundle(deps[i], ResourceManager.GetDownloadKey(deps[i], deps[i]), false, (res) => ok = res);
+            yield return LoadBundle(deps[i], ResourceManager.GetDownloadKey(deps[i], deps[i]), fetched, (res) => ok = res);
             allLoaded = allLoaded && ok;
             if (progress != null)
             {
@@ -215,7 +211,7 @@ public class AssetLoadManager : MonoBehaviour
         }
 
         bool mainLoaded = false;
-        yield return LoadBundle(abName, dwnKey, false, (res) => mainLoaded = res);
+        yield return LoadBundle(abName, dwnKey, fetched, (res) => mainLoaded = res);
         done(allLoaded && mainLoaded);
     }
 

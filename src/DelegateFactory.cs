@@ -26,10 +26,6 @@ public static class DelegateFactory
     /// <summary>A delegate of type t calling func (a delegate that does nothing when func is null).</summary>
     public static Delegate CreateDelegate(Type t, LuaFunction func = null)
     {
-        if (factories.Count == 0)
-        {
-            Init();
-        }
         Func<LuaFunction, Delegate> factory;
         if (!factories.TryGetValue(t, out factory))
         {

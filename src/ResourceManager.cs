@@ -122,7 +122,7 @@ public class ResourceManager
     {
         string abName = GetBundleName(res);
         bool ok = false;
-        yield return Global.AssetLoadManager.LoadWithDependencies(abName, GetDownloadKey(res, abName), null, (loaded) => ok = loaded);
+        yield return Global.AssetLoadManager.LoadWithDependencies(abName, GetDownloadKey(res, abName), false, null, (loaded) => ok = loaded);
         if (ok)
         {
             Hold(res, abName);
@@ -211,17 +211,9 @@ public class ResourceManager
         {
             string res = resList[i];
             string abName = GetBundleName(res);
-            string[] deps = loader.GetDependencies(abName);
-            bool ok = true;
-            for (int j = 0; j < deps.Length; j++)
-            {
-                bool depLoaded = false;
-                yield return loader.LoadBundle(deps[j], GetDownloadKey(deps[j], deps[j]), true, (loaded) => depLoaded = loaded);
-                ok = ok && depLoaded;
-            }
-            bool mainLoaded = false;
-            yield return loader.LoadBundle(abName, GetDownloadKey(res, abName), true, (loaded) => mainLoaded = loaded);
-            if (ok && mainLoaded)
+            bool ok = false;
+            yield return loader.LoadWithDependencies(abName, GetDownloadKey(res, abName), true, null, (loaded) => ok = loaded);
+            if (ok)
             {
                 Hold(res, abName);
                 loadedCount++;

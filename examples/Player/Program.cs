@@ -21,15 +21,7 @@ public static class Program
         Application.persistentDataPath = Path.GetFullPath(data);
         Resources.RootFolder = Path.Combine(baseDir, "Resources");
 
-        GameMain main = new GameObject("Main").AddComponent<GameMain>();
-        GameObject ar = new GameObject("AR");
-        GameObject arCamera = new GameObject("ARCamera");
-        arCamera.transform.SetParent(ar.transform);
-        arCamera.SetActive(false);
-        GameObject camera = new GameObject("Camera");
-        camera.transform.SetParent(arCamera.transform);
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
+        GameMain main = MakeScene();
 
         // A few frames more after the launch, so that what it started can finish its first steps.
         int tail = 30;
@@ -42,5 +34,23 @@ public static class Program
         }
         Debug.Log("[Player] exit after " + Time.frameCount + " frames");
         return 0;
+    }
+
+    /// <summary>
+    /// The scene's objects: the main object with the start component, and `AR` with an inactive
+    /// `ARCamera` holding `Camera` tagged MainCamera.
+    /// </summary>
+    public static GameMain MakeScene()
+    {
+        GameMain main = new GameObject("Main").AddComponent<GameMain>();
+        GameObject ar = new GameObject("AR");
+        GameObject arCamera = new GameObject("ARCamera");
+        arCamera.transform.SetParent(ar.transform);
+        arCamera.SetActive(false);
+        GameObject camera = new GameObject("Camera");
+        camera.transform.SetParent(arCamera.transform);
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        return main;
     }
 }

@@ -47,16 +47,7 @@ namespace App.Tests
         /// <summary>The scene's objects that the Player makes: the main object with the start component and the AR camera.</summary>
         public GameMain StartApp()
         {
-            GameMain main = new GameObject("Main").AddComponent<GameMain>();
-            GameObject ar = new GameObject("AR");
-            GameObject arCamera = new GameObject("ARCamera");
-            arCamera.transform.SetParent(ar.transform);
-            arCamera.SetActive(false);
-            GameObject camera = new GameObject("Camera");
-            camera.transform.SetParent(arCamera.transform);
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-            return main;
+            return Program.MakeScene();
         }
 
         /// <summary>

@@ -21,7 +21,6 @@ public class FingerGestures : MonoBehaviour
             steps = 1;
         }
         DragGesture drag = new DragGesture();
-        drag.StartPosition = from;
         drag.Position = from;
         drag.State = GestureRecognitionState.Started;
         SendDrag(drag);
@@ -52,7 +51,7 @@ public class FingerGestures : MonoBehaviour
     }
 
     /// <summary>
-    /// A two-finger pinch at the screen's centre whose gap goes from startGap to endGap (pixels) in the
+    /// A two-finger pinch whose gap goes from startGap to endGap (pixels) in the
     /// given number of steps; Delta is each step's change of the gap.
     /// </summary>
     public static void SimulatePinch(float startGap, float endGap, int steps)
@@ -62,17 +61,15 @@ public class FingerGestures : MonoBehaviour
             steps = 1;
         }
         PinchGesture pinch = new PinchGesture();
-        pinch.StartPosition = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        pinch.Position = pinch.StartPosition;
-        pinch.Gap = startGap;
+        float previousGap = startGap;
         pinch.State = GestureRecognitionState.Started;
         Send("OnPinch", pinch);
 
         for (int i = 1; i <= steps; i++)
         {
             float gap = startGap + (endGap - startGap) * i / steps;
-            pinch.Delta = gap - pinch.Gap;
-            pinch.Gap = gap;
+            pinch.Delta = gap - previousGap;
+            previousGap = gap;
             pinch.State = GestureRecognitionState.InProgress;
             Send("OnPinch", pinch);
         }

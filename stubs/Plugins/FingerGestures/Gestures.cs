@@ -24,7 +24,6 @@ public enum ContinuousGesturePhase
 /// </summary>
 public abstract class Gesture
 {
-    public Vector2 StartPosition { get; internal set; }
     public Vector2 Position { get; internal set; }
     public GestureRecognitionState State { get; internal set; } = GestureRecognitionState.Ready;
 }
@@ -73,9 +72,4 @@ public class PinchGesture : ContinuousGesture
     /// The change of the gap between the two fingers since the last report.
     /// </summary>
     public float Delta { get; internal set; }
-
-    /// <summary>
-    /// The gap between the two fingers.
-    /// </summary>
-    public float Gap { get; internal set; }
 }

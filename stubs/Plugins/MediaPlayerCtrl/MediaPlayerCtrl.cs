@@ -3,9 +3,9 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Plays a video file with no picture. Nothing reads the file, so a loaded video gets the length in
-/// StandInDuration (seconds, set by the host). While PLAYING the position advances by Time.deltaTime in
-/// Update; at the length the state is END and OnEnd is raised.
+/// Plays a video file with no picture. Nothing reads the file, so a loaded video is Duration seconds
+/// long. While PLAYING the position advances by Time.deltaTime in Update; at the length the state is
+/// END and OnEnd is raised.
 /// </summary>
 public class MediaPlayerCtrl : MonoBehaviour
 {
@@ -22,10 +22,7 @@ public class MediaPlayerCtrl : MonoBehaviour
 
     public delegate void VideoEnd();
 
-    /// <summary>
-    /// The length a loaded video gets, in seconds.
-    /// </summary>
-    public static float StandInDuration = 1f;
+    private const float Duration = 1f;
 
     public static MediaPlayerCtrl Instance { get; private set; }
 
@@ -38,7 +35,6 @@ public class MediaPlayerCtrl : MonoBehaviour
     public VideoEnd OnEnd;
 
     private MEDIAPLAYER_STATE mState = MEDIAPLAYER_STATE.NOT_READY;
-    private float mDuration;
     private float mPosition;
 
     void Awake()
@@ -70,7 +66,6 @@ public class MediaPlayerCtrl : MonoBehaviour
             mState = MEDIAPLAYER_STATE.ERROR;
             return;
         }
-        mDuration = Mathf.Max(0f, StandInDuration);
         mState = MEDIAPLAYER_STATE.READY;
     }
 
@@ -102,7 +97,6 @@ public class MediaPlayerCtrl : MonoBehaviour
 
     public void UnLoad()
     {
-        mDuration = 0f;
         mPosition = 0f;
         mState = MEDIAPLAYER_STATE.NOT_READY;
     }
@@ -112,22 +106,6 @@ public class MediaPlayerCtrl : MonoBehaviour
         return mState;
     }
 
-    /// <summary>
-    /// The loaded video's length in milliseconds.
-    /// </summary>
-    public int GetDuration()
-    {
-        return (int)(mDuration * 1000f);
-    }
-
-    /// <summary>
-    /// The position in milliseconds.
-    /// </summary>
-    public int GetSeekPosition()
-    {
-        return (int)(mPosition * 1000f);
-    }
-
     void Update()
     {
         if (mState != MEDIAPLAYER_STATE.PLAYING)
@@ -135,9 +113,9 @@ public class MediaPlayerCtrl : MonoBehaviour
             return;
         }
         mPosition += Time.deltaTime;
-        if (mPosition >= mDuration)
+        if (mPosition >= Duration)
         {
-            mPosition = mDuration;
+            mPosition = Duration;
             mState = MEDIAPLAYER_STATE.END;
             if (OnEnd != null)
             {

@@ -35,10 +35,6 @@ namespace Moments.Encoder
 
         public void AddFrame(GifFrame frame)
         {
-            if (mFrames.Count > 0 && (frame.Width != mFrames[0].Width || frame.Height != mFrames[0].Height))
-            {
-                throw new ArgumentException("All frames of a GIF must have the same size.");
-            }
             mFrames.Add(frame);
         }
 

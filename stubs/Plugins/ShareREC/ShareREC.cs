@@ -14,11 +14,6 @@ namespace cn.sharerec
     {
         private static bool sRecording;
 
-        public static bool IsRecording
-        {
-            get { return sRecording; }
-        }
-
         public static void StartRecorder()
         {
             sRecording = true;

@@ -1,14 +1,12 @@
 // Stand-in for ToLua's LuaInterface.LuaFileUtils (ToLua not available here): where Lua files are read from.
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 namespace LuaInterface
 {
     /// <summary>
     /// Finds a Lua file by module name ("a.b" or "a/b", with or without ".lua"): as "a/b.lua" or
-    /// "a/b.lua.bytes" in the bundles added with AddSearchBundle, then, when
-    /// beZip is false, on disk under the search paths (Application.dataPath/Lua and those added).
+    /// "a/b.lua.bytes" in the bundles added with AddSearchBundle.
     /// </summary>
     public class LuaFileUtils
     {
@@ -30,11 +28,10 @@ namespace LuaInterface
             }
         }
 
-        /// <summary>True: Lua comes from bundles only.</summary>
+        /// <summary>Set by the app (true: Lua from bundles); here Lua always comes from the bundles.</summary>
         public bool beZip = false;
 
         protected Dictionary<string, AssetBundle> zipMap = new Dictionary<string, AssetBundle>();
-        protected List<string> searchPaths = new List<string>();
 
         public void AddSearchBundle(string name, AssetBundle bundle)
         {
@@ -44,22 +41,11 @@ namespace LuaInterface
         public AssetBundle RemoveSearchBundle(string name)
         {
             AssetBundle bundle;
-            if (zipMap.TryGetValue(name, out bundle))
-            {
-                zipMap.Remove(name);
-            }
+            zipMap.Remove(name, out bundle);
             return bundle;
         }
 
-        public void AddSearchPath(string path)
-        {
-            if (!searchPaths.Contains(path))
-            {
-                searchPaths.Add(path);
-            }
-        }
-
-        /// <summary>The file's bytes, or null when no bundle or search path has it.</summary>
+        /// <summary>The file's bytes, or null when no bundle has it.</summary>
         public virtual byte[] ReadFile(string fileName)
         {
             string path = fileName.Replace('\\', '/');
@@ -83,20 +69,6 @@ namespace LuaInterface
                     if (text != null)
                     {
                         return text.bytes;
-                    }
-                }
-            }
-
-            if (!beZip)
-            {
-                List<string> roots = new List<string>(searchPaths);
-                roots.Add(Path.Combine(Application.dataPath, "Lua"));
-                foreach (string root in roots)
-                {
-                    string file = Path.Combine(root, path + ".lua");
-                    if (File.Exists(file))
-                    {
-                        return File.ReadAllBytes(file);
                     }
                 }
             }

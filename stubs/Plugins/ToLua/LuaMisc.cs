@@ -52,14 +52,5 @@ namespace LuaInterface
         {
             this.func = func;
         }
-
-        public virtual void Dispose()
-        {
-            if (func != null)
-            {
-                func.Dispose();
-                func = null;
-            }
-        }
     }
 }

@@ -382,7 +382,7 @@ return rt
             byte[] bytes = LuaFileUtils.Instance.ReadFile(fileName);
             if (bytes == null)
             {
-                throw new LuaException(string.Format("cannot open {0}: not found in the lua bundles or search paths", fileName));
+                throw new LuaException(string.Format("cannot open {0}: not found in the lua bundles", fileName));
             }
             DoBuffer(bytes, "@" + fileName);
         }
@@ -749,7 +749,7 @@ return rt
             byte[] bytes = LuaFileUtils.Instance.ReadFile(name);
             if (bytes == null)
             {
-                LuaDLL.lua_pushstring(p, string.Format("no file '{0}' in the lua bundles or search paths", name));
+                LuaDLL.lua_pushstring(p, string.Format("no file '{0}' in the lua bundles", name));
                 return 1;
             }
             if (l.LoadBuffer(bytes, "@" + name + ".lua") != LuaStatus.OK)

@@ -115,7 +115,7 @@ namespace LuaInterface
             return new LuaFunction(reference, LuaState.Get(L));
         }
 
-        /// <summary>A table {x, y, z} (missing fields are 0) or a Vector3 userdata; nil gives zero.</summary>
+        /// <summary>A table {x, y, z} (missing fields are 0); nil gives zero.</summary>
         public static Vector3 ToVector3(IntPtr L, int stackPos)
         {
             Lua lua = LuaDLL.Of(L);
@@ -124,14 +124,6 @@ namespace LuaInterface
             {
                 int index = lua.AbsIndex(stackPos);
                 return new Vector3(Field(lua, index, "x"), Field(lua, index, "y"), Field(lua, index, "z"));
-            }
-            if (luaType == LuaType.UserData)
-            {
-                object o = ToObject(L, stackPos);
-                if (o is Vector3)
-                {
-                    return (Vector3)o;
-                }
             }
             if (luaType == LuaType.Nil || luaType == LuaType.None)
             {
@@ -164,11 +156,6 @@ namespace LuaInterface
         public static void Push(IntPtr L, Vector2 v2)
         {
             PushObject(L, v2);
-        }
-
-        public static void Push(IntPtr L, Vector3 v3)
-        {
-            PushObject(L, v3);
         }
 
         /// <summary>Pushes any C# value: see the class summary.</summary>
@@ -204,23 +191,8 @@ namespace LuaInterface
                 case int i:
                     lua.PushInteger(i);
                     return;
-                case long l:
-                    lua.PushInteger(l);
-                    return;
-                case short sh:
-                    lua.PushInteger(sh);
-                    return;
-                case byte by:
-                    lua.PushInteger(by);
-                    return;
-                case uint ui:
-                    lua.PushInteger(ui);
-                    return;
                 case float f:
                     lua.PushNumber(f);
-                    return;
-                case double d:
-                    lua.PushNumber(d);
                     return;
                 case Vector2 v2:
                     lua.CreateTable(0, 2);
@@ -232,16 +204,6 @@ namespace LuaInterface
                     SetField(lua, "x", v3.x);
                     SetField(lua, "y", v3.y);
                     SetField(lua, "z", v3.z);
-                    return;
-                case LuaBaseRef r:
-                    if (r.IsAlive)
-                    {
-                        r.Push(lua);
-                    }
-                    else
-                    {
-                        lua.PushNil();
-                    }
                     return;
             }
             state.PushUserData(lua, o);

@@ -3,7 +3,7 @@ namespace Vuforia
 {
     /// <summary>
     /// The AR camera as state: initialised, started, direction, focus mode and torch. No picture is taken.
-    /// The read-back properties (IsInitialized, IsStarted, CurrentFocusMode, IsTorchOn) are for the host.
+    /// The read-back properties (IsStarted, CurrentFocusMode, IsTorchOn) are for the host.
     /// </summary>
     public class CameraDevice
     {
@@ -38,8 +38,8 @@ namespace Vuforia
         }
 
         private CameraDirection mDirection = CameraDirection.CAMERA_BACK;
+        private bool mInitialized;
 
-        public bool IsInitialized { get; private set; }
         public bool IsStarted { get; private set; }
         public FocusMode CurrentFocusMode { get; private set; } = FocusMode.FOCUS_MODE_NORMAL;
         public bool IsTorchOn { get; private set; }
@@ -49,14 +49,14 @@ namespace Vuforia
         /// </summary>
         public bool Init(CameraDirection cameraDirection)
         {
-            if (IsInitialized)
+            if (mInitialized)
             {
                 return false;
             }
             mDirection = cameraDirection == CameraDirection.CAMERA_FRONT
                 ? CameraDirection.CAMERA_FRONT
                 : CameraDirection.CAMERA_BACK;
-            IsInitialized = true;
+            mInitialized = true;
             CurrentFocusMode = FocusMode.FOCUS_MODE_NORMAL;
             return true;
         }
@@ -66,18 +66,18 @@ namespace Vuforia
         /// </summary>
         public bool Deinit()
         {
-            if (!IsInitialized)
+            if (!mInitialized)
             {
                 return false;
             }
             Stop();
-            IsInitialized = false;
+            mInitialized = false;
             return true;
         }
 
         public bool Start()
         {
-            if (!IsInitialized || IsStarted)
+            if (!mInitialized || IsStarted)
             {
                 return false;
             }
@@ -106,7 +106,7 @@ namespace Vuforia
 
         public bool SetFocusMode(FocusMode mode)
         {
-            if (!IsInitialized)
+            if (!mInitialized)
             {
                 return false;
             }

@@ -21,7 +21,6 @@ namespace Vuforia
             public string Type;
             public string Name;
             public float Width;
-            public float Height;
             public float SideLength;
             public float TopDiameter;
             public float BottomDiameter;
@@ -33,11 +32,6 @@ namespace Vuforia
         internal DataSet()
         {
         }
-
-        /// <summary>
-        /// The path the dataset was loaded from, empty before.
-        /// </summary>
-        public string Path { get; private set; } = string.Empty;
 
         internal bool IsLoaded { get; private set; }
 
@@ -95,7 +89,6 @@ namespace Vuforia
                         string[] size = element.GetAttribute("size")
                             .Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
                         info.Width = size.Length > 0 ? ParseFloat(size[0]) : 0f;
-                        info.Height = size.Length > 1 ? ParseFloat(size[1]) : 0f;
                         info.SideLength = ParseFloat(element.GetAttribute("sideLength"));
                         info.TopDiameter = ParseFloat(element.GetAttribute("topDiameter"));
                         info.BottomDiameter = ParseFloat(element.GetAttribute("bottomDiameter"));
@@ -111,25 +104,8 @@ namespace Vuforia
 
             mTargets.Clear();
             mTargets.AddRange(targets);
-            Path = fullPath;
             IsLoaded = true;
             return true;
-        }
-
-        /// <summary>
-        /// The target objects made on activation that are not destroyed.
-        /// </summary>
-        public IEnumerable<TrackableBehaviour> GetTrackableBehaviours()
-        {
-            List<TrackableBehaviour> live = new List<TrackableBehaviour>();
-            foreach (DataSetTrackableBehaviour behaviour in mBehaviours)
-            {
-                if (behaviour != null)
-                {
-                    live.Add(behaviour);
-                }
-            }
-            return live;
         }
 
         /// <summary>
@@ -148,18 +124,18 @@ namespace Vuforia
                 if (info.Type == "CylinderTarget")
                 {
                     CylinderTargetBehaviour cylinder = go.AddComponent<CylinderTargetBehaviour>();
-                    cylinder.SetSizes(info.TopDiameter, info.BottomDiameter, info.SideLength);
+                    cylinder.TopDiameter = info.TopDiameter;
+                    cylinder.BottomDiameter = info.BottomDiameter;
+                    cylinder.SideLength = info.SideLength;
                     mBehaviours.Add(cylinder);
                     scale = info.SideLength;
                 }
                 else
                 {
-                    ImageTargetBehaviour image = go.AddComponent<ImageTargetBehaviour>();
-                    image.SetSize(new Vector2(info.Width, info.Height));
-                    mBehaviours.Add(image);
+                    mBehaviours.Add(go.AddComponent<ImageTargetBehaviour>());
                     scale = info.Width;
                 }
-                mBehaviours[mBehaviours.Count - 1].Init(info.Name, Path);
+                mBehaviours[mBehaviours.Count - 1].TrackableName = info.Name;
                 if (scale > 0f)
                 {
                     go.transform.localScale = new Vector3(scale, scale, scale);

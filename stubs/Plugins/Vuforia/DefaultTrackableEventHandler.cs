@@ -20,14 +20,6 @@ public class DefaultTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
         }
     }
 
-    protected virtual void OnDestroy()
-    {
-        if (mTrackableBehaviour)
-        {
-            mTrackableBehaviour.UnregisterTrackableEventHandler(this);
-        }
-    }
-
     public void OnTrackableStateChanged(TrackableBehaviour.Status previousStatus, TrackableBehaviour.Status newStatus)
     {
         // Switched off (as TrackableEventHandlerForLy.PrepareForLy does), it leaves the content alone.

@@ -28,9 +28,9 @@ namespace Vuforia
 
         private readonly List<ITrackableEventHandler> mHandlers = new List<ITrackableEventHandler>();
 
-        public string TrackableName { get; private set; } = string.Empty;
+        public string TrackableName { get; internal set; } = string.Empty;
 
-        public Status CurrentStatus { get; private set; } = Status.UNKNOWN;
+        private Status mStatus = Status.UNKNOWN;
 
         public void RegisterTrackableEventHandler(ITrackableEventHandler trackableEventHandler)
         {
@@ -40,19 +40,14 @@ namespace Vuforia
             }
         }
 
-        public bool UnregisterTrackableEventHandler(ITrackableEventHandler trackableEventHandler)
-        {
-            return mHandlers.Remove(trackableEventHandler);
-        }
-
         /// <summary>
         /// Host stand-in call: the target's new status, passed as (previous, new) to every registered
         /// handler in the order they registered. Handlers that are destroyed components are skipped.
         /// </summary>
         public void SetStatus(Status newStatus)
         {
-            Status previousStatus = CurrentStatus;
-            CurrentStatus = newStatus;
+            Status previousStatus = mStatus;
+            mStatus = newStatus;
             foreach (ITrackableEventHandler handler in mHandlers.ToArray())
             {
                 Object handlerObject = handler as Object;
@@ -63,57 +58,21 @@ namespace Vuforia
                 handler.OnTrackableStateChanged(previousStatus, newStatus);
             }
         }
-
-        internal void SetTrackableName(string trackableName)
-        {
-            TrackableName = trackableName ?? string.Empty;
-        }
     }
 
     public abstract class DataSetTrackableBehaviour : TrackableBehaviour
     {
-        /// <summary>
-        /// The dataset file this target came from.
-        /// </summary>
-        public string DataSetPath { get; private set; } = string.Empty;
-
-        internal void Init(string trackableName, string dataSetPath)
-        {
-            SetTrackableName(trackableName);
-            DataSetPath = dataSetPath ?? string.Empty;
-        }
     }
 
     public class ImageTargetBehaviour : DataSetTrackableBehaviour
     {
-        private Vector2 mSize;
-
-        /// <summary>
-        /// Width and height from the dataset's size attribute.
-        /// </summary>
-        public Vector2 GetSize()
-        {
-            return mSize;
-        }
-
-        internal void SetSize(Vector2 size)
-        {
-            mSize = size;
-        }
     }
 
     public abstract class CylinderTargetAbstractBehaviour : DataSetTrackableBehaviour
     {
-        public float TopDiameter { get; private set; }
-        public float BottomDiameter { get; private set; }
-        public float SideLength { get; private set; }
-
-        internal void SetSizes(float topDiameter, float bottomDiameter, float sideLength)
-        {
-            TopDiameter = topDiameter;
-            BottomDiameter = bottomDiameter;
-            SideLength = sideLength;
-        }
+        public float TopDiameter { get; internal set; }
+        public float BottomDiameter { get; internal set; }
+        public float SideLength { get; internal set; }
     }
 
     public class CylinderTargetBehaviour : CylinderTargetAbstractBehaviour

@@ -124,11 +124,6 @@ namespace Vuforia
             return mActiveDataSets.Remove(dataSet);
         }
 
-        public IEnumerable<DataSet> GetActiveDataSets()
-        {
-            return mActiveDataSets.ToArray();
-        }
-
         public IEnumerable<DataSet> GetDataSets()
         {
             return mDataSets.ToArray();

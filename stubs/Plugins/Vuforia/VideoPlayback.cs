@@ -20,16 +20,10 @@ public class VideoPlayerHelper
     }
 
     private MediaState mState = MediaState.NOT_READY;
+    private float mDuration;
     private float mPosition;
     private float mPlayStartTime;
     private float mPlayStartPosition;
-
-    public string Filename { get; private set; }
-
-    /// <summary>
-    /// The video's length in seconds.
-    /// </summary>
-    public float Duration { get; private set; }
 
     /// <summary>
     /// Stand-in load: READY when the file exists, ERROR otherwise. The length is given, as nothing reads
@@ -37,8 +31,7 @@ public class VideoPlayerHelper
     /// </summary>
     public bool Load(string filename, float duration)
     {
-        Filename = filename;
-        Duration = Mathf.Max(0f, duration);
+        mDuration = Mathf.Max(0f, duration);
         mPosition = 0f;
         if (string.IsNullOrEmpty(filename) || !File.Exists(filename))
         {
@@ -49,13 +42,6 @@ public class VideoPlayerHelper
         return true;
     }
 
-    public bool Unload()
-    {
-        mState = MediaState.NOT_READY;
-        mPosition = 0f;
-        return true;
-    }
-
     public bool IsPlayableOnTexture()
     {
         return mState != MediaState.NOT_READY && mState != MediaState.ERROR;
@@ -63,9 +49,9 @@ public class VideoPlayerHelper
 
     public MediaState GetStatus()
     {
-        if (mState == MediaState.PLAYING && GetCurrentPosition() >= Duration)
+        if (mState == MediaState.PLAYING && GetCurrentPosition() >= mDuration)
         {
-            mPosition = Duration;
+            mPosition = mDuration;
             mState = MediaState.REACHED_END;
         }
         return mState;
@@ -75,7 +61,7 @@ public class VideoPlayerHelper
     {
         if (mState == MediaState.PLAYING)
         {
-            return Mathf.Min(mPlayStartPosition + (Time.time - mPlayStartTime), Duration);
+            return Mathf.Min(mPlayStartPosition + (Time.time - mPlayStartTime), mDuration);
         }
         return mPosition;
     }
@@ -89,7 +75,7 @@ public class VideoPlayerHelper
         {
             return false;
         }
-        mPlayStartPosition = Mathf.Clamp(seekPosition, 0f, Duration);
+        mPlayStartPosition = Mathf.Clamp(seekPosition, 0f, mDuration);
         mPlayStartTime = Time.time;
         mState = MediaState.PLAYING;
         return true;
@@ -154,10 +140,5 @@ public class VideoPlaybackBehaviour : MonoBehaviour
             string path = Path.IsPathRooted(m_path) ? m_path : Path.Combine(Application.streamingAssetsPath, m_path);
             VideoPlayer.Load(path, m_duration);
         }
-    }
-
-    void OnDestroy()
-    {
-        VideoPlayer.Unload();
     }
 }

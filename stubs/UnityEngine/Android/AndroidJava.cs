@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.AndroidJavaObject and AndroidJavaClass (engine not available here).
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -29,31 +28,25 @@ namespace UnityEngine
 
     /// <summary>
     /// The phone side: there is no Java here. Each call is logged as "[Android] class.method(args)"
-    /// and recorded in Calls; Call&lt;T&gt; and CallStatic&lt;T&gt; answer with Answers[method] when the
-    /// host has set it, otherwise default(T). GetStatic&lt;AndroidJavaObject&gt;(field) gives an object
-    /// named by the field (the activity for "currentActivity").
+    /// and recorded in Calls; Call&lt;T&gt; answers with Answers[method] when the host has set it,
+    /// otherwise default(T). GetStatic&lt;AndroidJavaObject&gt;(field) gives an object named by the
+    /// field (the activity for "currentActivity").
     /// </summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         /// <summary>Every call made, in order (host and tests read and clear it).</summary>
         public static readonly List<AndroidJavaCall> Calls = new List<AndroidJavaCall>();
 
-        /// <summary>Values the host sets for methods and static fields, by name, e.g. Answers["getChannelValue"] = "channel-7".</summary>
+        /// <summary>Values the host sets for methods, by name, e.g. Answers["getChannelValue"] = "channel-7".</summary>
         public static readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            this.className = className;
-            Record("<init>", args);
-        }
+        private readonly string className;
 
-        // For objects handed out by GetStatic, which are not constructed on the Java side.
-        internal AndroidJavaObject(string className, bool fromField)
+        // A class, or an object handed out by GetStatic (neither is constructed on the Java side).
+        internal AndroidJavaObject(string className)
         {
             this.className = className;
         }
-
-        public string className { get; private set; }
 
         public void Call(string methodName, params object[] args)
         {
@@ -66,29 +59,10 @@ namespace UnityEngine
             return Answer<ReturnType>(methodName);
         }
 
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Record(methodName, args);
-        }
-
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
-        {
-            Record(methodName, args);
-            return Answer<ReturnType>(methodName);
-        }
-
-        /// <summary>An object-typed field gives an AndroidJavaObject named after it; other types come from Answers.</summary>
+        /// <summary>An object field (only those are read here): an AndroidJavaObject named after it.</summary>
         public FieldType GetStatic<FieldType>(string fieldName)
         {
-            if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(FieldType)) && !Has(fieldName))
-            {
-                return (FieldType)(object)new AndroidJavaObject(fieldName, true);
-            }
-            return Answer<FieldType>(fieldName);
-        }
-
-        public void Dispose()
-        {
+            return (FieldType)(object)new AndroidJavaObject(fieldName);
         }
 
         private void Record(string methodName, object[] args)
@@ -101,40 +75,21 @@ namespace UnityEngine
             Debug.Log("[Android] " + call);
         }
 
-        private static bool Has(string name)
-        {
-            lock (Answers)
-            {
-                return Answers.ContainsKey(name);
-            }
-        }
-
+        // The host's answer when it is of the type asked, otherwise default(T).
         private static T Answer<T>(string name)
         {
             object value;
             lock (Answers)
             {
-                if (!Answers.TryGetValue(name, out value))
-                {
-                    return default(T);
-                }
+                return Answers.TryGetValue(name, out value) && value is T ? (T)value : default(T);
             }
-            if (value == null)
-            {
-                return default(T);
-            }
-            if (value is T)
-            {
-                return (T)value;
-            }
-            return (T)Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 
     /// <summary>A Java class by name, e.g. "com.unity3d.player.UnityPlayer".</summary>
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className, true)
+        public AndroidJavaClass(string className) : base(className)
         {
         }
     }

@@ -152,11 +152,6 @@ namespace UnityEngine
             return entryPaths.Select(p => p.ToLowerInvariant()).ToArray();
         }
 
-        public bool Contains(string name)
-        {
-            return FindEntry(name, null) != null;
-        }
-
         public Object LoadAsset(string name)
         {
             return LoadAsset(name, typeof(Object));
@@ -167,16 +162,12 @@ namespace UnityEngine
             return LoadAsset(name, typeof(T)) as T;
         }
 
-        public Object LoadAsset(string name, Type type)
+        private Object LoadAsset(string name, Type type)
         {
             if (unloaded)
             {
                 Debug.LogError("AssetBundle '" + this.name + "' was unloaded: can't load '" + name + "'.");
                 return null;
-            }
-            if (name == null)
-            {
-                throw new ArgumentNullException("name");
             }
             string entry = FindEntry(name, type);
             return entry == null ? null : LoadEntry(entry, type);
@@ -192,7 +183,7 @@ namespace UnityEngine
             return LoadAllAssets(typeof(T)).Cast<T>().ToArray();
         }
 
-        public Object[] LoadAllAssets(Type type)
+        private Object[] LoadAllAssets(Type type)
         {
             List<Object> result = new List<Object>();
             if (unloaded)

@@ -17,23 +17,13 @@ namespace UnityEngine
         internal static AssetBundleManifest Parse(string text)
         {
             AssetBundleManifest manifest = new AssetBundleManifest();
-            foreach (string raw in (text ?? string.Empty).Replace("\r", string.Empty).Split('\n'))
+            foreach (KeyValuePair<string, string[]> line in AssetReader.ListLines(text))
             {
-                string line = raw.Trim();
-                if (line.Length == 0 || line.StartsWith("#"))
+                if (!manifest.direct.ContainsKey(line.Key))
                 {
-                    continue;
+                    manifest.bundles.Add(line.Key);
                 }
-                int colon = line.IndexOf(':');
-                string bundle = (colon < 0 ? line : line.Substring(0, colon)).Trim();
-                string[] deps = colon < 0
-                    ? new string[0]
-                    : line.Substring(colon + 1).Split(',').Select(d => d.Trim()).Where(d => d.Length > 0).ToArray();
-                if (!manifest.direct.ContainsKey(bundle))
-                {
-                    manifest.bundles.Add(bundle);
-                }
-                manifest.direct[bundle] = deps;
+                manifest.direct[line.Key] = line.Value;
             }
             return manifest;
         }
@@ -43,7 +33,7 @@ namespace UnityEngine
             return bundles.ToArray();
         }
 
-        public string[] GetDirectDependencies(string assetBundleName)
+        private string[] GetDirectDependencies(string assetBundleName)
         {
             string[] deps;
             return direct.TryGetValue(assetBundleName, out deps) ? (string[])deps.Clone() : new string[0];

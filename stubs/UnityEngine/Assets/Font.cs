@@ -4,10 +4,6 @@ namespace UnityEngine
     /// <summary>A font placeholder: only its name; text is not drawn here.</summary>
     public class Font : Object
     {
-        public Font()
-        {
-        }
-
         public Font(string name)
         {
             this.name = name;

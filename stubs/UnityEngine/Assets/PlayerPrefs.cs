@@ -8,17 +8,17 @@ using System.Text.Json;
 namespace UnityEngine
 {
     /// <summary>
-    /// Keys with an int, float or string value, kept in memory and in playerprefs.json under
+    /// Keys with an int or string value, kept in memory and in playerprefs.json under
     /// Application.persistentDataPath. Read on first use and again when that path changes; written
-    /// by Save and by each Set or Delete.
+    /// by Save and by each Set.
     /// </summary>
     public static class PlayerPrefs
     {
-        public const string FileName = "playerprefs.json";
+        private const string FileName = "playerprefs.json";
 
         private class Entry
         {
-            public string type { get; set; }    // "int", "float" or "string"
+            public string type { get; set; }    // "int" or "string"
             public string value { get; set; }
         }
 
@@ -80,29 +80,8 @@ namespace UnityEngine
 
         public static int GetInt(string key)
         {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
             string value = Get(key, "int");
-            return value == null ? defaultValue : int.Parse(value, CultureInfo.InvariantCulture);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            string value = Get(key, "float");
-            return value == null ? defaultValue : float.Parse(value, CultureInfo.InvariantCulture);
+            return value == null ? 0 : int.Parse(value, CultureInfo.InvariantCulture);
         }
 
         public static void SetString(string key, string value)
@@ -112,40 +91,7 @@ namespace UnityEngine
 
         public static string GetString(string key)
         {
-            return GetString(key, string.Empty);
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            return Get(key, "string") ?? defaultValue;
-        }
-
-        public static bool HasKey(string key)
-        {
-            lock (sync)
-            {
-                return Entries().ContainsKey(key);
-            }
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (sync)
-            {
-                if (Entries().Remove(key))
-                {
-                    Write();
-                }
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            lock (sync)
-            {
-                Entries().Clear();
-                Write();
-            }
+            return Get(key, "string") ?? string.Empty;
         }
 
         public static void Save()

@@ -28,34 +28,16 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        public static Object Load(string path, Type systemTypeInstance)
+        private static Object Load(string path, Type type)
         {
-            string file = FindFile(path, systemTypeInstance);
-            return file == null ? null : LoadFile(file, systemTypeInstance);
+            string file = FindFile(path, type);
+            return file == null ? null : LoadFile(file, type);
         }
 
         /// <summary>Every live object of the type: scene objects, inactive ones and assets.</summary>
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
         {
             return Object.AllLiveObjects().OfType<T>().ToArray();
-        }
-
-        public static Object[] FindObjectsOfTypeAll(Type type)
-        {
-            return Object.AllLiveObjects().Where(o => type.IsInstanceOfType(o)).ToArray();
-        }
-
-        /// <summary>Forgets the cached assets that were destroyed; done at once.</summary>
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            lock (cache)
-            {
-                foreach (string key in cache.Where(p => p.Value == null).Select(p => p.Key).ToList())
-                {
-                    cache.Remove(key);
-                }
-            }
-            return new AsyncOperation { IsDone = true, Progress = 1f };
         }
 
         // RootFolder/path.<ext>, the file name matched case-insensitively; a file that can be loaded

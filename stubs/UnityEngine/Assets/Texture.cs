@@ -10,26 +10,24 @@ namespace UnityEngine
     {
         RGB24 = 3,
         RGBA32 = 4,
-        ARGB32 = 5,
     }
 
     /// <summary>Base of the textures: a size and a name, nothing drawn.</summary>
     public class Texture : Object
     {
-        public virtual int width { get; set; }
+        public int width { get; protected set; }
 
-        public virtual int height { get; set; }
+        public int height { get; protected set; }
     }
 
     /// <summary>
-    /// Pixels kept as RGBA bytes, rows from the bottom up as in Unity (GetPixel(0, 0) is the lower
+    /// Pixels kept as RGBA bytes, rows from the bottom up as in Unity (the first pixel is the lower
     /// left corner). PNG and JPG are decoded with StbImageSharp and encoded with StbImageWriteSharp.
     /// </summary>
     public class Texture2D : Texture
     {
         private Color32[] pixels;
-        private int w;
-        private int h;
+        private TextureFormat format;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
         {
@@ -42,28 +40,9 @@ namespace UnityEngine
                 throw new ArgumentException("Texture2D: width and height must be greater than zero.");
             }
             format = textureFormat;
-            w = width;
-            h = height;
+            this.width = width;
+            this.height = height;
             pixels = new Color32[width * height];
-            // Unity leaves a new texture's contents unset; here they start opaque when there is no alpha.
-            if (format == TextureFormat.RGB24)
-            {
-                Fill(new Color32(0, 0, 0, 255));
-            }
-        }
-
-        public TextureFormat format { get; private set; }
-
-        public override int width
-        {
-            get { return w; }
-            set { throw new NotSupportedException("Texture2D.width can't be set; use LoadImage or a new texture."); }
-        }
-
-        public override int height
-        {
-            get { return h; }
-            set { throw new NotSupportedException("Texture2D.height can't be set; use LoadImage or a new texture."); }
         }
 
         /// <summary>Decodes PNG or JPG bytes; the texture takes the image's size. False for bad data.</summary>
@@ -86,8 +65,8 @@ namespace UnityEngine
             {
                 return false;
             }
-            w = image.Width;
-            h = image.Height;
+            int w = width = image.Width;
+            int h = height = image.Height;
             format = TextureFormat.RGBA32;
             pixels = new Color32[w * h];
             for (int y = 0; y < h; y++)
@@ -107,23 +86,18 @@ namespace UnityEngine
             bool alpha = format != TextureFormat.RGB24;
             using (MemoryStream ms = new MemoryStream())
             {
-                new ImageWriter().WritePng(TopDownBytes(alpha), w, h,
+                new ImageWriter().WritePng(TopDownBytes(alpha), width, height,
                     alpha ? StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha : StbImageWriteSharp.ColorComponents.RedGreenBlue, ms);
                 return ms.ToArray();
             }
         }
 
+        /// <summary>At Unity's default quality, 75.</summary>
         public byte[] EncodeToJPG()
         {
-            return EncodeToJPG(75);
-        }
-
-        public byte[] EncodeToJPG(int quality)
-        {
-            quality = Math.Max(1, Math.Min(100, quality));
             using (MemoryStream ms = new MemoryStream())
             {
-                new ImageWriter().WriteJpg(TopDownBytes(false), w, h, StbImageWriteSharp.ColorComponents.RedGreenBlue, ms, quality);
+                new ImageWriter().WriteJpg(TopDownBytes(false), width, height, StbImageWriteSharp.ColorComponents.RedGreenBlue, ms, 75);
                 return ms.ToArray();
             }
         }
@@ -131,6 +105,8 @@ namespace UnityEngine
         // Pixels as bytes with rows from the top down, as image files store them.
         private byte[] TopDownBytes(bool alpha)
         {
+            int w = width;
+            int h = height;
             int comp = alpha ? 4 : 3;
             byte[] bytes = new byte[w * h * comp];
             for (int y = 0; y < h; y++)
@@ -163,49 +139,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("SetPixels32: the array must hold width * height colors.");
             }
-            for (int i = 0; i < colors.Length; i++)
-            {
-                pixels[i] = Fix(colors[i]);
-            }
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            // Coordinates outside the texture are clamped.
-            x = Math.Max(0, Math.Min(w - 1, x));
-            y = Math.Max(0, Math.Min(h - 1, y));
-            return ToColor(pixels[y * w + x]);
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= w || y >= h)
-            {
-                return;
-            }
-            pixels[y * w + x] = Fix(ToColor32(color));
-        }
-
-        public Color[] GetPixels()
-        {
-            Color[] colors = new Color[pixels.Length];
-            for (int i = 0; i < pixels.Length; i++)
-            {
-                colors[i] = ToColor(pixels[i]);
-            }
-            return colors;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null || colors.Length != pixels.Length)
-            {
-                throw new ArgumentException("SetPixels: the array must hold width * height colors.");
-            }
-            for (int i = 0; i < colors.Length; i++)
-            {
-                pixels[i] = Fix(ToColor32(colors[i]));
-            }
+            colors.CopyTo(pixels, 0);
         }
 
         /// <summary>
@@ -222,11 +156,11 @@ namespace UnityEngine
             int rw = (int)source.width;
             int rh = (int)source.height;
             Color32 blank = new Color32(0, 0, 0, 255);
-            for (int y = Math.Max(0, destY); y < Math.Min(h, destY + rh); y++)
+            for (int y = Math.Max(0, destY); y < Math.Min(height, destY + rh); y++)
             {
-                for (int x = Math.Max(0, destX); x < Math.Min(w, destX + rw); x++)
+                for (int x = Math.Max(0, destX); x < Math.Min(width, destX + rw); x++)
                 {
-                    pixels[y * w + x] = blank;
+                    pixels[y * width + x] = blank;
                 }
             }
         }
@@ -235,72 +169,23 @@ namespace UnityEngine
         public void Apply()
         {
         }
-
-        private void Fill(Color32 c)
-        {
-            for (int i = 0; i < pixels.Length; i++)
-            {
-                pixels[i] = c;
-            }
-        }
-
-        // A texture without alpha keeps every pixel opaque.
-        private Color32 Fix(Color32 c)
-        {
-            if (format == TextureFormat.RGB24)
-            {
-                c.a = 255;
-            }
-            return c;
-        }
-
-        private static Color ToColor(Color32 c)
-        {
-            return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        }
-
-        private static Color32 ToColor32(Color c)
-        {
-            return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-        }
-
-        private static byte ToByte(float v)
-        {
-            return (byte)Math.Round(Math.Max(0f, Math.Min(1f, v)) * 255f);
-        }
     }
 
     /// <summary>A render target of a size; nothing is drawn into it.</summary>
     public class RenderTexture : Texture
     {
-        private bool created;
-
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
         }
 
         /// <summary>The target ReadPixels reads from (null = the screen).</summary>
         public static RenderTexture active { get; set; }
 
-        public int depth { get; set; }
-
-        public bool Create()
-        {
-            created = true;
-            return true;
-        }
-
-        public bool IsCreated()
-        {
-            return created;
-        }
-
+        /// <summary>Frees the GPU memory in Unity; nothing is held here.</summary>
         public void Release()
         {
-            created = false;
         }
     }
 }

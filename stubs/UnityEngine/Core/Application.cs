@@ -29,7 +29,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string dataPath { get; set; } = AppContext.BaseDirectory;
         public static string streamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static string persistentDataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "PersistentData");
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;

@@ -10,22 +10,7 @@ namespace UnityEngine
             Write(null, message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Write(null, message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write(null, string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
-        {
-            Write("Warning: ", message);
-        }
-
-        public static void LogWarning(object message, Object context)
         {
             Write("Warning: ", message);
         }
@@ -33,21 +18,6 @@ namespace UnityEngine
         public static void LogError(object message)
         {
             Write("Error: ", message);
-        }
-
-        public static void LogError(object message, Object context)
-        {
-            Write("Error: ", message);
-        }
-
-        public static void LogException(Exception exception)
-        {
-            Write("Exception: ", Describe(exception));
-        }
-
-        public static void LogException(Exception exception, Object context)
-        {
-            LogException(exception);
         }
 
         // "Type: message (at first stack line)", used for errors thrown inside component code.

@@ -220,7 +220,7 @@ namespace UnityEngine
                 Call(behaviour, "OnDestroy");
             }
             StopAllCoroutines(behaviour);
-            CancelInvoke(behaviour, null);
+            CancelInvoke(behaviour);
             s_Behaviours.Remove(behaviour);
         }
 
@@ -345,25 +345,6 @@ namespace UnityEngine
             s_Coroutines.Add(coroutine);
             Step(coroutine);
             return coroutine;
-        }
-
-        internal static void StopCoroutine(Coroutine coroutine)
-        {
-            if (coroutine != null)
-            {
-                Finish(coroutine);
-            }
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in s_Coroutines.ToArray())
-            {
-                if (coroutine.owner == owner && coroutine.routine == routine)
-                {
-                    Finish(coroutine);
-                }
-            }
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)
@@ -506,17 +487,13 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeEntry { owner = owner, method = methodName, time = Time.s_Time + time, repeat = repeatRate });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string methodName)
+        internal static void CancelInvoke(MonoBehaviour owner)
         {
-            s_Invokes.RemoveAll(e => ReferenceEquals(e.owner, owner) && (methodName == null || e.method == methodName));
+            s_Invokes.RemoveAll(e => ReferenceEquals(e.owner, owner));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return s_Invokes.Exists(e => ReferenceEquals(e.owner, owner) && (methodName == null || e.method == methodName));
-        }
-
-        // Due invokes run once per frame; a destroyed or disabled script's invokes stop.
+        // Due invokes run once per frame, on disabled and inactive scripts too, as in Unity;
+        // a destroyed script's invokes are dropped.
         private static void RunInvokes()
         {
             foreach (InvokeEntry entry in s_Invokes.ToArray())
@@ -525,7 +502,6 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                // As in Unity, invokes run on disabled and inactive behaviours; only destruction drops them.
                 if (entry.owner.m_Destroyed)
                 {
                     s_Invokes.Remove(entry);

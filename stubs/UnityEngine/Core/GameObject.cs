@@ -12,11 +12,6 @@ namespace UnityEngine
         internal bool m_IsAssetRoot;
         internal bool m_Destroying;
 
-        public GameObject()
-            : this("New Game Object", false)
-        {
-        }
-
         public GameObject(string name)
             : this(name, false)
         {
@@ -125,12 +120,9 @@ namespace UnityEngine
             }
             foreach (RequireComponent require in componentType.GetCustomAttributes<RequireComponent>(true))
             {
-                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                if (GetComponent(require.m_Type0) == null)
                 {
-                    if (required != null && GetComponent(required) == null)
-                    {
-                        AddComponent(required);
-                    }
+                    AddComponent(require.m_Type0);
                 }
             }
             Component component = (Component)Activator.CreateInstance(componentType, true);
@@ -189,7 +181,7 @@ namespace UnityEngine
             return null;
         }
 
-        // By class name, simple or full (base classes and interfaces count too).
+        // By class name, simple or full (base classes count too).
         public Component GetComponent(string type)
         {
             foreach (Component component in m_Components)
@@ -197,13 +189,6 @@ namespace UnityEngine
                 for (Type t = component.GetType(); t != null; t = t.BaseType)
                 {
                     if (t.Name == type || t.FullName == type)
-                    {
-                        return component;
-                    }
-                }
-                foreach (Type i in component.GetType().GetInterfaces())
-                {
-                    if (i.Name == type || i.FullName == type)
                     {
                         return component;
                     }
@@ -282,11 +267,11 @@ namespace UnityEngine
             }
         }
 
-        public Component GetComponentInParent(Type type, bool includeInactive = false)
+        public Component GetComponentInParent(Type type)
         {
             for (Transform t = transform; !ReferenceEquals(t, null); t = t.m_Parent)
             {
-                if (includeInactive || t.gameObject.activeInHierarchy)
+                if (t.gameObject.activeInHierarchy)
                 {
                     Component found = t.gameObject.GetComponent(type);
                     if (found != null)
@@ -298,9 +283,9 @@ namespace UnityEngine
             return null;
         }
 
-        public T GetComponentInParent<T>(bool includeInactive = false)
+        public T GetComponentInParent<T>()
         {
-            return (T)(object)GetComponentInParent(typeof(T), includeInactive);
+            return (T)(object)GetComponentInParent(typeof(T));
         }
 
         private static T[] Cast<T>(Component[] components)
@@ -345,9 +330,9 @@ namespace UnityEngine
             int slash = path.IndexOf('/');
             string first = slash < 0 ? path : path.Substring(0, slash);
             string rest = slash < 0 ? null : path.Substring(slash + 1);
-            foreach (GameObject go in SceneObjects())
+            foreach (Object o in AllLiveObjects())
             {
-                if (go.name != first || (rooted && !ReferenceEquals(go.transform.m_Parent, null)))
+                if (!(o is GameObject go) || go.IsAsset || go.name != first || (rooted && !ReferenceEquals(go.transform.m_Parent, null)))
                 {
                     continue;
                 }
@@ -365,28 +350,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in SceneObjects())
-            {
-                if (go.tag == tag && go.activeInHierarchy)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
-
-        private static IEnumerable<GameObject> SceneObjects()
-        {
-            foreach (Object o in AllLiveObjects())
-            {
-                if (o is GameObject go && !go.IsAsset)
-                {
-                    yield return go;
-                }
-            }
-        }
 
         // ---- destroy ----
 

@@ -27,11 +27,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceID;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -187,11 +182,6 @@ namespace UnityEngine
 
         // ---- instantiate ----
 
-        public static Object Instantiate(Object original)
-        {
-            return Instantiate(original, null);
-        }
-
         public static Object Instantiate(Object original, Transform parent)
         {
             if (IsNull(original))
@@ -208,7 +198,10 @@ namespace UnityEngine
                 Cloner.CloneTree(component.gameObject, parent, out map);
                 return map[component];
             }
-            Object copy = original.CloneObject();
+            // A plain (non-scene) object: a field-by-field copy with its own identity.
+            Object copy = (Object)original.MemberwiseClone();
+            copy.m_DestroyPending = false;
+            copy.Register();
             copy.name = original.name + "(Clone)";
             return copy;
         }
@@ -221,16 +214,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)Instantiate((Object)original, parent);
-        }
-
-        // Copy of a plain (non-scene) object: a field-by-field copy with its own identity.
-        internal virtual Object CloneObject()
-        {
-            Object copy = (Object)MemberwiseClone();
-            copy.m_Destroyed = false;
-            copy.m_DestroyPending = false;
-            copy.Register();
-            return copy;
         }
     }
 }

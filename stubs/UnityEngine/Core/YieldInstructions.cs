@@ -20,7 +20,7 @@ namespace UnityEngine
             return keepWaiting;
         }
 
-        public virtual void Reset()
+        public void Reset()
         {
         }
     }
@@ -37,14 +37,13 @@ namespace UnityEngine
 
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
+        private readonly float m_WaitTime;
         private double m_WaitUntil = -1.0;
 
         public WaitForSecondsRealtime(float time)
         {
-            waitTime = time;
+            m_WaitTime = time;
         }
-
-        public float waitTime { get; set; }
 
         // The wait starts at the first check, so a kept instance can be yielded again.
         public override bool keepWaiting
@@ -53,9 +52,9 @@ namespace UnityEngine
             {
                 if (m_WaitUntil < 0.0)
                 {
-                    m_WaitUntil = Time.s_Realtime + waitTime;
+                    m_WaitUntil = Time.s_Time + m_WaitTime;
                 }
-                bool wait = Time.s_Realtime < m_WaitUntil;
+                bool wait = Time.s_Time < m_WaitUntil;
                 if (!wait)
                 {
                     m_WaitUntil = -1.0;
@@ -63,32 +62,26 @@ namespace UnityEngine
                 return wait;
             }
         }
-
-        public override void Reset()
-        {
-            m_WaitUntil = -1.0;
-        }
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
     }
 
-    // Subclasses (asset bundle requests, web requests...) either set IsDone/Progress or override them.
+    // The engine's loaders (asset bundle requests, web requests...) set IsDone/Progress.
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get { return IsDone; } }
         public float progress { get { return Progress; } }
 
-        protected internal virtual bool IsDone { get; set; }
-        protected internal virtual float Progress { get; set; }
+        internal bool IsDone { get; set; }
+        internal float Progress { get; set; }
     }
 
     // A running coroutine: a stack of enumerators (nested IEnumerators run first) and what it waits for.
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal int readyFrame;
@@ -100,7 +93,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             stack.Push(routine);
         }
     }

@@ -15,16 +15,12 @@ namespace UnityEngine
         public float latitude { get; set; }
 
         public float longitude { get; set; }
-
-        public float altitude { get; set; }
-
-        public double timestamp { get; set; }
     }
 
     /// <summary>
     /// Start moves the status to Initializing (Failed when the user has not enabled the service), then
-    /// to Running once framesToRun frames have passed (a negative framesToRun leaves it to the host,
-    /// who may also set status at any time). Stop moves it back to Stopped.
+    /// to Running once framesToRun frames have passed (a negative framesToRun: never). Stop moves it
+    /// back to Stopped.
     /// </summary>
     public class LocationService
     {
@@ -50,7 +46,6 @@ namespace UnityEngine
                 }
                 return state;
             }
-            set { state = value; }
         }
 
         public void Start()

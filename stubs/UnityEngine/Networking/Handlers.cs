@@ -1,33 +1,14 @@
 // Stand-in for Unity's UnityEngine.Networking.DownloadHandler, DownloadHandlerBuffer, UploadHandler and UploadHandlerRaw (engine not available here).
-using System;
-
 namespace UnityEngine.Networking
 {
-    /// <summary>Receives a request's body: data, and data as UTF-8 text.</summary>
-    public class DownloadHandler : IDisposable
+    /// <summary>Receives a request's body; text is that body as UTF-8.</summary>
+    public class DownloadHandler
     {
-        private volatile byte[] received;
-
-        public byte[] data
-        {
-            get { return received; }
-        }
+        internal volatile byte[] received;
 
         public string text
         {
             get { return received == null ? string.Empty : AssetReader.DecodeText(received); }
-        }
-
-        public bool isDone { get; private set; }
-
-        internal void Receive(byte[] bytes)
-        {
-            received = bytes;
-            isDone = true;
-        }
-
-        public void Dispose()
-        {
         }
     }
 
@@ -37,21 +18,9 @@ namespace UnityEngine.Networking
     }
 
     /// <summary>Sends a request's body.</summary>
-    public class UploadHandler : IDisposable
+    public class UploadHandler
     {
-        protected byte[] payload;
-
-        public byte[] data
-        {
-            get { return payload; }
-        }
-
-        /// <summary>Sent as Content-Type unless the request sets that header itself.</summary>
-        public string contentType { get; set; }
-
-        public void Dispose()
-        {
-        }
+        internal byte[] payload;
     }
 
     /// <summary>Sends the bytes given.</summary>
@@ -60,7 +29,6 @@ namespace UnityEngine.Networking
         public UploadHandlerRaw(byte[] data)
         {
             payload = data;
-            contentType = "application/octet-stream";
         }
     }
 }

@@ -1,7 +1,5 @@
 // Stand-in for Unity's legacy UnityEngine.WWW (engine not available here).
 using System;
-using System.Collections.Generic;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine.Networking;
@@ -14,23 +12,17 @@ namespace UnityEngine
     /// </summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
+        private readonly string url;
         private readonly CancellationTokenSource cancel = new CancellationTokenSource();
         private volatile bool done;
         private volatile float progressValue;
         private WebResult result;
         private AssetBundle bundle;
 
-        public WWW(string url) : this(url, null)
-        {
-        }
-
-        /// <summary>With postData the request is a POST of those bytes as a form.</summary>
-        public WWW(string url, byte[] postData)
+        public WWW(string url)
         {
             this.url = url;
-            string method = postData == null ? "GET" : "POST";
-            string contentType = postData == null ? null : "application/x-www-form-urlencoded";
-            Task<WebResult> task = WebFetch.Fetch(url, method, postData, contentType, null, 0, p => progressValue = p, cancel.Token);
+            Task<WebResult> task = WebFetch.Fetch(url, "GET", null, null, p => progressValue = p, cancel.Token);
             task.ContinueWith(t =>
             {
                 result = t.Result;
@@ -38,8 +30,6 @@ namespace UnityEngine
                 done = true;
             }, TaskContinuationOptions.ExecuteSynchronously);
         }
-
-        public string url { get; private set; }
 
         public bool isDone
         {
@@ -83,27 +73,6 @@ namespace UnityEngine
             get { return done ? AssetReader.DecodeText(result.data) : string.Empty; }
         }
 
-        /// <summary>The response headers, with "STATUS" holding the status line as in Unity.</summary>
-        public Dictionary<string, string> responseHeaders
-        {
-            get
-            {
-                Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                if (done && result.networkError == null)
-                {
-                    foreach (KeyValuePair<string, string> h in result.headers)
-                    {
-                        headers[h.Key] = h.Value;
-                    }
-                    if (WebFetch.IsHttp(url))
-                    {
-                        headers["STATUS"] = "HTTP/1.1 " + result.code + " " + result.reason;
-                    }
-                }
-                return headers;
-            }
-        }
-
         /// <summary>A new texture decoded from the bytes (as Unity, each read makes a new one).</summary>
         public Texture2D texture
         {
@@ -135,10 +104,7 @@ namespace UnityEngine
 
         public void Dispose()
         {
-            if (!done)
-            {
-                cancel.Cancel();
-            }
+            cancel.Cancel();
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -36,14 +35,14 @@ namespace UnityEngine.Networking
             Timeout = Timeout.InfiniteTimeSpan,
         };
 
-        public static bool IsHttp(string url)
+        private static bool IsHttp(string url)
         {
             return url != null && (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase)
                 || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>The disk path of a file:// URL or a plain path.</summary>
-        public static string LocalPath(string url)
+        private static string LocalPath(string url)
         {
             if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
@@ -59,12 +58,11 @@ namespace UnityEngine.Networking
         }
 
         /// <summary>
-        /// Fetches url; never throws (errors go in the result). progress gets the share of the body
-        /// read so far when the length is known.
+        /// Fetches url; never throws (errors go in the result). progress (if any) gets the share of
+        /// the body read so far when the length is known.
         /// </summary>
-        public static async Task<WebResult> Fetch(string url, string method, byte[] body, string contentType,
-            IEnumerable<KeyValuePair<string, string>> headers, int timeoutSeconds, Action<float> progress,
-            CancellationToken token)
+        public static async Task<WebResult> Fetch(string url, string method, byte[] body,
+            IEnumerable<KeyValuePair<string, string>> headers, Action<float> progress, CancellationToken token)
         {
             WebResult result = new WebResult();
             if (string.IsNullOrEmpty(url))
@@ -80,7 +78,6 @@ namespace UnityEngine.Networking
                     result.data = File.ReadAllBytes(path);   // at once, so a local read is done when made
                     result.code = 200;
                     result.reason = "OK";
-                    result.headers["Content-Length"] = result.data.Length.ToString();
                 }
                 catch (Exception)
                 {
@@ -89,76 +86,60 @@ namespace UnityEngine.Networking
                 return result;
             }
 
-            using (CancellationTokenSource cts = CancellationTokenSource.CreateLinkedTokenSource(token))
+            try
             {
-                if (timeoutSeconds > 0)
+                using (HttpRequestMessage request = new HttpRequestMessage(new HttpMethod(method), url))
                 {
-                    cts.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
-                }
-                try
-                {
-                    using (HttpRequestMessage request = new HttpRequestMessage(new HttpMethod(method ?? "GET"), url))
+                    if (body != null)
                     {
-                        string requestContentType = contentType;
-                        if (body != null)
+                        request.Content = new ByteArrayContent(body);
+                    }
+                    foreach (KeyValuePair<string, string> header in headers ?? Enumerable.Empty<KeyValuePair<string, string>>())
+                    {
+                        // Content-Type and the like are not request headers: they go on the body.
+                        if (!request.Headers.TryAddWithoutValidation(header.Key, header.Value) && request.Content != null)
                         {
-                            request.Content = new ByteArrayContent(body);
+                            request.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
                         }
-                        foreach (KeyValuePair<string, string> header in headers ?? Enumerable.Empty<KeyValuePair<string, string>>())
-                        {
-                            if (string.Equals(header.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
-                            {
-                                requestContentType = header.Value;
-                            }
-                            else if (!request.Headers.TryAddWithoutValidation(header.Key, header.Value) && request.Content != null)
-                            {
-                                request.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
-                            }
-                        }
-                        if (request.Content != null && !string.IsNullOrEmpty(requestContentType))
-                        {
-                            request.Content.Headers.Remove("Content-Type");
-                            request.Content.Headers.TryAddWithoutValidation("Content-Type", requestContentType);
-                        }
+                    }
 
-                        using (HttpResponseMessage response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cts.Token).ConfigureAwait(false))
+                    using (HttpResponseMessage response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false))
+                    {
+                        result.code = (int)response.StatusCode;
+                        result.reason = response.ReasonPhrase ?? string.Empty;
+                        // Every header, a repeated one (Set-Cookie) joined with ", ".
+                        foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers.Concat(response.Content.Headers))
                         {
-                            result.code = (int)response.StatusCode;
-                            result.reason = response.ReasonPhrase ?? string.Empty;
-                            // Every header, a repeated one (Set-Cookie) joined with ", ".
-                            foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers.Concat(response.Content.Headers))
+                            string joined = string.Join(", ", h.Value);
+                            string old;
+                            result.headers[h.Key] = result.headers.TryGetValue(h.Key, out old) ? old + ", " + joined : joined;
+                        }
+                        long? length = response.Content.Headers.ContentLength;
+                        using (Stream stream = await response.Content.ReadAsStreamAsync(token).ConfigureAwait(false))
+                        using (MemoryStream ms = new MemoryStream())
+                        {
+                            byte[] buffer = new byte[81920];
+                            int read;
+                            while ((read = await stream.ReadAsync(buffer, 0, buffer.Length, token).ConfigureAwait(false)) > 0)
                             {
-                                string joined = string.Join(", ", h.Value);
-                                string old;
-                                result.headers[h.Key] = result.headers.TryGetValue(h.Key, out old) ? old + ", " + joined : joined;
-                            }
-                            long? length = response.Content.Headers.ContentLength;
-                            using (Stream stream = await response.Content.ReadAsStreamAsync(cts.Token).ConfigureAwait(false))
-                            using (MemoryStream ms = new MemoryStream())
-                            {
-                                byte[] buffer = new byte[81920];
-                                int read;
-                                while ((read = await stream.ReadAsync(buffer, 0, buffer.Length, cts.Token).ConfigureAwait(false)) > 0)
+                                ms.Write(buffer, 0, read);
+                                if (progress != null && length.HasValue && length.Value > 0)
                                 {
-                                    ms.Write(buffer, 0, read);
-                                    if (progress != null && length.HasValue && length.Value > 0)
-                                    {
-                                        progress(Math.Min(1f, (float)ms.Length / length.Value));
-                                    }
+                                    progress(Math.Min(1f, (float)ms.Length / length.Value));
                                 }
-                                result.data = ms.ToArray();
                             }
+                            result.data = ms.ToArray();
                         }
                     }
                 }
-                catch (OperationCanceledException)
-                {
-                    result.networkError = token.IsCancellationRequested ? "Request aborted" : "Request timeout";
-                }
-                catch (Exception e)
-                {
-                    result.networkError = e.Message;
-                }
+            }
+            catch (OperationCanceledException)
+            {
+                result.networkError = "Request aborted";
+            }
+            catch (Exception e)
+            {
+                result.networkError = e.Message;
             }
             return result;
         }

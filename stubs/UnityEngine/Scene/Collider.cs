@@ -5,27 +5,29 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
 
-        public bool isTrigger { get; set; }
-
         /// <summary>
-        /// World box that rays are tested against: for a plain collider a unit box at the object's
-        /// position scaled by its scale (and its parents'); rotation is ignored.
+        /// World box that rays are tested against: a unit box at the object's position scaled by its
+        /// scale and its parents'; rotation is ignored.
         /// </summary>
-        public virtual Bounds bounds
+        public Bounds bounds
         {
-            get { return Physics.WorldBox(transform, Vector3.zero, new Vector3(1f, 1f, 1f)); }
+            get
+            {
+                float sx = 1f, sy = 1f, sz = 1f;
+                for (Transform p = transform; p != null; p = p.parent)
+                {
+                    Vector3 s = p.localScale;
+                    sx *= s.x;
+                    sy *= s.y;
+                    sz *= s.z;
+                }
+                return new Bounds(transform.position, new Vector3(Mathf.Abs(sx), Mathf.Abs(sy), Mathf.Abs(sz)));
+            }
         }
     }
 
+    /// <summary>A unit box (center and size are not kept).</summary>
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; } = Vector3.zero;
-
-        public Vector3 size { get; set; } = new Vector3(1f, 1f, 1f);
-
-        public override Bounds bounds
-        {
-            get { return Physics.WorldBox(transform, center, size); }
-        }
     }
 }

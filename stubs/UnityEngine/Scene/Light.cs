@@ -4,9 +4,5 @@ namespace UnityEngine
     public sealed class Light : Behaviour
     {
         public float range { get; set; } = 10f;
-
-        public float intensity { get; set; } = 1f;
-
-        public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
     }
 }

@@ -1,6 +1,4 @@
-// Stand-in for Unity's UnityEngine.ParticleSystem, its modules, MinMaxCurve and shape/curve enums (engine not available here): settings and play state, no particles.
-using System.Collections.Generic;
-
+// Stand-in for Unity's UnityEngine.ParticleSystem, its modules, MinMaxCurve and ParticleSystemShapeType (engine not available here): settings and play state, no particles.
 namespace UnityEngine
 {
     public enum ParticleSystemShapeType
@@ -28,44 +26,23 @@ namespace UnityEngine
         SpriteRenderer = 20,
     }
 
-    public enum ParticleSystemCurveMode
-    {
-        Constant = 0,
-        Curve = 1,
-        TwoCurves = 2,
-        TwoConstants = 3,
-    }
-
     /// <summary>
     /// A particle system's settings and whether it plays. A system that does not loop stops playing
     /// once its duration and its particles' lifetime have passed (Time.time).
     /// </summary>
     public sealed class ParticleSystem : Component
     {
-        private enum State
-        {
-            Stopped,
-            Playing,
-            Paused,
-        }
-
-        private State m_State = State.Stopped;
-        private float m_PlayedBefore;   // seconds played before the last resume
-        private float m_ResumedAt;      // Time.time of the last Play or resume
+        private bool m_Playing;
+        private float m_StartedAt;      // Time.time of the last Play
 
         // Main module
         private bool m_Loop = true;
         private float m_Duration = 5f;
-        private bool m_PlayOnAwake = true;
-        private MinMaxCurve m_StartSize = new MinMaxCurve(1f);
-        private MinMaxCurve m_StartSpeed = new MinMaxCurve(5f);
         private MinMaxCurve m_StartLifetime = new MinMaxCurve(5f);
 
         // Shape module
         private bool m_ShapeEnabled = true;
-        private ParticleSystemShapeType m_ShapeType = ParticleSystemShapeType.Cone;
         private float m_Radius = 1f;
-        private float m_Angle = 25f;
         private Vector3 m_Box = new Vector3(1f, 1f, 1f);
 
         // Velocity over lifetime module
@@ -109,173 +86,59 @@ namespace UnityEngine
             get { return new ForceOverLifetimeModule(this); }
         }
 
-        // The old (pre-5.5) properties: the main module's constants.
-        public float startSize
-        {
-            get { return m_StartSize.constant; }
-            set { m_StartSize = new MinMaxCurve(value); }
-        }
+        // The old (pre-5.5) properties of the main module.
+        public float startSize { get; set; } = 1f;
 
-        public float startSpeed
-        {
-            get { return m_StartSpeed.constant; }
-            set { m_StartSpeed = new MinMaxCurve(value); }
-        }
-
-        public float startLifetime
-        {
-            get { return m_StartLifetime.constant; }
-            set { m_StartLifetime = new MinMaxCurve(value); }
-        }
+        public float startSpeed { get; set; } = 5f;
 
         public bool isPlaying
         {
-            get { return m_State == State.Playing && !RunOut(); }
+            get { return m_Playing && !RunOut(); }
         }
 
-        public bool isPaused
-        {
-            get { return m_State == State.Paused; }
-        }
-
-        public bool isStopped
-        {
-            get { return m_State == State.Stopped || (m_State == State.Playing && RunOut()); }
-        }
-
+        /// <summary>Plays this system and its children; one already playing goes on.</summary>
         public void Play()
         {
-            Play(true);
-        }
-
-        public void Play(bool withChildren)
-        {
-            foreach (ParticleSystem ps in Systems(withChildren))
+            foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>())
             {
-                ps.PlaySelf();
-            }
-        }
-
-        public void Stop()
-        {
-            Stop(true);
-        }
-
-        public void Stop(bool withChildren)
-        {
-            foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                ps.m_State = State.Stopped;
-                ps.m_PlayedBefore = 0f;
-            }
-        }
-
-        public void Pause()
-        {
-            Pause(true);
-        }
-
-        public void Pause(bool withChildren)
-        {
-            foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                if (ps.m_State == State.Playing)
+                if (!ps.isPlaying)
                 {
-                    ps.m_PlayedBefore = ps.Played();
-                    ps.m_State = State.Paused;
+                    ps.m_Playing = true;
+                    ps.m_StartedAt = Time.time;
                 }
             }
         }
 
-        /// <summary>Removes the live particles; there are none here, so nothing changes.</summary>
-        public void Clear()
+        /// <summary>Stops this system and its children.</summary>
+        public void Stop()
         {
-            Clear(true);
-        }
-
-        public void Clear(bool withChildren)
-        {
-        }
-
-        private void PlaySelf()
-        {
-            if (m_State == State.Paused)
+            foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>())
             {
-                m_ResumedAt = Time.time;
-                m_State = State.Playing;
-                return;
+                ps.m_Playing = false;
             }
-            if (m_State == State.Playing && !RunOut())
-            {
-                return;
-            }
-            m_PlayedBefore = 0f;
-            m_ResumedAt = Time.time;
-            m_State = State.Playing;
-        }
-
-        private float Played()
-        {
-            if (m_State != State.Playing)
-            {
-                return m_PlayedBefore;
-            }
-            return m_PlayedBefore + Mathf.Max(0f, Time.time - m_ResumedAt);
         }
 
         private bool RunOut()
         {
-            return !m_Loop && Played() >= m_Duration + m_StartLifetime.constantMax;
+            return !m_Loop && Time.time - m_StartedAt >= m_Duration + m_StartLifetime.constantMax;
         }
 
-        private IEnumerable<ParticleSystem> Systems(bool withChildren)
-        {
-            if (!withChildren)
-            {
-                return new ParticleSystem[] { this };
-            }
-            List<ParticleSystem> list = new List<ParticleSystem> { this };
-            foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>())
-            {
-                if (!ReferenceEquals(ps, this))
-                {
-                    list.Add(ps);
-                }
-            }
-            return list;
-        }
-
+        /// <summary>Constants only: one constant is kept as constantMax, as in Unity.</summary>
         public struct MinMaxCurve
         {
-            private ParticleSystemCurveMode m_Mode;
             private float m_ConstantMin;
             private float m_ConstantMax;
 
             public MinMaxCurve(float constant)
             {
-                m_Mode = ParticleSystemCurveMode.Constant;
                 m_ConstantMin = 0f;
                 m_ConstantMax = constant;
             }
 
             public MinMaxCurve(float min, float max)
             {
-                m_Mode = ParticleSystemCurveMode.TwoConstants;
                 m_ConstantMin = min;
                 m_ConstantMax = max;
-            }
-
-            public ParticleSystemCurveMode mode
-            {
-                get { return m_Mode; }
-                set { m_Mode = value; }
-            }
-
-            /// <summary>The single constant; the same value as constantMax, as in Unity.</summary>
-            public float constant
-            {
-                get { return m_ConstantMax; }
-                set { m_ConstantMax = value; }
             }
 
             public float constantMin
@@ -320,24 +183,6 @@ namespace UnityEngine
                 set { m_ParticleSystem.m_Duration = value; }
             }
 
-            public bool playOnAwake
-            {
-                get { return m_ParticleSystem.m_PlayOnAwake; }
-                set { m_ParticleSystem.m_PlayOnAwake = value; }
-            }
-
-            public MinMaxCurve startSize
-            {
-                get { return m_ParticleSystem.m_StartSize; }
-                set { m_ParticleSystem.m_StartSize = value; }
-            }
-
-            public MinMaxCurve startSpeed
-            {
-                get { return m_ParticleSystem.m_StartSpeed; }
-                set { m_ParticleSystem.m_StartSpeed = value; }
-            }
-
             public MinMaxCurve startLifetime
             {
                 get { return m_ParticleSystem.m_StartLifetime; }
@@ -360,22 +205,10 @@ namespace UnityEngine
                 set { m_ParticleSystem.m_ShapeEnabled = value; }
             }
 
-            public ParticleSystemShapeType shapeType
-            {
-                get { return m_ParticleSystem.m_ShapeType; }
-                set { m_ParticleSystem.m_ShapeType = value; }
-            }
-
             public float radius
             {
                 get { return m_ParticleSystem.m_Radius; }
                 set { m_ParticleSystem.m_Radius = value; }
-            }
-
-            public float angle
-            {
-                get { return m_ParticleSystem.m_Angle; }
-                set { m_ParticleSystem.m_Angle = value; }
             }
 
             public Vector3 box

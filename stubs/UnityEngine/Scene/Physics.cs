@@ -1,15 +1,9 @@
-// Stand-in for Unity's UnityEngine.Physics, RaycastHit and LayerMask (engine not available here): rays against collider boxes only.
-using System.Collections.Generic;
-
+// Stand-in for Unity's UnityEngine.Physics and RaycastHit (engine not available here): rays against collider boxes only.
 namespace UnityEngine
 {
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-
-        public Vector3 point { get; internal set; }
-
-        public float distance { get; internal set; }
 
         public Transform transform
         {
@@ -19,20 +13,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
-        }
-
         /// <summary>
         /// Tests the ray against every enabled collider on an active scene object whose layer is in
         /// layerMask, using the collider's bounds; the nearest hit within maxDistance wins. A box the ray
@@ -60,8 +40,6 @@ namespace UnityEngine
                     best = distance;
                     found = true;
                     hitInfo.collider = col;
-                    hitInfo.distance = distance;
-                    hitInfo.point = ray.origin + ray.direction * distance;
                 }
             }
             return found;
@@ -114,89 +92,6 @@ namespace UnityEngine
             }
             distance = enter;
             return true;
-        }
-
-        /// <summary>
-        /// An axis-aligned box at the transform's world position (plus center), sized by size times the
-        /// scales of the transform and its parents.
-        /// </summary>
-        internal static Bounds WorldBox(Transform t, Vector3 center, Vector3 size)
-        {
-            float sx = 1f, sy = 1f, sz = 1f;
-            for (Transform p = t; p != null; p = p.parent)
-            {
-                Vector3 s = p.localScale;
-                sx *= s.x;
-                sy *= s.y;
-                sz *= s.z;
-            }
-            Vector3 c = t.position + new Vector3(center.x * sx, center.y * sy, center.z * sz);
-            return new Bounds(c, new Vector3(Mathf.Abs(size.x * sx), Mathf.Abs(size.y * sy), Mathf.Abs(size.z * sz)));
-        }
-    }
-
-    public struct LayerMask
-    {
-        // Unity's built-in layers; the others have no name.
-        private static readonly Dictionary<int, string> s_Names = new Dictionary<int, string>
-        {
-            { 0, "Default" },
-            { 1, "TransparentFX" },
-            { 2, "Ignore Raycast" },
-            { 4, "Water" },
-            { 5, "UI" },
-        };
-
-        private int m_Mask;
-
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.m_Mask;
-        }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask mask;
-            mask.m_Mask = intVal;
-            return mask;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            string name;
-            return s_Names.TryGetValue(layer, out name) ? name : "";
-        }
-
-        public static int NameToLayer(string layerName)
-        {
-            foreach (KeyValuePair<int, string> pair in s_Names)
-            {
-                if (pair.Value == layerName)
-                {
-                    return pair.Key;
-                }
-            }
-            return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
         }
     }
 }

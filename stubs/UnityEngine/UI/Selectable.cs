@@ -10,48 +10,12 @@ namespace UnityEngine.UI
 
         public Sprite pressedSprite { get; set; }
 
-        public Sprite selectedSprite { get; set; }
-
         public Sprite disabledSprite { get; set; }
     }
 
     public class Selectable : UIBehaviour
     {
-        public enum Transition
-        {
-            None = 0,
-            ColorTint = 1,
-            SpriteSwap = 2,
-            Animation = 3,
-        }
-
-        public bool interactable { get; set; } = true;
-
-        public Transition transition { get; set; } = Transition.ColorTint;
-
         public SpriteState spriteState { get; set; }
-
-        public Graphic targetGraphic { get; set; }
-
-        public Image image
-        {
-            get { return targetGraphic as Image; }
-            set { targetGraphic = value; }
-        }
-
-        public virtual bool IsInteractable()
-        {
-            return interactable;
-        }
-
-        // As in Unity, the graphic on the same object is the target unless one was set.
-        private void Awake()
-        {
-            if (targetGraphic == null)
-            {
-                targetGraphic = GetComponent<Graphic>();
-            }
-        }
     }
 
     /// <summary>The host clicks a button by calling OnPointerClick, as the event system would.</summary>
@@ -61,22 +25,15 @@ namespace UnityEngine.UI
         {
         }
 
-        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick
+        /// <summary>Calls onClick when the button is active and enabled.</summary>
+        public void OnPointerClick(PointerEventData eventData)
         {
-            get { return m_OnClick; }
-            set { m_OnClick = value; }
-        }
-
-        /// <summary>Calls onClick when the button is active and interactable.</summary>
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable())
+            if (isActiveAndEnabled)
             {
-                return;
+                onClick.Invoke();
             }
-            m_OnClick.Invoke();
         }
     }
 }

@@ -1,27 +1,11 @@
-// Stand-in for Unity's UnityEngine.UI.Text and UnityEngine.TextAnchor (engine not available here): no glyphs, sizes from a simple width rule.
+// Stand-in for Unity's UnityEngine.UI.Text (engine not available here): no glyphs, sizes from a simple width rule.
 using System.Text.RegularExpressions;
-
-namespace UnityEngine
-{
-    public enum TextAnchor
-    {
-        UpperLeft = 0,
-        UpperCenter = 1,
-        UpperRight = 2,
-        MiddleLeft = 3,
-        MiddleCenter = 4,
-        MiddleRight = 5,
-        LowerLeft = 6,
-        LowerCenter = 7,
-        LowerRight = 8,
-    }
-}
 
 namespace UnityEngine.UI
 {
     /// <summary>
     /// A label. With no font engine, its preferred size is measured by a plain rule: a CJK or full-width
-    /// character is fontSize wide, any other fontSize / 2; a line is fontSize * lineSpacing high.
+    /// character is fontSize wide, any other fontSize / 2; rich-text tags take no room.
     /// </summary>
     public class Text : MaskableGraphic
     {
@@ -29,7 +13,7 @@ namespace UnityEngine.UI
 
         private string m_Text = "";
 
-        public virtual string text
+        public string text
         {
             get { return m_Text; }
             set { m_Text = value ?? ""; }
@@ -39,18 +23,12 @@ namespace UnityEngine.UI
 
         public int fontSize { get; set; } = 14;
 
-        public TextAnchor alignment { get; set; } = TextAnchor.UpperLeft;
-
-        public bool supportRichText { get; set; } = true;
-
-        public float lineSpacing { get; set; } = 1f;
-
-        public virtual float preferredWidth
+        public float preferredWidth
         {
             get
             {
                 float widest = 0f;
-                foreach (string line in Lines())
+                foreach (string line in s_RichTag.Replace(m_Text, "").Split('\n'))
                 {
                     float width = 0f;
                     foreach (char c in line)
@@ -61,17 +39,6 @@ namespace UnityEngine.UI
                 }
                 return widest;
             }
-        }
-
-        public virtual float preferredHeight
-        {
-            get { return Lines().Length * fontSize * lineSpacing; }
-        }
-
-        private string[] Lines()
-        {
-            string shown = supportRichText ? s_RichTag.Replace(m_Text, "") : m_Text;
-            return shown.Split('\n');
         }
 
         private static bool IsWide(char c)

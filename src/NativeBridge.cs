@@ -179,7 +179,13 @@ public static class NativeBridge
     /// <returns></returns>
     public static GameObject GetTrackTargetById(string name)
     {
-        return null;
+        // The targets of the loaded dataset, by the names VuforiaManager gave them.
+        GameObject target = null;
+        if (VuforiaManager.Instance.dicTB != null)
+        {
+            VuforiaManager.Instance.dicTB.TryGetValue(name, out target);
+        }
+        return target;
     }
 
     /// <summary>

@@ -39,6 +39,8 @@ namespace App.Tests
                 Assert.NotNull(GameObject.Find("c").GetComponent<TurnOffBehaviour>());
                 GameObject b = GameObject.Find("b");
                 Assert.NotNull(b.GetComponent<MaskOutBehaviour>());
+                lua.DoString("print('target', NativeBridge.GetTrackTargetById('b'), NativeBridge.GetTrackTargetById('z'))");
+                Assert.Contains("target\tb", host.Log);
                 Vector3[] cone = b.GetComponent<MeshFilter>().mesh.vertices;
                 Assert.Equal(new[] { 0.5f, 0.4f, 0.25f }, new[] { cone.Max(v => v.y), cone.Max(v => v.x),
                     cone.Where(v => v.y > 0.49f).Max(v => v.x) }.Select(f => (float)System.Math.Round(f, 3)));

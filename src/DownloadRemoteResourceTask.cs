@@ -40,9 +40,9 @@ class DownloadRemoteResourceTask
     {
         DebugConsole.Log(string.Format("[Start Download Remote Res]:{0}", url));
 
-        // An existing tmp file ends the task as a success at once. No checksum check and no move
-        // happen on this path.
-        if (File.Exists(localTmpPath))
+        // An existing tmp file (it passed its checksum when written) ends a batch part as a success
+        // at once; a single download fetches again, so that its file is moved into place.
+        if (File.Exists(localTmpPath) && !autoCopy)
         {
             TaskEnd(true);
             return;

@@ -181,7 +181,7 @@ public static class NativeBridge
     {
         // The targets of the loaded dataset, by the names VuforiaManager gave them.
         GameObject target = null;
-        if (VuforiaManager.Instance.dicTB != null)
+        if (VuforiaManager.Instance != null && VuforiaManager.Instance.dicTB != null)
         {
             VuforiaManager.Instance.dicTB.TryGetValue(name, out target);
         }

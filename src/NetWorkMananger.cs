@@ -341,18 +341,19 @@ public class NetWorkMananger : TSingleton<NetWorkMananger>
     /// </summary>
     public void VerifySession(Action<bool> callback, bool addLock = true)
     {
-        if (addLock)
-        {
-            LuaFunction func = LuaClient.GetMainState().GetFunction("LuaBridge.ShowWaitingLayer", true);
-            func.Call();
-        }
-
         string token = ServerUserInfo.Instance.GetVal("accessToken");
         if (String.IsNullOrEmpty(token))
         {
             sessionFresh = true;
             callback(true);
             return;
+        }
+
+        // Shown only once a request is made, as only its answer hides it again.
+        if (addLock)
+        {
+            LuaFunction func = LuaClient.GetMainState().GetFunction("LuaBridge.ShowWaitingLayer", true);
+            func.Call();
         }
 
         JsonData reqData = new JsonData();

@@ -28,13 +28,11 @@ namespace App.Tests
                     + "topDiameter=\"0.05\" bottomDiameter=\"0.08\"/><ImageTarget name=\"c\" size=\"0.3 0.3\"/>"
                     + "</Tracking></QCARConfig>");
                 lua.DoString("function cb(what) return function(code) print(what .. ' ' .. code) end end "
-                    + "NativeBridge.InitVuforia(cb('init'))");
-                Assert.True(host.RunUntil(() => host.Log.Contains("init 0"), 30));
-                lua.DoString("NativeBridge.LoadQCAR('qcar/set.xml', 'set', cb('load'))");
-                Assert.True(host.RunUntil(() => host.Log.Contains("load 0"), 30));
+                    + "NativeBridge.InitVuforia(cb('init')) NativeBridge.LoadQCAR('qcar/set.xml', 'set', cb('load'))");
+                Assert.True(host.RunUntil(() => host.Log.Contains("init 0") && host.Log.Contains("load 0"), 30));
 
                 // Each target has the component its type asks for; the cone is sized in the object's
-                // scale (0.1): radii 0.25 and 0.4, length 1.
+                // scale (0.1): radii 0.25 and 0.4, length 1; inside faces only, the bottom open.
                 Assert.NotNull(GameObject.Find("a").GetComponent<TurnOffBehaviour>());
                 Assert.NotNull(GameObject.Find("c").GetComponent<TurnOffBehaviour>());
                 GameObject b = GameObject.Find("b");
@@ -44,6 +42,8 @@ namespace App.Tests
                 Vector3[] cone = b.GetComponent<MeshFilter>().mesh.vertices;
                 Assert.Equal(new[] { 0.5f, 0.4f, 0.25f }, new[] { cone.Max(v => v.y), cone.Max(v => v.x),
                     cone.Where(v => v.y > 0.49f).Max(v => v.x) }.Select(f => (float)System.Math.Round(f, 3)));
+                Assert.Equal((32 * 2 + 32) * 3, b.GetComponent<MeshFilter>().mesh.triangles.Length);
+                Assert.DoesNotContain(new Vector3(0f, -0.5f, 0f), cone);
 
                 CameraDevice camera = CameraDevice.Instance;
                 ObjectTracker tracker = TrackerManager.Instance.GetTracker<ObjectTracker>();
@@ -169,6 +169,7 @@ namespace App.Tests
                 TrackableBehaviour wire = Target<WireframeTrackableEventHandler>("w");
                 GameObject hidden = Content(wire, false);
                 hidden.AddComponent<WireframeBehaviour>().enabled = false;
+                hidden.GetComponent<Renderer>().enabled = hidden.GetComponent<Collider>().enabled = false;
                 host.Frames(1);
                 wire.SetStatus(Status.DETECTED);
                 Shown(hidden, true);

@@ -174,9 +174,6 @@ namespace App.Tests
 
                 // The web view's insets come from its UI rect; hiding an inactive view is ignored.
                 GameObject canvas = Go("Canvas", null, typeof(Canvas));
-                RectTransform full = (RectTransform)canvas.transform; // an overlay canvas covers the screen
-                full.anchorMin = full.anchoredPosition = full.sizeDelta = Vector2.zero;
-                full.anchorMax = Vector2.one;
                 RectTransform target = (RectTransform)Go("WebRect", canvas, typeof(RectTransform)).transform;
                 // From (100, 200) to (980, 1700) on the screen.
                 target.sizeDelta = new Vector2(880, 1500);

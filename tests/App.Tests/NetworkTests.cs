@@ -76,6 +76,7 @@ namespace App.Tests
             {
                 Put("user/info/42", "{\"name\":\"ann\"}");
                 Put("sys/notice.html", "notice");
+                Put("user/list", "[1,2]");
                 Put(Server.UsersFileName, "{\"tok\":{\"uid\":\"7\"}}");
                 // One parameter: a path segment; none: the api kept whole; several: a query of the
                 // string values; POST: the JSON body.
@@ -83,11 +84,12 @@ namespace App.Tests
 local function show(tag) return function(x) print(tag .. ' ' .. tostring(x)) end end
 NetWork.Request('user/info', 'GET', {id = '42'}, show('single'), show('fail'))
 NetWork.Request('sys/notice.html', 'GET', nil, show('plain'), show('fail'))
-NetWork.Request('user/list', 'GET', '{""a"":""1"",""n"":3,""b"":""2""}', show('query'), show('query failed'))
+NetWork.Request('user/list', 'GET', '{""a"":""1"",""n"":3,""b"":""2""}', show('query'), show('fail'))
+NetWork.Request('no/such', 'GET', nil, show('plain'), show('missing'))
 NetWork.Request('user/accessToken.html', 'POST', {accessToken = 'tok'}, show('post'), show('fail'))");
-                string[] answers = { "single {\"name\":\"ann\"}", "plain notice", "query failed 404", "post {\"success\":true,\"data\":{\"uid\":\"7\"}}" };
+                string[] answers = { "single {\"name\":\"ann\"}", "plain notice", "query [1,2]", "missing 404", "post {\"success\":true,\"data\":{\"uid\":\"7\"}}" };
                 Assert.True(host.RunUntil(() => Array.TrueForAll(answers, host.Log.Contains)), host.Log);
-                Assert.Equal(1, Served("GET /user/list/?a=1&b=2& -> 404"));
+                Assert.Equal(1, Served("GET /user/list/?a=1&b=2& -> 200"));
                 Assert.DoesNotContain("no request waits", host.Log);
             }
         }
@@ -99,10 +101,11 @@ NetWork.Request('user/accessToken.html', 'POST', {accessToken = 'tok'}, show('po
             using (Server server = Start(host))
             {
                 NetWorkMananger net = NetWorkMananger.Instance;
-                ServerUserInfo info = ServerUserInfo.Instance;     // no token: true at once
+                ServerUserInfo info = ServerUserInfo.Instance;     // no token: true at once, no waiting layer
                 List<bool> results = new List<bool>();
-                net.VerifySession(results.Add, false);
+                net.VerifySession(results.Add);
                 Assert.Equal(new[] { true }, results);
+                Assert.DoesNotContain("LuaBridge.ShowWaitingLayer", host.Log);
 
                 Put(Server.UsersFileName, "{\"tok\":{\"accessToken\":\"tok\",\"nickname\":\"new\"}}");
                 info.FromJson("{\"accessToken\":\"tok\",\"old\":\"x\"}");
@@ -218,6 +221,11 @@ print('uid=' .. info:GetVal('uid') .. ' missing=' .. tostring(info:GetVal('nope'
                 Assert.Equal(2, ((System.Collections.IList)typeof(RemoteResourceManager).GetField("downloadingQueue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager)).Count);
                 Assert.True(host.RunUntil(() => ends.Contains("bad False")));
                 Assert.False(Directory.Exists(res + "batch2"));
+
+                // The good parts stay in tmp; a single download of one is served from there into place.
+                manager.DownloadRemoteResource("again/a.bin", "single", ma, ok => ends.Add("again " + ok), null);
+                Assert.True(host.RunUntil(() => ends.Contains("again True")));
+                Assert.Equal("alpha", File.ReadAllText(res + "single/again/a.bin"));
             }
         }
 

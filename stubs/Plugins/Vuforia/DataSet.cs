@@ -119,7 +119,8 @@ namespace Vuforia
             }
             foreach (TargetInfo info in mTargets)
             {
-                GameObject go = new GameObject(info.Name);
+                // Vuforia names the objects it makes at run time this way; the app renames them.
+                GameObject go = new GameObject("New Game Object");
                 float scale;
                 if (info.Type == "CylinderTarget")
                 {

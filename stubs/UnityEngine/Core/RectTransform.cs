@@ -3,7 +3,8 @@
 namespace UnityEngine
 {
     // The rectangle is kept as anchors, anchored position, size delta and pivot, as in Unity.
-    // A RectTransform without a RectTransform parent lays out in the screen rectangle.
+    // A RectTransform without a RectTransform parent lays out from its parent's origin, except a root
+    // canvas, whose rectangle the engine drives to cover the screen.
     public sealed class RectTransform : Transform
     {
         public enum Axis
@@ -64,7 +65,8 @@ namespace UnityEngine
         {
             get
             {
-                Vector2 size = Vector2.Scale(ParentRect().size, m_AnchorMax - m_AnchorMin) + m_SizeDelta;
+                Vector2 size = ScreenCanvas() ? new Vector2(Screen.width, Screen.height)
+                    : Vector2.Scale(ParentRect().size, m_AnchorMax - m_AnchorMin) + m_SizeDelta;
                 return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
             }
         }
@@ -74,6 +76,10 @@ namespace UnityEngine
         {
             get
             {
+                if (ScreenCanvas())
+                {
+                    return new Vector3(m_Pivot.x * Screen.width, m_Pivot.y * Screen.height, m_LocalPosition.z);
+                }
                 Vector2 anchor = AnchorReference();
                 return new Vector3(anchor.x + m_AnchoredPosition.x, anchor.y + m_AnchoredPosition.y, m_LocalPosition.z);
             }
@@ -113,7 +119,12 @@ namespace UnityEngine
             {
                 return parentRect.rect;
             }
-            return new Rect(0f, 0f, Screen.width, Screen.height);
+            return new Rect(0f, 0f, 0f, 0f);
+        }
+
+        private bool ScreenCanvas()
+        {
+            return !(m_Parent is RectTransform) && m_GameObject.GetComponent<Canvas>() != null;
         }
 
         private Vector2 AnchorReference()

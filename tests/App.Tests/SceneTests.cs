@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text;
 using System.Reflection;
 using BehaviorTree;
 using LuaInterface;
@@ -168,7 +170,13 @@ public class SceneTests
         Resources.RootFolder = Path.Combine(host.Root, "Resources");
         Directory.CreateDirectory(Resources.RootFolder);
         File.WriteAllBytes(Path.Combine(Resources.RootFolder, "bgm.mp3"), new byte[0]);
-        File.WriteAllBytes(Path.Combine(Resources.RootFolder, "click.wav"), new byte[0]);
+        // A WAV header of one second: 16-bit mono at 8000 Hz, 16000 data bytes.
+        byte[] wav = new byte[44];
+        Encoding.ASCII.GetBytes("RIFF....WAVEfmt ").CopyTo(wav, 0);
+        new[] { 16, 0x10001, 8000, 16000, 0x100002 }.SelectMany(BitConverter.GetBytes).ToArray().CopyTo(wav, 16);
+        Encoding.ASCII.GetBytes("data").CopyTo(wav, 36);
+        BitConverter.GetBytes(16000).CopyTo(wav, 40);
+        File.WriteAllBytes(Path.Combine(Resources.RootFolder, "click.wav"), wav);
         SoundManager sound = new GameObject("Sound").AddComponent<SoundManager>();
         sound.PlayBacksound("bgm", true);
         Assert.True(sound.backsoundSource.isPlaying && sound.backsoundSource.loop);
@@ -181,7 +189,7 @@ public class SceneTests
         host.Frames(1);
         Assert.Single(sound.GetComponents<AudioSource>());
 
-        sound.PlayEffectsoundByClip("once", AudioClip.Create("once", 44100, 1, 44100, false), true);
+        sound.PlayEffectsound("click", true);
         host.Frames(10);
         Assert.Equal(2, sound.GetComponents<AudioSource>().Length);
         host.Frames(30);
@@ -238,6 +246,16 @@ public class SceneTests
         Assert.Equal(new string('_', 11), text.transform.Find("Underline").GetComponent<Text>().text);
         text.GetComponent<Button>().OnPointerClick(new PointerEventData(null));
         Assert.Contains("Application.OpenURL: http://127.0.0.1/page", host.Log);
+
+        // A copy's button has its own listeners, and a removed link no longer opens its URL.
+        UnityEngine.Object.Instantiate(text.gameObject).GetComponent<LinkText>().linkURL = "http://127.0.0.1/copy";
+        NativeBridge.RemoveTextLink(text);
+        NativeBridge.AddTextLink(text, "http://127.0.0.1/new");
+        host.Frames(1);
+        text.GetComponent<Button>().OnPointerClick(new PointerEventData(null));
+        Assert.Contains("Application.OpenURL: http://127.0.0.1/new", host.Log);
+        Assert.DoesNotContain("/copy", host.Log);
+        Assert.Single(host.Log.Split('\n'), line => line.Contains("/page"));
     }
 
     // Job 28 (and NativeBridge's delay helpers): delayed show, particle replay, scaling.

@@ -5,7 +5,10 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
-    /// <summary>Listeners added from code, called in the order they were added.</summary>
+    /// <summary>
+    /// Listeners added from code, called in the order they were added; one whose target object has
+    /// been destroyed is skipped.
+    /// </summary>
     public class UnityEvent
     {
         private readonly List<UnityAction> m_Calls = new List<UnityAction>();
@@ -20,6 +23,10 @@ namespace UnityEngine.Events
             // A copy, so that a listener may add listeners.
             foreach (UnityAction call in m_Calls.ToArray())
             {
+                if (call.Target is Object target && target == null)
+                {
+                    continue;
+                }
                 call();
             }
         }

@@ -75,6 +75,7 @@ namespace App.Tests
                     "[LoadingLayer] tips: 正在检查更新", "[Version] client:1.0.0, server:1.0.0",
                     "Lua Main() started", "Launcher End!!!!", "[LoadingLayer] hide", "[OnLaunchEnd]");
                 Assert.False(LoadingLayer.IsShow);
+                Assert.NotNull(GameObject.Find("UIRoot/MessageCanvas/Templates/DialogBoxTemplate(Clone)").GetComponent<DialogBox>());
                 Assert.Equal("正在检查更新", LoadingLayer.textTips.text);
                 Assert.Equal(100, LoadingLayer.GetProgressVal());
                 Assert.Equal("1.0.0", Global.clientVersion);

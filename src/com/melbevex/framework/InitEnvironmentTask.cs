@@ -63,7 +63,7 @@ namespace com.melbevex.framework
             for (int i = 0; i < prefabs.Length; i++)
             {
                 temp = GameObject.Instantiate(prefabs[i], parent) as GameObject;
-                if (temp.name == "DialogBoxTemplate")
+                if (prefabs[i].name == "DialogBoxTemplate")
                 {
                     DialogBox dialog = temp.AddComponent<DialogBox>();
                     DialogBox.Templates.AddTemplate("DialogBoxTemplate", dialog, true);

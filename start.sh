@@ -7,6 +7,7 @@ cd "$(dirname "$0")"
 dotnet build App.sln -nologo -v q
 dotnet stubs/AppServer/bin/Debug/net10.0/AppServer.dll &
 server=$!
-trap 'kill $server' EXIT
+trap 'kill $server 2>/dev/null || true' EXIT
 sleep 1
+kill -0 $server 2>/dev/null || { echo "the app server stand-in did not start (is 127.0.0.1:8787 taken?)" >&2; exit 1; }
 dotnet examples/Player/bin/Debug/net10.0/Player.dll "$@"

@@ -14,8 +14,10 @@ public static class LuaBinder
         GestureManagerWrap.Register(L);
         LoadingLayerWrap.Register(L);
         LocalFileManagerWrap.Register(L);
+        MultiplyRemoteResourceDownloadTaskWrap.Register(L);
         NativeBridgeWrap.Register(L);
         NetWorkManangerWrap.Register(L);
+        RemoteResourceManagerWrap.Register(L);
         ServerUserInfoWrap.Register(L);
         ShareUtilWrap.Register(L);
         SoundManagerWrap.Register(L);

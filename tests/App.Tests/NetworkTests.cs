@@ -190,28 +190,25 @@ print('uid=' .. info:GetVal('uid') .. ' missing=' .. tostring(info:GetVal('nope'
                 Put("Android/res/" + wrong, "not what the name says");
                 Put("Android/res/cfg.txt", "a.bin|" + ma);
 
-                RemoteResourceManager manager = RemoteResourceManager.Instance;
-                List<string> ends = new List<string>();
-                manager.InitRemoteConfig("cfg.txt", t => ends.Add("cfg " + t));
-                manager.InitRemoteConfig("missing.txt", t => ends.Add("missing " + (t ?? "null")));
-                manager.DownloadRemoteResource("one/a.bin", "single", ma, ok => ends.Add("one " + ok), null);
-                Assert.True(host.RunUntil(() => ends.Count == 3));
-                Assert.Contains("cfg a.bin|" + ma, ends);
-                Assert.Contains("missing null", ends);
-                Assert.Contains("one True", ends);
+                // From Lua: the config (and a missing one), a single download, a batch.
+                LuaClient.GetMainState().DoString(string.Format(@"
+local m = RemoteResourceManager.Instance
+m:InitRemoteConfig('cfg.txt', function(t) print('cfg ' .. t) end)
+m:InitRemoteConfig('missing.txt', function(t) print('missing ' .. tostring(t)) end)
+m:DownloadRemoteResource('one/a.bin', 'single', '{0}', function(ok) print('one ' .. tostring(ok)) end, nil)
+local good = MultiplyRemoteResourceDownloadTask.New('batch', function(ok) print('good ' .. tostring(ok)) end, function(p) print('progress ' .. p) end)
+good:Push('b.bin', '{1}')
+good:Push('sub/c.bin', '{2}')
+good:Start()", ma, mb, mc));
+                string[] answers = { "cfg a.bin|" + ma, "missing nil", "one true", "good true", "progress 1.0" };
+                Assert.True(host.RunUntil(() => Array.TrueForAll(answers, host.Log.Contains)), host.Log);
                 Assert.Equal("alpha", File.ReadAllText(res + "single/one/a.bin"));
-
-                float progress = 0;
-                MultiplyRemoteResourceDownloadTask good = new MultiplyRemoteResourceDownloadTask("batch", ok => ends.Add("good " + ok), p => progress = p);
-                good.Push("b.bin", mb);
-                good.Push("sub/c.bin", mc);
-                good.Start();
-                Assert.True(host.RunUntil(() => ends.Contains("good True")));
-                Assert.Equal(1f, progress);
                 Assert.Equal("beta", File.ReadAllText(res + "batch/b.bin"));
                 Assert.Equal("gamma", File.ReadAllText(res + "batch/sub/c.bin"));
 
                 // A part whose bytes do not match its MD5 fails the batch: nothing is moved.
+                RemoteResourceManager manager = RemoteResourceManager.Instance;
+                List<string> ends = new List<string>();
                 MultiplyRemoteResourceDownloadTask bad = new MultiplyRemoteResourceDownloadTask("batch2", ok => ends.Add("bad " + ok), null);
                 bad.Push("a.bin", ma);
                 bad.Push("b.bin", mb);

@@ -21,6 +21,7 @@ public static class LuaBinder
         ServerUserInfoWrap.Register(L);
         ShareUtilWrap.Register(L);
         SoundManagerWrap.Register(L);
+        VuforiaManagerWrap.Register(L);
         L.BeginModule("UnityEngine");
         UnityEngine_GameObjectWrap.Register(L);
         L.EndModule();

@@ -70,9 +70,9 @@ namespace App.Tests
                 Input.touchCount = 0;
                 Assert.Equal(FocusMode.FOCUS_MODE_CONTINUOUSAUTO, camera.CurrentFocusMode);
 
-                VuforiaManager.Instance.OpenFlash();
+                lua.DoString("VuforiaManager.Instance:OpenFlash()");
                 Assert.True(camera.IsTorchOn);
-                VuforiaManager.Instance.CloseFlash();
+                lua.DoString("VuforiaManager.Instance:CloseFlash()");
                 Assert.False(camera.IsTorchOn);
                 lua.DoString("NativeBridge.DisableVuforia()");
                 Assert.False(camera.IsStarted || VideoBackgroundManager.Instance.enabled);

@@ -173,6 +173,7 @@ namespace App.Tests
                 { "ServerUserInfo", "ServerUserInfo.Instance:GetWorkNo()" },
                 { "ShareUtil", "ShareUtil.GetSaveVideoPath()" },
                 { "DG.Tweening.Core.DOTweenAnimationType", "DG.Tweening.Core.DOTweenAnimationType.Move" },
+                { "VuforiaManager", "VuforiaManager.Instance:CloseFlash() or true" },
                 { "UnityEngine.GameObject", "UnityEngine.GameObject.Find('Objs')" },
             };
             List<string> wrapped = typeof(LuaBinder).Assembly.GetTypes()
@@ -186,7 +187,7 @@ namespace App.Tests
                 GameObject go = new GameObject("Objs");
                 // The components reach Lua as a script takes them: the object by name, the component by type name.
                 lua.DoString("o = {} function SetObj(n) o[n] = UnityEngine.GameObject.Find('Objs'):GetComponent(n) end");
-                foreach (Type t in new[] { typeof(ARRecord), typeof(FullPageDrag), typeof(GPSLocationManager), typeof(GestureManager), typeof(SoundManager) })
+                foreach (Type t in new[] { typeof(ARRecord), typeof(FullPageDrag), typeof(GPSLocationManager), typeof(GestureManager), typeof(SoundManager), typeof(VuforiaManager) })
                 {
                     go.AddComponent(t);
                     lua.GetFunction("SetObj").Call(t.Name);

@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using UnityEngine;
 
@@ -10,9 +11,9 @@ namespace Vuforia
     /// <summary>
     /// Load reads the targets of a dataset XML: a QCARConfig root whose Tracking element holds
     /// ImageTarget (name, size="w h") and CylinderTarget (name, sideLength, topDiameter, bottomDiameter)
-    /// elements. When its ObjectTracker activates it, one GameObject per target is made, named after the
-    /// target, with an ImageTargetBehaviour or CylinderTargetBehaviour; like Vuforia's, its scale is the
-    /// target's width (image) or side length (cylinder).
+    /// elements. When its ObjectTracker activates it, each target takes the scene's behaviour of its type
+    /// set to its name, as Vuforia does, or one GameObject is made for it with an ImageTargetBehaviour or
+    /// CylinderTargetBehaviour; like Vuforia's, its scale is the target's width (image) or side length (cylinder).
     /// </summary>
     public class DataSet
     {
@@ -109,7 +110,7 @@ namespace Vuforia
         }
 
         /// <summary>
-        /// Makes the target objects once; a later activation finds them made.
+        /// Binds or makes the target objects once; a later activation finds them made.
         /// </summary>
         internal void CreateTrackableBehaviours()
         {
@@ -119,12 +120,15 @@ namespace Vuforia
             }
             foreach (TargetInfo info in mTargets)
             {
+                System.Type type = info.Type == "CylinderTarget" ? typeof(CylinderTargetBehaviour) : typeof(ImageTargetBehaviour);
+                DataSetTrackableBehaviour inScene = Object.FindObjectsOfType(type).Cast<DataSetTrackableBehaviour>()
+                    .FirstOrDefault(b => b.TrackableName == info.Name && !b.IsBound);
                 // Vuforia names the objects it makes at run time this way; the app renames them.
-                GameObject go = new GameObject("New Game Object");
+                GameObject go = inScene != null ? inScene.gameObject : new GameObject("New Game Object");
                 float scale;
                 if (info.Type == "CylinderTarget")
                 {
-                    CylinderTargetBehaviour cylinder = go.AddComponent<CylinderTargetBehaviour>();
+                    CylinderTargetBehaviour cylinder = (CylinderTargetBehaviour)inScene ?? go.AddComponent<CylinderTargetBehaviour>();
                     cylinder.TopDiameter = info.TopDiameter;
                     cylinder.BottomDiameter = info.BottomDiameter;
                     cylinder.SideLength = info.SideLength;
@@ -133,10 +137,11 @@ namespace Vuforia
                 }
                 else
                 {
-                    mBehaviours.Add(go.AddComponent<ImageTargetBehaviour>());
+                    mBehaviours.Add(inScene ?? go.AddComponent<ImageTargetBehaviour>());
                     scale = info.Width;
                 }
                 mBehaviours[mBehaviours.Count - 1].TrackableName = info.Name;
+                mBehaviours[mBehaviours.Count - 1].IsBound = true;
                 if (scale > 0f)
                 {
                     go.transform.localScale = new Vector3(scale, scale, scale);

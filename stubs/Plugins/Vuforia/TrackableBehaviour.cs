@@ -28,7 +28,13 @@ namespace Vuforia
 
         private readonly List<ITrackableEventHandler> mHandlers = new List<ITrackableEventHandler>();
 
-        public string TrackableName { get; internal set; } = string.Empty;
+        // Set in the scene for a target placed there, and by the dataset that binds or makes it.
+        [SerializeField]
+        protected string mTrackableName = string.Empty;
+
+        public string TrackableName { get { return mTrackableName; } internal set { mTrackableName = value; } }
+
+        internal bool IsBound { get; set; }
 
         private Status mStatus = Status.UNKNOWN;
 

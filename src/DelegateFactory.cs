@@ -23,6 +23,16 @@ public static class DelegateFactory
         factories[typeof(Action<Vector3>)] = func => new Action<Vector3>(new System_Action_Event<Vector3>(func).Call);
     }
 
+    /// <summary>The argument at stackPos as a delegate of type T: a Lua function is wrapped; a C# delegate or nil passes through.</summary>
+    public static T CheckDelegate<T>(IntPtr L, int stackPos) where T : class
+    {
+        if (LuaDLL.lua_type(L, stackPos) != LuaTypes.LUA_TFUNCTION)
+        {
+            return (T)ToLua.CheckObject(L, stackPos, typeof(T));
+        }
+        return CreateDelegate(typeof(T), ToLua.ToLuaFunction(L, stackPos)) as T;
+    }
+
     /// <summary>A delegate of type t calling func (a delegate that does nothing when func is null).</summary>
     public static Delegate CreateDelegate(Type t, LuaFunction func = null)
     {

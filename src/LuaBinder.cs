@@ -17,11 +17,14 @@ public static class LuaBinder
         MultiplyRemoteResourceDownloadTaskWrap.Register(L);
         NativeBridgeWrap.Register(L);
         NetWorkManangerWrap.Register(L);
+        RecordTheScreenWrap.Register(L);
         RemoteResourceManagerWrap.Register(L);
         ServerUserInfoWrap.Register(L);
         ShareUtilWrap.Register(L);
         SoundManagerWrap.Register(L);
         VuforiaManagerWrap.Register(L);
+        VuforiaScreenCaptureWrap.Register(L);
+        YLGifMakerWrap.Register(L);
         L.BeginModule("UnityEngine");
         UnityEngine_GameObjectWrap.Register(L);
         L.EndModule();

@@ -24,8 +24,8 @@ public class MultiplyRemoteResourceDownloadTaskWrap
 		{
 			ToLua.CheckArgsCount(L, 3);
 			string localDir = ToLua.CheckString(L, 1);
-			Action<bool> callback = RemoteResourceManagerWrap.CheckDelegate<Action<bool>>(L, 2);
-			Action<float> progressHandler = RemoteResourceManagerWrap.CheckDelegate<Action<float>>(L, 3);
+			Action<bool> callback = DelegateFactory.CheckDelegate<Action<bool>>(L, 2);
+			Action<float> progressHandler = DelegateFactory.CheckDelegate<Action<float>>(L, 3);
 			ToLua.PushObject(L, new MultiplyRemoteResourceDownloadTask(localDir, callback, progressHandler));
 			return 1;
 		}

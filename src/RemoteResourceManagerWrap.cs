@@ -18,16 +18,6 @@ public class RemoteResourceManagerWrap
 		L.EndClass();
 	}
 
-	/// <summary>A Lua function is wrapped in a delegate of type T; a C# delegate or nil passes through.</summary>
-	internal static T CheckDelegate<T>(IntPtr L, int stackPos) where T : class
-	{
-		if (LuaDLL.lua_type(L, stackPos) != LuaTypes.LUA_TFUNCTION)
-		{
-			return (T)ToLua.CheckObject(L, stackPos, typeof(T));
-		}
-		return DelegateFactory.CreateDelegate(typeof(T), ToLua.ToLuaFunction(L, stackPos)) as T;
-	}
-
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int InitRemoteConfig(IntPtr L)
 	{
@@ -36,7 +26,7 @@ public class RemoteResourceManagerWrap
 			ToLua.CheckArgsCount(L, 3);
 			RemoteResourceManager manager = (RemoteResourceManager)ToLua.CheckObject(L, 1, typeof(RemoteResourceManager));
 			string url = ToLua.CheckString(L, 2);
-			manager.InitRemoteConfig(url, CheckDelegate<Action<string>>(L, 3));
+			manager.InitRemoteConfig(url, DelegateFactory.CheckDelegate<Action<string>>(L, 3));
 			return 0;
 		}
 		catch (Exception exception)
@@ -55,7 +45,7 @@ public class RemoteResourceManagerWrap
 			string resName = ToLua.CheckString(L, 2);
 			string localDir = ToLua.CheckString(L, 3);
 			string md5 = ToLua.CheckString(L, 4);
-			manager.DownloadRemoteResource(resName, localDir, md5, CheckDelegate<Action<bool>>(L, 5), CheckDelegate<Action<float>>(L, 6));
+			manager.DownloadRemoteResource(resName, localDir, md5, DelegateFactory.CheckDelegate<Action<bool>>(L, 5), DelegateFactory.CheckDelegate<Action<float>>(L, 6));
 			return 0;
 		}
 		catch (Exception exception)

@@ -48,6 +48,7 @@ namespace App.Tests
         public void CaptureSaveAndShareWriteOneScreenJpgForThePhone()
         {
             using (TestHost host = new TestHost())
+            using (LuaState lua = NewLua())
             {
                 Screen.width = 1080; Screen.height = 1920;
                 AndroidJavaObject.Calls.Clear();
@@ -56,26 +57,24 @@ namespace App.Tests
                 GameObject capture = Go("Capture", Go("UI", null, typeof(Canvas)));
                 RawImage photo = Go("Photo", capture, typeof(RawImage)).GetComponent<RawImage>();
                 GameObject buttons = Go("Buttons", capture);
-                VuforiaScreenCapture vsc = capture.AddComponent<VuforiaScreenCapture>();
+                capture.AddComponent<VuforiaScreenCapture>();
 
-                vsc.CaptureMain();
+                lua.DoString("c = UnityEngine.GameObject.Find('Capture'):GetComponent('VuforiaScreenCapture') c:CaptureMain()");
                 host.Frames(1);
                 Texture first = photo.texture;
-                vsc.CaptureMain();
+                lua.DoString("c:CaptureMain()");
                 host.Frames(1);
                 Assert.Same(first, photo.texture);
 
-                vsc.CaptureScreen();
+                lua.DoString("c:CaptureScreen()");
                 Assert.False(buttons.activeSelf);
                 host.Frames(1);
                 Assert.True(buttons.activeSelf && photo.gameObject.activeSelf);
                 Assert.NotSame(first, photo.texture);
                 Assert.Equal(3, ShareUtil.ShareImgs.Count);
 
-                bool saved = false;
-                vsc.SaveImg(() => saved = true);
-                vsc.ShareImg();
-                Assert.True(saved);
+                lua.DoString("c:SaveImg(function() print('saved') end) c:ShareImg()");
+                Assert.Contains("saved", host.Log);
                 foreach (string method in new[] { "SaveImgToAlbum", "ShareImg" })
                 {
                     byte[] bytes = File.ReadAllBytes(PhoneArg(method));
@@ -144,6 +143,7 @@ namespace App.Tests
         public void ScreenVideoLoadsPlaysEndsAndIsSavedAndWebViewFits()
         {
             using (TestHost host = new TestHost())
+            using (LuaState lua = NewLua())
             {
                 AndroidJavaObject.Calls.Clear();
                 Screen.width = 1080; Screen.height = 1920;
@@ -153,23 +153,24 @@ namespace App.Tests
                 MediaPlayerCtrl player = manager.GetComponent<MediaPlayerCtrl>();
                 for (int i = 1; i <= 2; i++)
                 {
-                    RecordTheScreen.StartRecord(manager, image);
+                    lua.DoString("RecordTheScreen.StartRecord(UnityEngine.GameObject.Find('VideoManager'), UnityEngine.GameObject.Find('VideoImage'))");
                     Assert.True(camera.GetComponent<ShareREC>() != null);
-                    RecordTheScreen.StopRecord();
+                    lua.DoString("RecordTheScreen.StopRecord()");
                     host.Frames(1);
                     Assert.True(camera.GetComponent<ShareREC>() == null);
-                    Assert.Equal(i + ".mp4", Path.GetFileName(RecordTheScreen.GetLastVideoPath()));
+                    lua.DoString("print('last ' .. RecordTheScreen.GetLastVideoPath())");
+                    Assert.EndsWith(i + ".mp4", host.Log.Split('\n').Last(l => l.StartsWith("last ")).Trim());
                 }
 
-                RecordTheScreen.LoadingREC();
+                lua.DoString("RecordTheScreen.LoadingREC()");
                 Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.READY, player.GetCurrentState());
-                RecordTheScreen.Play();
+                lua.DoString("RecordTheScreen.Play()");
                 Assert.True(host.RunUntil(() => RecordTheScreen.GetPlayState() == 1, 60));
-                RecordTheScreen.Stop();
+                lua.DoString("RecordTheScreen.Stop() print('state ' .. RecordTheScreen.GetPlayState())");
                 Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.STOPPED, player.GetCurrentState());
-                Assert.Equal(0, RecordTheScreen.GetPlayState());
+                Assert.Contains("state 0", host.Log);
 
-                RecordTheScreen.SaveVideo();
+                lua.DoString("RecordTheScreen.SaveVideo()");
                 Assert.Equal(RecordTheScreen.GetLastVideoPath(), PhoneArg("SaveImgToAlbum"));
 
                 // The web view's insets come from its UI rect; hiding an inactive view is ignored.
@@ -186,12 +187,12 @@ namespace App.Tests
                 UniWebViewEdgeInsets insets = view.insets;
                 Assert.Equal((220, 100, 200, 100), (insets.top, insets.left, insets.bottom, insets.right));
 
-                RecordTheScreen.HideOrShowUniWebView(web, true);
+                lua.DoString("RecordTheScreen.HideOrShowUniWebView(UnityEngine.GameObject.Find('WebView'), true)");
                 web.SetActive(false);
                 RecordTheScreen.HideOrShowUniWebView(web, false);
                 Assert.True(view.Visible);
                 web.SetActive(true);
-                RecordTheScreen.HideOrShowUniWebView(web, false);
+                lua.DoString("RecordTheScreen.HideOrShowUniWebView(UnityEngine.GameObject.Find('WebView'), false)");
                 Assert.False(view.Visible);
             }
         }
@@ -207,10 +208,11 @@ namespace App.Tests
                 YLGifMaker maker = YLGifMaker.Instance;
                 Camera camera = ArCamera();
                 Camera other = Go("Other", null, typeof(Camera)).GetComponent<Camera>();
-                maker.StartRecord();
+                lua.DoString("m = YLGifMaker.Instance m:StartRecord()");
                 Assert.Contains("maker is not init!!", host.Log);
-                Assert.True(maker.Init(camera));
-                Assert.True(maker.Init(other));
+                lua.DoString("function Cam(n) return UnityEngine.GameObject.Find(n):GetComponent('Camera') end "
+                    + "print('init', m:Init(Cam('AR/ARCamera/Camera')), m:Init(Cam('Other')))");
+                Assert.Contains("init\ttrue\ttrue", host.Log);
                 Assert.True(other.GetComponent<ARRecord>() == null);
                 ARRecord rec = camera.GetComponent<ARRecord>();
 
@@ -223,7 +225,7 @@ function Setup(r)
 end
 function Save(r) r:SaveGif(false, 60, 0) end");
                 lua.GetFunction("Setup").Call(rec);
-                maker.StartRecord();
+                lua.DoString("m:StartRecord()");
                 Assert.True(host.RunUntil(() => host.Log.Contains("ev:RecordDoneEvent"), 100));
                 lua.GetFunction("Save").Call(rec);
 
@@ -232,7 +234,7 @@ function Save(r) r:SaveGif(false, 60, 0) end");
                 int[] order = new[] { "ev:Record", "ev:Prep", "ProcessEvent 0", "ProcessEvent 100", "ev:FileSaved" }.Select(e => host.Log.IndexOf(e)).ToArray();
                 Assert.True(order[0] >= 0 && order.SequenceEqual(order.OrderBy(i => i)));
 
-                maker.Release();
+                lua.DoString("m:Release()");
                 Assert.True(rec == null);
                 Assert.True(maker.Init(other));
                 Assert.True(other.GetComponent<ARRecord>() != null);

@@ -169,11 +169,14 @@ namespace App.Tests
                 { "MultiplyRemoteResourceDownloadTask", "MultiplyRemoteResourceDownloadTask.New('none', nil, nil)" },
                 { "NativeBridge", "NativeBridge.MD5String('')" },
                 { "NetWorkMananger", "NetWorkMananger.Instance:JudgeRuntimePlatformIsIOS()" },
+                { "RecordTheScreen", "RecordTheScreen.GetLastVideoPath() or true" },
                 { "RemoteResourceManager", "RemoteResourceManager.Instance" },
                 { "ServerUserInfo", "ServerUserInfo.Instance:GetWorkNo()" },
                 { "ShareUtil", "ShareUtil.GetSaveVideoPath()" },
                 { "DG.Tweening.Core.DOTweenAnimationType", "DG.Tweening.Core.DOTweenAnimationType.Move" },
                 { "VuforiaManager", "VuforiaManager.Instance:CloseFlash() or true" },
+                { "VuforiaScreenCapture", "o.VuforiaScreenCapture" },
+                { "YLGifMaker", "YLGifMaker.Instance" },
                 { "UnityEngine.GameObject", "UnityEngine.GameObject.Find('Objs')" },
             };
             List<string> wrapped = typeof(LuaBinder).Assembly.GetTypes()
@@ -187,7 +190,7 @@ namespace App.Tests
                 GameObject go = new GameObject("Objs");
                 // The components reach Lua as a script takes them: the object by name, the component by type name.
                 lua.DoString("o = {} function SetObj(n) o[n] = UnityEngine.GameObject.Find('Objs'):GetComponent(n) end");
-                foreach (Type t in new[] { typeof(ARRecord), typeof(FullPageDrag), typeof(GPSLocationManager), typeof(GestureManager), typeof(SoundManager), typeof(VuforiaManager) })
+                foreach (Type t in new[] { typeof(ARRecord), typeof(FullPageDrag), typeof(GPSLocationManager), typeof(GestureManager), typeof(SoundManager), typeof(VuforiaManager), typeof(VuforiaScreenCapture) })
                 {
                     go.AddComponent(t);
                     lua.GetFunction("SetObj").Call(t.Name);

@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the app as README says: builds, starts the app server stand-in (127.0.0.1:8787, its shipped
 # root folder, or APP_SERVER_ROOT when set), runs the Player, and stops the server when the Player exits.
-# Usage: [APP_SERVER_ROOT=folder] bash start.sh [packageFolder] [dataFolder] [maxFrames]
+# Usage: [APP_SERVER_ROOT=folder] bash start.sh [packageFolder] [dataFolder] [maxFrames] [sceneFolder] [eventsFile]
 set -e
 cd "$(dirname "$0")"
 dotnet build App.sln -nologo -v q

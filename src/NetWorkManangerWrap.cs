@@ -176,18 +176,7 @@ public class NetWorkManangerWrap
             int count = LuaDLL.lua_type(L, 3) == LuaTypes.LUA_TNONE ? 2 : 3;
             ToLua.CheckArgsCount(L, count);
             NetWorkMananger obj = (NetWorkMananger)ToLua.CheckObject(L, 1, typeof(NetWorkMananger));
-            Action<bool> callback = null;
-            LuaTypes funcType = LuaDLL.lua_type(L, 2);
-
-            if (funcType != LuaTypes.LUA_TFUNCTION)
-            {
-                callback = (Action<bool>)ToLua.CheckObject(L, 2, typeof(Action<bool>));
-            }
-            else
-            {
-                LuaFunction func = ToLua.ToLuaFunction(L, 2);
-                callback = DelegateFactory.CreateDelegate(typeof(Action<bool>), func) as Action<bool>;
-            }
+            Action<bool> callback = DelegateFactory.CheckDelegate<Action<bool>>(L, 2);
 
             if (count == 3)
             {
@@ -213,18 +202,7 @@ public class NetWorkManangerWrap
         {
             ToLua.CheckArgsCount(L, 2);
             NetWorkMananger obj = (NetWorkMananger)ToLua.CheckObject(L, 1, typeof(NetWorkMananger));
-            Action cb = null;
-            LuaTypes funcType = LuaDLL.lua_type(L, 2);
-
-            if (funcType != LuaTypes.LUA_TFUNCTION)
-            {
-                cb = (Action)ToLua.CheckObject(L, 2, typeof(Action));
-            }
-            else
-            {
-                LuaFunction func = ToLua.ToLuaFunction(L, 2);
-                cb = DelegateFactory.CreateDelegate(typeof(Action), func) as Action;
-            }
+            Action cb = DelegateFactory.CheckDelegate<Action>(L, 2);
 
             obj.InitEnv(cb);
             return 0;

@@ -12,31 +12,16 @@ public class RecordTheScreenWrap
 	{
 		L.BeginStaticLibs("RecordTheScreen");
 		L.RegFunction("StartRecord", StartRecord);
-		L.RegFunction("StopRecord", L1 => Call(L1, RecordTheScreen.StopRecord));
-		L.RegFunction("LoadingREC", L1 => Call(L1, RecordTheScreen.LoadingREC));
-		L.RegFunction("Play", L1 => Call(L1, RecordTheScreen.Play));
-		L.RegFunction("Stop", L1 => Call(L1, RecordTheScreen.Stop));
-		L.RegFunction("UnLoad", L1 => Call(L1, RecordTheScreen.UnLoad));
-		L.RegFunction("SaveVideo", L1 => Call(L1, RecordTheScreen.SaveVideo));
+		L.RegFunction("StopRecord", StopRecord);
+		L.RegFunction("LoadingREC", LoadingREC);
+		L.RegFunction("Play", Play);
+		L.RegFunction("Stop", Stop);
+		L.RegFunction("UnLoad", UnLoad);
+		L.RegFunction("SaveVideo", SaveVideo);
 		L.RegFunction("GetPlayState", GetPlayState);
 		L.RegFunction("GetLastVideoPath", GetLastVideoPath);
 		L.RegFunction("HideOrShowUniWebView", HideOrShowUniWebView);
 		L.EndStaticLibs();
-	}
-
-	// A call without arguments or results.
-	private static int Call(IntPtr L, Action action)
-	{
-		try
-		{
-			ToLua.CheckArgsCount(L, 0);
-			action();
-			return 0;
-		}
-		catch (Exception exception)
-		{
-			return LuaDLL.toluaL_exception(L, exception);
-		}
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -48,6 +33,96 @@ public class RecordTheScreenWrap
 			GameObject videoManager = (GameObject)ToLua.CheckUnityObject(L, 1, typeof(GameObject));
 			GameObject videoImage = (GameObject)ToLua.CheckUnityObject(L, 2, typeof(GameObject));
 			RecordTheScreen.StartRecord(videoManager, videoImage);
+			return 0;
+		}
+		catch (Exception exception)
+		{
+			return LuaDLL.toluaL_exception(L, exception);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int StopRecord(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 0);
+			RecordTheScreen.StopRecord();
+			return 0;
+		}
+		catch (Exception exception)
+		{
+			return LuaDLL.toluaL_exception(L, exception);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int LoadingREC(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 0);
+			RecordTheScreen.LoadingREC();
+			return 0;
+		}
+		catch (Exception exception)
+		{
+			return LuaDLL.toluaL_exception(L, exception);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int Play(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 0);
+			RecordTheScreen.Play();
+			return 0;
+		}
+		catch (Exception exception)
+		{
+			return LuaDLL.toluaL_exception(L, exception);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int Stop(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 0);
+			RecordTheScreen.Stop();
+			return 0;
+		}
+		catch (Exception exception)
+		{
+			return LuaDLL.toluaL_exception(L, exception);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int UnLoad(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 0);
+			RecordTheScreen.UnLoad();
+			return 0;
+		}
+		catch (Exception exception)
+		{
+			return LuaDLL.toluaL_exception(L, exception);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int SaveVideo(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 0);
+			RecordTheScreen.SaveVideo();
 			return 0;
 		}
 		catch (Exception exception)

@@ -24,7 +24,8 @@ public class VuforiaManagerWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			((VuforiaManager)ToLua.CheckObject(L, 1, typeof(VuforiaManager))).OpenFlash();
+			VuforiaManager manager = (VuforiaManager)ToLua.CheckObject(L, 1, typeof(VuforiaManager));
+			manager.OpenFlash();
 			return 0;
 		}
 		catch (Exception exception)
@@ -39,7 +40,8 @@ public class VuforiaManagerWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			((VuforiaManager)ToLua.CheckObject(L, 1, typeof(VuforiaManager))).CloseFlash();
+			VuforiaManager manager = (VuforiaManager)ToLua.CheckObject(L, 1, typeof(VuforiaManager));
+			manager.CloseFlash();
 			return 0;
 		}
 		catch (Exception exception)

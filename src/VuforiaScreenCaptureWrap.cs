@@ -11,21 +11,54 @@ public class VuforiaScreenCaptureWrap
 	public static void Register(LuaState L)
 	{
 		L.BeginClass(typeof(VuforiaScreenCapture), typeof(MonoBehaviour));
-		L.RegFunction("CaptureMain", L1 => Call(L1, capture => capture.CaptureMain()));
-		L.RegFunction("CaptureScreen", L1 => Call(L1, capture => capture.CaptureScreen()));
-		L.RegFunction("ShareImg", L1 => Call(L1, capture => capture.ShareImg()));
+		L.RegFunction("CaptureMain", CaptureMain);
+		L.RegFunction("CaptureScreen", CaptureScreen);
+		L.RegFunction("ShareImg", ShareImg);
 		L.RegFunction("SaveImg", SaveImg);
 		L.RegFunction("__tostring", ToLua.op_ToString);
 		L.EndClass();
 	}
 
-	// A call on the component (argument 1) without further arguments or results.
-	private static int Call(IntPtr L, Action<VuforiaScreenCapture> action)
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int CaptureMain(IntPtr L)
 	{
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			action((VuforiaScreenCapture)ToLua.CheckObject(L, 1, typeof(VuforiaScreenCapture)));
+			VuforiaScreenCapture capture = (VuforiaScreenCapture)ToLua.CheckObject(L, 1, typeof(VuforiaScreenCapture));
+			capture.CaptureMain();
+			return 0;
+		}
+		catch (Exception exception)
+		{
+			return LuaDLL.toluaL_exception(L, exception);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int CaptureScreen(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			VuforiaScreenCapture capture = (VuforiaScreenCapture)ToLua.CheckObject(L, 1, typeof(VuforiaScreenCapture));
+			capture.CaptureScreen();
+			return 0;
+		}
+		catch (Exception exception)
+		{
+			return LuaDLL.toluaL_exception(L, exception);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int ShareImg(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			VuforiaScreenCapture capture = (VuforiaScreenCapture)ToLua.CheckObject(L, 1, typeof(VuforiaScreenCapture));
+			capture.ShareImg();
 			return 0;
 		}
 		catch (Exception exception)

@@ -12,27 +12,12 @@ public class YLGifMakerWrap
 	{
 		L.BeginClass(typeof(YLGifMaker), typeof(System.Object));
 		L.RegFunction("Init", Init);
-		L.RegFunction("StartRecord", L1 => Call(L1, maker => maker.StartRecord()));
-		L.RegFunction("StopRecord", L1 => Call(L1, maker => maker.StopRecord()));
-		L.RegFunction("Release", L1 => Call(L1, maker => maker.Release()));
+		L.RegFunction("StartRecord", StartRecord);
+		L.RegFunction("StopRecord", StopRecord);
+		L.RegFunction("Release", Release);
 		L.RegFunction("__tostring", ToLua.op_ToString);
 		L.RegVar("Instance", get_Instance, null);
 		L.EndClass();
-	}
-
-	// A call on the maker (argument 1) without further arguments or results.
-	private static int Call(IntPtr L, Action<YLGifMaker> action)
-	{
-		try
-		{
-			ToLua.CheckArgsCount(L, 1);
-			action((YLGifMaker)ToLua.CheckObject(L, 1, typeof(YLGifMaker)));
-			return 0;
-		}
-		catch (Exception exception)
-		{
-			return LuaDLL.toluaL_exception(L, exception);
-		}
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -45,6 +30,54 @@ public class YLGifMakerWrap
 			Camera sourceCamera = (Camera)ToLua.CheckUnityObject(L, 2, typeof(Camera));
 			LuaDLL.lua_pushboolean(L, maker.Init(sourceCamera));
 			return 1;
+		}
+		catch (Exception exception)
+		{
+			return LuaDLL.toluaL_exception(L, exception);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int StartRecord(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			YLGifMaker maker = (YLGifMaker)ToLua.CheckObject(L, 1, typeof(YLGifMaker));
+			maker.StartRecord();
+			return 0;
+		}
+		catch (Exception exception)
+		{
+			return LuaDLL.toluaL_exception(L, exception);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int StopRecord(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			YLGifMaker maker = (YLGifMaker)ToLua.CheckObject(L, 1, typeof(YLGifMaker));
+			maker.StopRecord();
+			return 0;
+		}
+		catch (Exception exception)
+		{
+			return LuaDLL.toluaL_exception(L, exception);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int Release(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			YLGifMaker maker = (YLGifMaker)ToLua.CheckObject(L, 1, typeof(YLGifMaker));
+			maker.Release();
+			return 0;
 		}
 		catch (Exception exception)
 		{

@@ -20,8 +20,8 @@ public class GPSLocationManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets a fixed position and invokes callback synchronously with true before returning;
-    /// callback must not be null.
+    /// Sets a default position, then starts StartGPS, which reads the location service and calls
+    /// back with whether it got a fix; callback must not be null.
     /// </summary>
     public void StartGetLocation(System.Action<bool> callback)
     {
@@ -30,7 +30,7 @@ public class GPSLocationManager : MonoBehaviour
         latitude = 39.931904f;
         longitude = 116.44843f;
 
-        callback(true);
+        StartCoroutine(StartGPS());
     }
 
     IEnumerator StartGPS()

@@ -134,30 +134,28 @@ public class SceneTests
         Assert.True(early.GetComponent<FingerGestures>().enabled);
     }
 
-    // Job 17: the fixed location Lua asks for; the location service running, timing out, refused.
+    // Job 17 from Lua: the location service's fix once it runs; timing out or refused gives false.
     [Fact]
     public void GpsLocation()
     {
         using TestHost host = new TestHost();
-        GPSLocationManager gps = new GameObject("GPS").AddComponent<GPSLocationManager>();
-        bool? got = null;
-        gps.StartGetLocation(ok => got = ok);
-        Assert.True(got);
-        Assert.Equal(39.931904f, gps.Latitude);
-
-        MethodInfo startGps = typeof(GPSLocationManager).GetMethod("StartGPS", BindingFlags.NonPublic | BindingFlags.Instance);
+        using LuaState lua = new LuaState();
+        LuaBinder.Bind(lua);
+        DelegateFactory.Init();
+        new GameObject("Loaction").AddComponent<GPSLocationManager>();
+        lua.DoString(@"function locate() local gps = UnityEngine.GameObject.Find('Loaction'):GetComponent('GPSLocationManager')
+            gps:StartGetLocation(function(ok) print('gps ' .. tostring(ok) .. ' ' .. gps.Latitude) end) end");
         Input.location.lastData = new LocationInfo { latitude = 1.5f };
         foreach (int frames in new[] { 1, -1, 0 })
         {
             Input.location.framesToRun = frames;
             Input.location.isEnabledByUser = frames != 0;
-            got = null;
-            gps.StartCoroutine((IEnumerator)startGps.Invoke(gps, null));
-            host.RunUntil(() => got != null, 400);
-            Assert.Equal(frames > 0, got);
+            int from = host.Log.Length;
+            lua.GetFunction("locate").Call();
+            Assert.True(host.RunUntil(() => host.Log.IndexOf("gps ", from) >= 0, 400));
+            Assert.Contains(frames > 0 ? "gps true 1.5" : "gps false", host.Log.Substring(from));
             Assert.Equal(LocationServiceStatus.Stopped, Input.location.status);
         }
-        Assert.Equal(1.5f, gps.Latitude);
         Input.location.isEnabledByUser = true;
         Input.location.framesToRun = 1;
     }

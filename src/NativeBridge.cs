@@ -291,7 +291,7 @@ public static class NativeBridge
         if (tracker == null)
         {
             tracker = go.AddComponent<VuforiaManager>();
-            // Instance is set only when the component is added here.
+            // Awake sets Instance too; this sets it for the component added here.
             VuforiaManager.Instance = tracker;
         }
 

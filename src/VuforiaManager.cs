@@ -150,10 +150,20 @@ public class VuforiaManager : MonoBehaviour {
         targetCount = mark;
     }
     /// <summary>
-    /// Loads the dataset XML at path under name; Update loads it and then calls callback(0).
+    /// Loads the dataset XML at path under name; Update loads it and then calls callback(0); a missing
+    /// file calls callback(-1).
     /// </summary>
     public void LoadDataset(string path, string name, Action<int> callback)
     {
+        // A dataset file that is not there leaves the manager as it was and calls back -1.
+        if (!System.IO.File.Exists(path))
+        {
+            if (callback != null)
+            {
+                callback(-1);
+            }
+            return;
+        }
         loadingName = name;
         loadCallback = callback;
         // Each load gets a new dataset object.

@@ -90,6 +90,8 @@ public class YLGifMaker
             Debug.LogError("maker is not init!!");
             return;
         }
+
+        arRecord.PrematureEnding();
     }
 
     //清除录制

@@ -58,6 +58,7 @@ namespace BehaviorTree
                 if (status == NodeRunningStatus.Finish)
                 {
                     mSelectIndexLast = InvalidIndex;
+                    mSelectIndexCur = InvalidIndex;
                 }
             }
             return status;

@@ -37,6 +37,11 @@ namespace App.Tests
                 Assert.NotNull(GameObject.Find("c").GetComponent<TurnOffBehaviour>());
                 GameObject b = GameObject.Find("b");
                 Assert.NotNull(b.GetComponent<MaskOutBehaviour>());
+                // A missing file calls back -1 and leaves the loaded dataset as it was: nothing retries.
+                lua.DoString("NativeBridge.LoadQCAR('qcar/nothing.xml', 'none', cb('missing'))");
+                host.Frames(3);
+                Assert.Contains("missing -1", host.Log);
+                Assert.Single(b.GetComponents<MeshFilter>());
                 lua.DoString("print('target', NativeBridge.GetTrackTargetById('b'), NativeBridge.GetTrackTargetById('z'))");
                 Assert.Contains("target\tb", host.Log);
                 Vector3[] cone = b.GetComponent<MeshFilter>().mesh.vertices;
@@ -182,6 +187,7 @@ namespace App.Tests
         private static LuaState StartScene(TestHost host)
         {
             ResetVuforia();
+            host.Serve();
             host.StartApp();
             Object.DestroyImmediate(GameObject.Find("Main"));
             LuaFileUtils.Instance.AddSearchBundle("lua", AssetBundle.LoadFromFile(Path.Combine(host.Package, "Code/lua.unity3d")));

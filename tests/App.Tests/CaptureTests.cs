@@ -197,7 +197,7 @@ namespace App.Tests
             }
         }
 
-        // Job 21: one recorder until Release, none before Init; set up and saved from Lua, a real GIF, events in order.
+        // Job 21: one recorder until Release, none before Init; set up, stopped early and saved from Lua, a real GIF, events in order.
         [Fact]
         public void GifFromTheArCameraSavedFromLuaIsARealGif()
         {
@@ -218,7 +218,7 @@ namespace App.Tests
 
                 lua.DoString(@"
 function Setup(r)
-    r:SetupRecord(false, 1, 10, 0, 1, 120, 90)
+    r:SetupRecord(false, 10, 10, 0, 1, 120, 90)
     for _, e in ipairs({ 'RecordDoneEvent', 'PreprocessingEvent', 'FileSaveProcessEvent', 'FileSavedEvent' }) do
         r[e] = r[e] + function(p) print('ev:' .. e .. ' ' .. tostring(p)) end
     end
@@ -226,7 +226,9 @@ end
 function Save(r) r:SaveGif(false, 60, 0) end");
                 lua.GetFunction("Setup").Call(rec);
                 lua.DoString("m:StartRecord()");
-                Assert.True(host.RunUntil(() => host.Log.Contains("ev:RecordDoneEvent"), 100));
+                host.Frames(30);
+                lua.DoString("m:StopRecord()");
+                Assert.Contains("ev:RecordDoneEvent", host.Log);
                 lua.GetFunction("Save").Call(rec);
 
                 GifInfo info = GifDecoder.ReadInfo(File.ReadAllBytes(rec.GetLastFilePath()));

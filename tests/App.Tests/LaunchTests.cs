@@ -88,15 +88,15 @@ namespace App.Tests
         }
 
         /// <summary>
-        /// Job 2: an installed copy is replaced when the bundled main number differs or its minor or
-        /// last number is greater; otherwise it stays.
+        /// Job 2: an installed copy is replaced when the bundled main number differs, its minor number
+        /// is greater, or equal with a greater last number; otherwise it stays.
         /// </summary>
         [Theory]
         [InlineData("2.0.0", "1.5.5", true)]
         [InlineData("1.0.0", "2.0.0", true)]
         [InlineData("1.2.0", "1.1.9", true)]
         [InlineData("1.0.3", "1.0.2", true)]
-        [InlineData("1.1.5", "1.2.0", true)]
+        [InlineData("1.0.5", "1.1.0", false)]
         [InlineData("1.0.0", "1.0.0", false)]
         [InlineData("1.1.0", "1.2.0", false)]
         [InlineData("1.2.0", "1.2.3", false)]

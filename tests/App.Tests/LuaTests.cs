@@ -33,6 +33,7 @@ namespace App.Tests
 
         private static LuaState StartShipped(TestHost host)
         {
+            host.Serve();
             StartLua(Path.Combine(host.Package, "Code/lua.unity3d"));
             LuaState lua = LuaClient.GetMainState();
             Assert.NotNull(lua);

@@ -160,7 +160,7 @@ public class SceneTests
         Input.location.framesToRun = 1;
     }
 
-    // Job 24: background sound and effects by name; a one-time effect loses its source once played.
+    // Job 24 from Lua: background sound and effects by name; a one-time effect loses its source once played.
     [Fact]
     public void SoundsByName()
     {
@@ -175,19 +175,20 @@ public class SceneTests
         Encoding.ASCII.GetBytes("data").CopyTo(wav, 36);
         BitConverter.GetBytes(16000).CopyTo(wav, 40);
         File.WriteAllBytes(Path.Combine(Resources.RootFolder, "click.wav"), wav);
-        SoundManager sound = new GameObject("Sound").AddComponent<SoundManager>();
-        sound.PlayBacksound("bgm", true);
+        SoundManager sound = new GameObject("SoundManager").AddComponent<SoundManager>();
+        using LuaState lua = new LuaState();
+        LuaBinder.Bind(lua);
+        lua.DoString(@"s = UnityEngine.GameObject.Find('SoundManager'):GetComponent('SoundManager')
+            s:PlayBacksound('bgm', true) s:PlayEffectsound('click', false) s:PlayEffectsound('missing', false)");
         Assert.True(sound.backsoundSource.isPlaying && sound.backsoundSource.loop);
-        sound.PlayEffectsound("click", false);
-        sound.PlayEffectsound("missing", false);
         AudioSource click = sound.GetComponents<AudioSource>()[1];
-        sound.PauseEffectSound("click");
+        lua.DoString("s:PauseEffectSound('click')");
         Assert.False(click.isPlaying);
-        sound.DestroyEffectSound("click");
+        lua.DoString("s:DestroyEffectSound('click')");
         host.Frames(1);
         Assert.Single(sound.GetComponents<AudioSource>());
 
-        sound.PlayEffectsound("click", true);
+        lua.DoString("s:PlayEffectsound('click', true)");
         host.Frames(10);
         Assert.Equal(2, sound.GetComponents<AudioSource>().Length);
         host.Frames(30);
@@ -305,7 +306,7 @@ public class SceneTests
         Assert.Equal(new[] { 2f, 10f }, new[] { ps.startSize, light.range });
     }
 
-    // Job 30: drags move the page within bounds on enabled axes; a long pull down is a drop-down.
+    // Job 30: set up from Lua, drags move the page within bounds on enabled axes; a long pull down is a drop-down.
     [Fact]
     public void FullPageDragFollowsDrags()
     {
@@ -314,24 +315,23 @@ public class SceneTests
         drag.MainPageRect = (RectTransform)Go("main", null, typeof(RectTransform)).transform;
         drag.DetailPageRect = (RectTransform)Go("detail", null, typeof(RectTransform)).transform;
         drag.DetailPageRect.anchoredPosition = drag.MainPageRect.anchoredPosition = Vector2.zero;
-        drag.MinSceen = -100f;
-        drag.MaxSceen = 100f;
-        drag.SetMainPageMaxHeight(20f, 800f);
-        drag.SetDetailPageMaxHeight();
+        using LuaState lua = new LuaState();
+        LuaBinder.Bind(lua);
+        lua.DoString(@"d = UnityEngine.GameObject.Find('pages'):GetComponent('FullPageDrag')
+            d.MinSceen = -100 d.MaxSceen = 100 d:SetMainPageMaxHeight(20, 800) d:SetDetailPageMaxHeight()");
         Assert.Equal(800f, drag.DetailPageRect.rect.height);
 
         drag.OnBeginDrag(At(500f));
         drag.OnDrag(At(350f, -150f));
         Assert.Equal(new Vector2(0f, -100f), drag.MainPageRect.anchoredPosition);
-        Assert.Equal(new Vector2(0f, -150f), drag.Delta);
-        Assert.True(drag.isDropdown());
+        lua.DoString("print('drag ' .. d.Delta.y .. ' ' .. tostring(d:isDropdown())) d.IsFullScroll = false d.IsDetailScroll = true");
+        Assert.Contains("drag -150.0 true", host.Log);
 
-        drag.IsFullScroll = false;
-        drag.IsDetailScroll = true;
         drag.OnBeginDrag(At(0f));
         drag.OnDrag(At(40f, 40f));
         Assert.Equal(new Vector2(0f, 40f), drag.DetailPageRect.anchoredPosition);
-        Assert.False(drag.isDropdown());
+        lua.DoString("print('dropdown ' .. tostring(d:isDropdown()))");
+        Assert.Contains("dropdown false", host.Log);
     }
 
     private sealed class Flag : BehaviorTreeCondition
@@ -344,13 +344,14 @@ public class SceneTests
     private sealed class Leaf : BehaviorTreeNode
     {
         public int Ticks, Left;
+        public bool Done;
 
         public Leaf(BehaviorTreeCondition c) : base(null, c) { }
 
         protected override NodeRunningStatus TickInternal(object rInput, object rOutput)
         {
             Ticks++;
-            return NodeRunningStatus.Executing;
+            return Done ? NodeRunningStatus.Finish : NodeRunningStatus.Executing;
         }
 
         protected override void TransitionInternal(object rInput)
@@ -359,7 +360,7 @@ public class SceneTests
         }
     }
 
-    // Job 31: the running branch keeps running while it passes, then priority picks again.
+    // Job 31: the running branch keeps running while it passes; once it finishes, or fails, priority picks again.
     [Fact]
     public void NonePrioritySelectorKeepsTheRunningBranch()
     {
@@ -376,11 +377,18 @@ public class SceneTests
         Assert.Equal(NodeRunningStatus.Executing, root.Tick(null, null));
         Assert.Equal(new[] { 0, 2 }, new[] { first.Ticks, second.Ticks });
 
-        b.On = false;
+        second.Done = true;
+        Assert.True(root.Evaluate(null));
+        Assert.Equal(NodeRunningStatus.Finish, root.Tick(null, null));
         Assert.True(root.Evaluate(null));
         root.Tick(null, null);
-        Assert.Equal(new[] { 1, 1 }, new[] { first.Ticks, second.Left });
+        Assert.Equal(new[] { 1, 3 }, new[] { first.Ticks, second.Ticks });
+
         a.On = false;
+        Assert.True(root.Evaluate(null));
+        root.Tick(null, null);
+        Assert.Equal(new[] { 1, 4 }, new[] { first.Left, second.Ticks });
+        b.On = false;
         Assert.False(root.Evaluate(null));
     }
 }

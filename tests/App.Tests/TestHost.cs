@@ -19,6 +19,7 @@ namespace App.Tests
         public readonly string Data;
         private readonly StringWriter output = new StringWriter();
         private readonly TextWriter oldOut;
+        private AppServer.Server server;
 
         public TestHost()
         {
@@ -67,6 +68,13 @@ namespace App.Tests
             return done();
         }
 
+        /// <summary>The app server stand-in in-process on an empty root, the package's settings pointed at it.</summary>
+        public void Serve()
+        {
+            server = new AppServer.Server(Path.Combine(Root, "server"));
+            File.WriteAllText(Path.Combine(Package, "ServerConfig.txt"), "serverHost=" + server.Url + "\nresServerHost=" + server.Url + "\n");
+        }
+
         public void Frames(int count)
         {
             for (int i = 0; i < count; i++)
@@ -79,6 +87,7 @@ namespace App.Tests
         public void Dispose()
         {
             Console.SetOut(oldOut);
+            server?.Dispose();
             Engine.Reset();
             ResetStatics();
             try { Directory.Delete(Root, true); } catch (IOException) { }

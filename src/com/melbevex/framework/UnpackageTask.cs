@@ -80,12 +80,13 @@ namespace com.melbevex.framework
                         persistentLastVersion = persistentVersionSplit[2];
                     }
                     
-                    // Re-extract when the main part differs either way, or the bundled minor or
-                    // last part is greater. Bundled 1.2.0 against installed 1.1.5 extracts; 1.2.0
-                    // against 1.2.3 keeps the installed copy.
+                    // Re-extract when the main part differs either way, or the bundled minor part
+                    // is greater, or equal with a greater last part. Bundled 1.2.0 against installed
+                    // 1.1.5 extracts; 1.2.0 against 1.2.3, or 1.0.5 against 1.1.0, keeps the installed copy.
                     if ((Convert.ToInt32(pkgMainVersion) != Convert.ToInt32(persistentMainVersion)) ||
                     (Convert.ToInt32(pkgMinorVersion) > Convert.ToInt32(persistentMinorVersion)) ||
-                    (Convert.ToInt32(pkgLastVersion) > Convert.ToInt32(persistentLastVersion)))
+                    (Convert.ToInt32(pkgMinorVersion) == Convert.ToInt32(persistentMinorVersion) &&
+                    Convert.ToInt32(pkgLastVersion) > Convert.ToInt32(persistentLastVersion)))
                     {
                         needExtracted = true;
 

@@ -21,8 +21,9 @@ namespace com.melbevex.framework
     /// runtime copy is missing or has another MD5 is downloaded into tmp/ of the runtime resource
     /// folder; once all are there they are moved into the runtime package, then the new version
     /// file is written and Global.clientVersion set. Otherwise the task ends at once.
-    /// The first commit's download classes are not used here: they report a failed download and a
-    /// wrong MD5 alike, and move files into the resource folder, not the package.
+    /// DownloadRemoteResourceTask and MultiplyRemoteResourceDownloadTask are not used here: they
+    /// report a failed download and a wrong MD5 alike, and move files into the resource folder, not
+    /// the package.
     /// </summary>
     public class VersionUpdateTask : BaseLaunchTask
     {

@@ -9,6 +9,7 @@ public static class LuaBinder
     {
         L.BeginModule(null);
         ARRecordWrap.Register(L);
+        BatchResourceRequestWrapWrap.Register(L);
         FullPageDragWrap.Register(L);
         GPSLocationManagerWrap.Register(L);
         GestureManagerWrap.Register(L);
@@ -19,6 +20,7 @@ public static class LuaBinder
         NetWorkManangerWrap.Register(L);
         RecordTheScreenWrap.Register(L);
         RemoteResourceManagerWrap.Register(L);
+        SelectorContentWrap.Register(L);
         ServerUserInfoWrap.Register(L);
         ShareUtilWrap.Register(L);
         SoundManagerWrap.Register(L);
@@ -32,6 +34,13 @@ public static class LuaBinder
         L.BeginModule("Tweening");
         L.BeginModule("Core");
         DG_Tweening_Core_DOTweenAnimationTypeWrap.Register(L);
+        L.EndModule();
+        L.EndModule();
+        L.EndModule();
+        L.BeginModule("System");
+        L.BeginModule("Collections");
+        L.BeginModule("Generic");
+        System_Collections_Generic_List_UITemplateFlagWrap.Register(L);
         L.EndModule();
         L.EndModule();
         L.EndModule();

@@ -21,7 +21,9 @@ public static class NativeBridge
 
     public static System.Type GetUGUIType(string name)
     {
-        System.Type t = null;
+        // Asks the UI types' own assembly (UnityEngine.UI in the engine) for "UnityEngine.UI.<name>";
+        // null when there is no such type.
+        System.Type t = typeof(Text).Assembly.GetType("UnityEngine.UI." + name);
         return t;
     }
 

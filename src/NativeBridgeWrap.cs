@@ -351,7 +351,7 @@ public class NativeBridgeWrap
 			LuaInterface.ToLua.CheckArgsCount(L, 0);
 			System.Collections.Generic.List<UITemplateFlag> o = NativeBridge.FindAllUITemplate();
 			// The list is pushed as a C# object with PushObject, not converted to a Lua table.
-			// Scripts index it through the List<UITemplateFlag> binding.
+			// Scripts read it through the List<UITemplateFlag> binding: list.Count, list:get_Item(i).
 			LuaInterface.ToLua.PushObject(L, o);
 			result = 1;
 		}

@@ -160,6 +160,7 @@ namespace App.Tests
             Dictionary<string, string> member = new Dictionary<string, string>
             {
                 { "ARRecord", "o.ARRecord.frameRate" },
+                { "BatchResourceRequestWrap", "BatchResourceRequestWrap.New():RequestResource()" },
                 { "FullPageDrag", "o.FullPageDrag.scrolllimit" },
                 { "GPSLocationManager", "o.GPSLocationManager.Latitude" },
                 { "GestureManager", "o.GestureManager.CanRecognize" },
@@ -171,9 +172,11 @@ namespace App.Tests
                 { "NetWorkMananger", "NetWorkMananger.Instance:JudgeRuntimePlatformIsIOS()" },
                 { "RecordTheScreen", "RecordTheScreen.GetLastVideoPath() or true" },
                 { "RemoteResourceManager", "RemoteResourceManager.Instance" },
+                { "SelectorContent", "o.SelectorContent:GetChooseIndex()" },
                 { "ServerUserInfo", "ServerUserInfo.Instance:GetWorkNo()" },
                 { "ShareUtil", "ShareUtil.GetSaveVideoPath()" },
                 { "DG.Tweening.Core.DOTweenAnimationType", "DG.Tweening.Core.DOTweenAnimationType.Move" },
+                { "System.Collections.Generic.List_UITemplateFlag", "NativeBridge.FindAllUITemplate().Count" },
                 { "VuforiaManager", "VuforiaManager.Instance:CloseFlash() or true" },
                 { "VuforiaScreenCapture", "o.VuforiaScreenCapture" },
                 { "YLGifMaker", "YLGifMaker.Instance" },
@@ -181,16 +184,17 @@ namespace App.Tests
             };
             List<string> wrapped = typeof(LuaBinder).Assembly.GetTypes()
                 .Where(t => t.Name.EndsWith("Wrap") && t.GetMethod("Register", new[] { typeof(LuaState) }) != null)
-                .Select(t => t.Name.Substring(0, t.Name.Length - 4).Replace('_', '.')).ToList();
+                .Select(t => t.Name.Substring(0, t.Name.Length - 4).Replace('_', '.').Replace(".List.", ".List_")).ToList();
             Assert.Equal(member.Keys.OrderBy(k => k), wrapped.OrderBy(k => k));
 
             using (TestHost host = new TestHost())
             {
                 LuaState lua = StartShipped(host);
-                GameObject go = new GameObject("Objs");
+                GameObject go = new GameObject("Objs", typeof(RectTransform));
+                new GameObject("row", typeof(UnityEngine.UI.Text)).transform.SetParent(go.transform);
                 // The components reach Lua as a script takes them: the object by name, the component by type name.
                 lua.DoString("o = {} function SetObj(n) o[n] = UnityEngine.GameObject.Find('Objs'):GetComponent(n) end");
-                foreach (Type t in new[] { typeof(ARRecord), typeof(FullPageDrag), typeof(GPSLocationManager), typeof(GestureManager), typeof(SoundManager), typeof(VuforiaManager), typeof(VuforiaScreenCapture) })
+                foreach (Type t in new[] { typeof(ARRecord), typeof(FullPageDrag), typeof(GPSLocationManager), typeof(GestureManager), typeof(SelectorContent), typeof(SoundManager), typeof(VuforiaManager), typeof(VuforiaScreenCapture) })
                 {
                     go.AddComponent(t);
                     lua.GetFunction("SetObj").Call(t.Name);

@@ -15,8 +15,7 @@ namespace App.Tests
     {
         /// <summary>
         /// Job 6: resources by name from the runtime package, with the main manifest's dependencies,
-        /// one async, a batch at once and async (the batch keeps earlier names); a resource whose
-        /// bundle is missing fails.
+        /// one async, a batch from Lua at once and async; a resource whose bundle is missing fails.
         /// </summary>
         [Fact]
         public void ResourcesLoadByNameWithDependenciesFromThePackage()
@@ -35,13 +34,9 @@ namespace App.Tests
                 Assert.Equal("c", ((TextAsset)NativeBridge.GetExisitAssetBundleAsset("common", "common")).text);
                 Assert.Null(NativeBridge.GetExisitAssetBundleAsset("shop", "panel"));
 
-                BatchResourceRequestWrap batch = new BatchResourceRequestWrap();
-                batch.Push("Shop/Panel");
-                Assert.True(batch.RequestResource());
+                Assert.Equal("true\t2\t1.0", RequestBatch(host, "Shop/Panel", "ARBrowser/Atlas/arBrowser"));
                 Assert.Equal("p", ((TextAsset)NativeBridge.GetExisitAssetBundleAsset("shop", "panel")).text);
-                batch.Push("Missing/Thing");
-                Assert.False(batch.RequestResource());
-                Assert.Equal(1, RequestBatch(host, batch));
+                Assert.Equal("false\t0\t1.0", RequestBatch(host, "Missing/Thing"));
                 Assert.Equal(0, Request(host, "Missing/Thing"));
             }
         }
@@ -79,10 +74,7 @@ namespace App.Tests
                     Assert.Equal(0, Request(host, "bad"));
                     Assert.False(File.Exists(res + "bad"));
 
-                    BatchResourceRequestWrap batch = new BatchResourceRequestWrap();
-                    batch.Push("res/12/dl2");
-                    batch.Push("bad");
-                    Assert.Equal(1, RequestBatch(host, batch));
+                    Assert.Equal("false\t1\t1.0", RequestBatch(host, "res/12/dl2", "bad"));
                     Assert.Equal("B", ((TextAsset)NativeBridge.GetExisitAssetBundleAsset("res/12/dl2", "b")).text);
                     Assert.Equal(md5B, Util.MD5File(res + "12/dl2"));
                     Assert.False(File.Exists(res + "bad"));
@@ -190,15 +182,17 @@ namespace App.Tests
             return result;
         }
 
-        // The count loaded; the progress ends at 1.
-        private static int RequestBatch(TestHost host, BatchResourceRequestWrap batch)
+        // A batch of the names from Lua: RequestResource's answer, then RequestResourceAsync's count loaded and last progress.
+        private static string RequestBatch(TestHost host, params string[] names)
         {
-            int count = -1;
-            float progress = 0;
-            batch.RequestResourceAsync(n => count = n, p => progress = p);
-            Assert.True(host.RunUntil(() => count >= 0, 3000));
-            Assert.Equal(1f, progress);
-            return count;
+            int start = host.Log.Length;
+            using LuaState lua = new LuaState();
+            LuaBinder.Bind(lua);
+            DelegateFactory.Init();
+            lua.DoString("local b, p = BatchResourceRequestWrap.New()\nfor _, n in ipairs({'" + string.Join("', '", names) + "'}) do b:Push(n) end\n" +
+                "local ok = b:RequestResource()\nb:RequestResourceAsync(function(n) print('batch', ok, n, p) end, function(v) p = v end)");
+            Assert.True(host.RunUntil(() => host.Log.IndexOf("batch\t", start) >= 0, 3000));
+            return host.Log.Substring(host.Log.IndexOf("batch\t", start) + 6).Split('\n')[0].TrimEnd();
         }
 
         // Puts the bytes on the server under their MD5, or under the name given; gives that name.

@@ -61,7 +61,7 @@ public class SceneTests
         Assert.Equal(1, text.transform.childCount);
     }
 
-    // Job 13: search order, raycast layer mask, animator helpers, types, templates.
+    // Job 13: search order, raycast layer mask, animator helpers, types, templates (the list and UI types from Lua).
     [Fact]
     public void NativeBridgeFindsRaysAnimatorsAndTemplates()
     {
@@ -99,6 +99,10 @@ public class SceneTests
         made.SetActive(false);
         Assert.Same(templates.transform, made.transform.parent);
         Assert.Equal("Ok", Assert.Single(NativeBridge.FindAllUITemplate()).subType);
+        using LuaState lua = new LuaState();
+        LuaBinder.Bind(lua);
+        lua.DoString("local t = NativeBridge.FindAllUITemplate() print('ui', t.Count, t:get_Item(0), NativeBridge.GetUGUIType('Text'), NativeBridge.GetUGUIType('NoSuchType'))");
+        Assert.Contains("ui\t1\tDialog (UITemplateFlag)\tUnityEngine.UI.Text\tnil", host.Log);
     }
 
     // Job 16: CanRecognize after and before Start; drag phases in z; swipe by the 0.8/0.2 thresholds; pinch updates only.
@@ -195,7 +199,7 @@ public class SceneTests
         Assert.Contains("audio clip not found: missing", host.Log);
     }
 
-    // Job 26: the middle row is chosen; one row turns per item height of drag; choose, read and edit rows.
+    // Job 26: the middle row is chosen; one row turns per item height of drag; choose, read and edit rows from Lua.
     [Fact]
     public void PickerWheel()
     {
@@ -220,15 +224,15 @@ public class SceneTests
         Assert.Equal(Color.red, content.transform.GetChild(2).GetComponent<Text>().color);
         Assert.Equal(Color.clear, content.transform.GetChild(3).GetComponent<Text>().color);
 
-        picker.SetChooseItemIndexFromDataList(4);
-        Assert.Equal(4, picker.GetChooseIndex());
-        picker.SetChooseItemIndexFromDataList(0);
-        picker.SetRowData("z", 0);
-        Assert.Equal("z", picker.GetChooseText());
-        picker.AddRowData("f");
-        picker.RemoveRowData(1);
+        using LuaState lua = new LuaState();
+        LuaBinder.Bind(lua);
+        lua.DoString(@"function pick(p) P = p p:SetChooseItemIndexFromDataList(4) local i = p:GetChooseIndex()
+            p:SetChooseItemIndexFromDataList(0) p:SetRowData('z', 0) print('picked', i, p:GetChooseText())
+            p:AddRowData('f') p:RemoveRowData(1) end");
+        lua.GetFunction("pick").Call(picker);
+        Assert.Contains("picked\t4\tz", host.Log);
         Assert.Equal(new[] { "z", "c", "d", "e", "f" }, picker.dataList);
-        picker.ClearData();
+        lua.DoString("P:ClearData()");
         Assert.Equal(0, picker.GetRowCount());
     }
 

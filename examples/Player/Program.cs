@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -13,7 +15,10 @@ using UnityEngine.UI;
 /// names. The events file is what the phone, the camera and the user do: one line each, in frame
 /// order, counted from the launch's end: "frame status object STATUS" (a Vuforia target's status),
 /// "frame message object method [argument]" (a message from the phone), "frame click object" (a
-/// button pressed).
+/// button pressed), "frame drag x1 y1 x2 y2 steps", "frame swipe x1 y1 x2 y2", "frame pinch gap1 gap2
+/// steps" (gestures), "frame pointer object begin|drag|end x y dx dy" (a pointer drag on a UI object),
+/// "frame gps latitude longitude" or "frame gps off" (a GPS fix, or the user refusing it), "frame
+/// pause seconds" (the app in the background that long).
 /// </summary>
 public static class Program
 {
@@ -23,7 +28,7 @@ public static class Program
         string package = args.Length > 0 && args[0] != "" ? args[0] : Path.Combine(baseDir, "StreamingAssets");
         string data = args.Length > 1 && args[1] != "" ? args[1] : Path.Combine(baseDir, "PersistentData");
         int maxFrames = args.Length > 2 && args[2] != "" ? int.Parse(args[2]) : 3000;
-        Queue<string[]> events = new Queue<string[]>(args.Length > 4 ? File.ReadAllLines(args[4])
+        Queue<string[]> events = new Queue<string[]>(args.Length > 4 && args[4] != "" ? File.ReadAllLines(args[4])
             .Select(l => l.Split(new[] { ' ' }, 5, StringSplitOptions.RemoveEmptyEntries)).Where(e => e.Length >= 3) : new string[0][]);
 
         Directory.CreateDirectory(data);
@@ -61,8 +66,31 @@ public static class Program
     private static void Happen(string[] e)
     {
         Debug.Log("[Player] " + string.Join(" ", e.Skip(1)));
+        // The line's numbers by their word's place.
+        string[] words = string.Join(" ", e).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        Func<int, float> n = i => float.Parse(words[i], CultureInfo.InvariantCulture);
         GameObject go = GameObject.Find(e[2]);
-        if (go == null)
+        if (e[1] == "drag")
+            FingerGestures.SimulateDrag(new Vector2(n(2), n(3)), new Vector2(n(4), n(5)), (int)n(6));
+        else if (e[1] == "swipe")
+            FingerGestures.SimulateSwipe(new Vector2(n(2), n(3)), new Vector2(n(4), n(5)));
+        else if (e[1] == "pinch")
+            FingerGestures.SimulatePinch(n(2), n(3), (int)n(4));
+        else if (e[1] == "gps" && e[2] == "off")
+            Input.location.isEnabledByUser = false;
+        else if (e[1] == "gps")
+        {
+            Input.location.isEnabledByUser = true;
+            Input.location.lastData = new LocationInfo { latitude = n(2), longitude = n(3) };
+        }
+        else if (e[1] == "pause")
+        {
+            // Every script hears the pause, that much time passes (in one frame), then every script hears the resume.
+            Engine.ApplicationPause(true);
+            Engine.Frame(n(2));
+            Engine.ApplicationPause(false);
+        }
+        else if (go == null)
             Debug.LogError("[Player] no object " + e[2]);
         else if (e[1] == "status")
             go.GetComponent<Vuforia.TrackableBehaviour>().SetStatus((Vuforia.TrackableBehaviour.Status)Enum.Parse(typeof(Vuforia.TrackableBehaviour.Status), e[3]));
@@ -70,6 +98,20 @@ public static class Program
             go.SendMessage(e[3], e.Length > 4 ? e[4] : null);
         else if (e[1] == "click")
             go.GetComponent<Button>().onClick.Invoke();
+        else if (e[1] == "pointer")
+        {
+            // As the event system does: to each active and enabled drag handler on the object.
+            PointerEventData data = new PointerEventData(null) { position = new Vector2(n(4), n(5)), delta = new Vector2(n(6), n(7)) };
+            foreach (Behaviour b in go.GetComponents<Behaviour>().Where(b => b.isActiveAndEnabled))
+            {
+                if (e[3] == "begin")
+                    (b as IBeginDragHandler)?.OnBeginDrag(data);
+                else if (e[3] == "end")
+                    (b as IEndDragHandler)?.OnEndDrag(data);
+                else
+                    (b as IDragHandler)?.OnDrag(data);
+            }
+        }
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ namespace App.Tests
             Directory.CreateDirectory(Path.Combine(root, "Android/res"));
             File.WriteAllText(Path.Combine(root, "Android/version.txt"), version);
             AppServer.Server server = new AppServer.Server(root);
-            File.WriteAllText(Path.Combine(host.Package, "ServerConfig.txt"), "serverHost=" + server.Url + "\nresServerHost=" + server.Url + "\n");
+            host.PointAt(server);
             return server;
         }
 

@@ -29,7 +29,7 @@ namespace App.Tests
             root = Path.Combine(host.Root, "server");
             Directory.CreateDirectory(root);
             Server server = new Server(root) { Log = syncLog = TextWriter.Synchronized(serverLog) };
-            File.WriteAllText(Path.Combine(host.Package, "ServerConfig.txt"), "serverHost=" + server.Url + "\nresServerHost=" + server.Url + "\n");
+            host.PointAt(server);
             foreach (Type type in new[] { typeof(RemoteImageManager), typeof(RemoteResourceManager), typeof(ServerUserInfo) })
                 Clear(type, "_instance");
             Clear(typeof(UnityWebClientSingleton), "instance");

@@ -61,7 +61,7 @@ namespace App.Tests
                 string md5Bad = Serve(srv, Zip(null, "x.txt", "X"), Util.MD5String("other"));
                 using (AppServer.Server server = new AppServer.Server(host.Root + "/srv"))
                 {
-                    File.WriteAllText(host.Package + "/ServerConfig.txt", "serverHost=" + server.Url + "\nresServerHost=" + server.Url + "\n");
+                    host.PointAt(server);
                     Boot(host);
                     DWNResourceManager.Instance.AddResourceMD5("dl", md5A);
                     LocalFileManager.Instance.AddSubAppDWNResourceMD5(12, "dl2", md5B);

@@ -71,8 +71,13 @@ namespace App.Tests
         /// <summary>The app server stand-in in-process on an empty root, the package's settings pointed at it.</summary>
         public void Serve()
         {
-            server = new AppServer.Server(Path.Combine(Root, "server"));
-            File.WriteAllText(Path.Combine(Package, "ServerConfig.txt"), "serverHost=" + server.Url + "\nresServerHost=" + server.Url + "\n");
+            PointAt(server = new AppServer.Server(Path.Combine(Root, "server")));
+        }
+
+        /// <summary>Points the package's server settings at an in-process app server.</summary>
+        public void PointAt(AppServer.Server appServer)
+        {
+            File.WriteAllText(Path.Combine(Package, "ServerConfig.txt"), "serverHost=" + appServer.Url + "\nresServerHost=" + appServer.Url + "\n");
         }
 
         public void Frames(int count)

@@ -40,9 +40,9 @@ class DownloadRemoteResourceTask
     {
         DebugConsole.Log(string.Format("[Start Download Remote Res]:{0}", url));
 
-        // An existing tmp file (it passed its checksum when written) ends a batch part as a success
-        // at once; a single download fetches again, so that its file is moved into place.
-        if (File.Exists(localTmpPath) && !autoCopy)
+        // An existing tmp file with the expected checksum ends a batch part as a success at once; a
+        // single download fetches again, so that its file is moved into place.
+        if (File.Exists(localTmpPath) && !autoCopy && string.Equals(Util.MD5File(localTmpPath), expectMD5))
         {
             TaskEnd(true);
             return;

@@ -70,6 +70,7 @@ public class Launcher : MonoBehaviour
             else
             {
                 OnTaskError(crtTask.GetErrorCode());
+                crtTask.Dispose();
                 // Polling stops here; no later task is started after a failure.
                 isRuning = false;
             }

@@ -39,6 +39,8 @@ public class MultiResourceLoader
 			return;
 		}
 		totalCount = resList.Count;
+		sucCount = 0;
+		totalProgress = 0;
 		isLoading = true;
 		Global.TaskManager.OnUpdate += Update;
 

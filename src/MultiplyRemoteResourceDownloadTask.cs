@@ -46,7 +46,10 @@ public class MultiplyRemoteResourceDownloadTask
         // An empty batch reports full progress and success at once.
         if (resList.Count <= 0)
         {
-            progressHandler(1);
+            if (progressHandler != null)
+            {
+                progressHandler(1);
+            }
             callback(true);
             return;
         }
@@ -93,7 +96,15 @@ public class MultiplyRemoteResourceDownloadTask
                     {
                         File.Delete(destFile);
                     }
-                    File.Move(tmpFile, destFile);
+                    // A later part with the same content needs the tmp file too, so it gets a copy.
+                    if (md5List.IndexOf(md5List[i], i + 1) >= 0)
+                    {
+                        File.Copy(tmpFile, destFile);
+                    }
+                    else
+                    {
+                        File.Move(tmpFile, destFile);
+                    }
                 }
             }
 

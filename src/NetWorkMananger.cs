@@ -66,7 +66,8 @@ public class NetWorkMananger : TSingleton<NetWorkMananger>
         UnityEngine.Debug.LogError("调用????????????????????????????????????????????????????????");
         // The Java activity gets the same client version and device ID that are set as headers
         // below.
-        jo.Call("setRequestHeaders", Global.clientVersion, SystemInfo.deviceUniqueIdentifier);
+        if (jo != null)
+            jo.Call("setRequestHeaders", Global.clientVersion, SystemInfo.deviceUniqueIdentifier);
         platform = PLATFORM_HEADER.Android;
         UnityWebClientSingleton.Instance.SetHeader("X-PLATFORM", ((int)platform).ToString());
         UnityWebClientSingleton.Instance.SetHeader("X-CHANNEL-ID", channelID);
@@ -157,9 +158,13 @@ public class NetWorkMananger : TSingleton<NetWorkMananger>
         Dictionary<string, object> data = LitJson.MiniJSONS.Deserialize(body) as Dictionary<string, object>;
         string url = JointHttpUrl(api, method, data);
         Debug.Log(url);
-        if (method == "GET" || method == "DELETE")
+        if (method == "GET")
         {
             UnityWebClientSingleton.Instance.Get(url, OnHttpReponse);
+        }
+        else if (method == "DELETE")
+        {
+            UnityWebClientSingleton.Instance.Delete(url, OnHttpReponse);
         }
         else if (method == "POST")
         {
@@ -279,11 +284,13 @@ public class NetWorkMananger : TSingleton<NetWorkMananger>
             // Lua receives the trimmed api with either the raw body or the status code.
             LuaFunction func = LuaClient.GetMainState().GetFunction("NetWork.OnHttpSuccees", true);
             func.Call(api, rep);
+            func.Dispose();
         }
         else
         {
             LuaFunction func = LuaClient.GetMainState().GetFunction("NetWork.OnHttpFail", true);
             func.Call(api, (int)code);
+            func.Dispose();
         }
     }
 
@@ -354,6 +361,7 @@ public class NetWorkMananger : TSingleton<NetWorkMananger>
         {
             LuaFunction func = LuaClient.GetMainState().GetFunction("LuaBridge.ShowWaitingLayer", true);
             func.Call();
+            func.Dispose();
         }
 
         JsonData reqData = new JsonData();
@@ -381,6 +389,7 @@ public class NetWorkMananger : TSingleton<NetWorkMananger>
             {
                 LuaFunction func = LuaClient.GetMainState().GetFunction("LuaBridge.HideWaitingLayer", true);
                 func.Call();
+                func.Dispose();
             }
             
         }, ( ) => {
@@ -391,6 +400,7 @@ public class NetWorkMananger : TSingleton<NetWorkMananger>
             {
                 LuaFunction func = LuaClient.GetMainState().GetFunction("LuaBridge.HideWaitingLayer", true);
                 func.Call();
+                func.Dispose();
             }
         } );
     }

@@ -7,8 +7,8 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 /// <summary>
-/// Keeps one texture per image name, shared by every RemoteImage slot that asked for it. Slots wait
-/// in reqDict until the texture is ready.
+/// Keeps one texture per image name, shared by every RemoteImage slot that asked for it. Slots stay
+/// in reqDict from their request until they unrequest.
 /// </summary>
 public class RemoteImageManager
 {
@@ -71,6 +71,14 @@ public class RemoteImageManager
             return;
         }
         string imgUrl = img.imgName;
+        // A slot renamed since its request is listed under the name it asked for.
+        foreach (KeyValuePair<string, List<RemoteImage>> pair in reqDict)
+        {
+            if (pair.Value.Contains(img))
+            {
+                imgUrl = pair.Key;
+            }
+        }
         if (string.IsNullOrEmpty(imgUrl))
         {
             return;
@@ -85,7 +93,7 @@ public class RemoteImageManager
         if (imgList.Contains(img))
         {
             imgList.Remove(img);
-            // The texture is destroyed only when the last waiting slot for this name drops out.
+            // The texture is destroyed only when the last slot listed for this name drops out.
             if (imgList.Count == 0)
             {
                 Debug.Log("[Destroy Texture]:" + imgUrl);
@@ -164,7 +172,8 @@ public class RemoteImageManager
         }
         else
         {
-            if (www.texture != null)
+            Texture2D texture = www.texture;
+            if (texture != null)
             {
                 string md5 = Util.MD5File(www.bytes);
                 // The image name is expected to be the MD5 of its content. On a mismatch nothing
@@ -173,7 +182,7 @@ public class RemoteImageManager
                 {
                     string localRuntimeImgPath = string.Format("{0}/img/{1}", AppPlatform.GetRuntimePackagePath(), imgName);
                     File.WriteAllBytes(localRuntimeImgPath, www.bytes);
-                    textureDict.Add(imgName, www.texture);
+                    textureDict.Add(imgName, texture);
                 }
             }
         }
@@ -190,6 +199,8 @@ public class RemoteImageManager
         Texture2D suitableTexture = null;
         textureDict.TryGetValue(url, out suitableTexture);
         List<RemoteImage> needUpdateImage = reqDict[url];
+        // Slots that got the texture stay listed, so that the last one to unrequest destroys it.
+        // After a failed load they are released; a slot must request again to be filled.
         if (suitableTexture != null)
         {
             for (int i = 0; i < needUpdateImage.Count; i++)
@@ -197,9 +208,10 @@ public class RemoteImageManager
                 needUpdateImage[i].Image.texture = suitableTexture;
             }
         }
-        // Waiting slots are released after each delivery. A slot must request again to be filled
-        // again.
-        needUpdateImage.Clear();
+        else
+        {
+            needUpdateImage.Clear();
+        }
         if (workingReq.Contains(url))
         {
             workingReq.Remove(url);

@@ -7,5 +7,5 @@ public static class ServerINI
     /// Base addresses; request paths are appended, so both end with a slash.
     /// </summary>
     public const string host = "https://api.appserver.example/app/";
-    public const string resHost = "http://res.appserver.example/prod/";
+    public const string resHost = "https://res.appserver.example/prod/";
 }

@@ -78,10 +78,14 @@ public class ServerUserInfo
     }
 
     /// <summary>
-    /// With saveNow false the file keeps the key until the next write.
+    /// With saveNow false the file keeps the key until the next write. Nothing stored, nothing to do.
     /// </summary>
     public void CleanKey(string key, bool saveNow = true)
     {
+        if (jsonData == null)
+        {
+            return;
+        }
         ((IDictionary)jsonData).Remove(key);
         if (saveNow)
         {

@@ -50,6 +50,11 @@ public class UnityWebClientSingleton
         Send(url, "GET", null, null, callback);
     }
 
+    public void Delete(string url, Action<UnityWebRequest> callback)
+    {
+        Send(url, "DELETE", null, null, callback);
+    }
+
     public void Post(string url, string body, Action<UnityWebRequest> callback)
     {
         Send(url, "POST", Encoding.UTF8.GetBytes(body ?? string.Empty), "application/json", callback);

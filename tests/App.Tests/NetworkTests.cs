@@ -17,6 +17,9 @@ namespace App.Tests
         // A 4x2 PNG.
         private const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAQAAAACCAIAAADwyuo0AAAAEElEQVR4nGM4oaEBRwzIHAB22gjB9Lr9UAAAAABJRU5ErkJggg==";
 
+        // A 1x1 PNG.
+        private const string Dot = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==";
+
         public class Tick : MonoBehaviour { }
 
         private readonly StringWriter serverLog = new StringWriter();
@@ -86,10 +89,12 @@ NetWork.Request('user/info', 'GET', {id = '42'}, show('single'), show('fail'))
 NetWork.Request('sys/notice.html', 'GET', nil, show('plain'), show('fail'))
 NetWork.Request('user/list', 'GET', '{""a"":""1"",""n"":3,""b"":""2""}', show('query'), show('fail'))
 NetWork.Request('no/such', 'GET', nil, show('plain'), show('missing'))
-NetWork.Request('user/accessToken.html', 'POST', {accessToken = 'tok'}, show('post'), show('fail'))");
-                string[] answers = { "single {\"name\":\"ann\"}", "plain notice", "query [1,2]", "missing 404", "post {\"success\":true,\"data\":{\"uid\":\"7\"}}" };
+NetWork.Request('user/accessToken.html', 'POST', {accessToken = 'tok'}, show('post'), show('fail'))
+NetWork.Request('user/info', 'DELETE', {id = '42'}, show('deleted'), show('refused'))");
+                string[] answers = { "single {\"name\":\"ann\"}", "plain notice", "query [1,2]", "missing 404", "post {\"success\":true,\"data\":{\"uid\":\"7\"}}", "refused 404" };
                 Assert.True(host.RunUntil(() => Array.TrueForAll(answers, host.Log.Contains)), host.Log);
                 Assert.Equal(1, Served("GET /user/list/?a=1&b=2& -> 200"));
+                Assert.Equal(1, Served("DELETE /user/info/42 -> 404"));
                 Assert.DoesNotContain("no request waits", host.Log);
             }
         }
@@ -162,6 +167,7 @@ NetWork.Request('user/accessToken.html', 'POST', {accessToken = 'tok'}, show('po
             {
                 LuaClient.GetMainState().DoString(@"
 local info = ServerUserInfo.Instance
+info:CleanKey('token')
 info:FromJson('{""uid"":7,""name"":""ann"",""token"":""t""}')
 info:SetPrefs('lang', 'zh')
 info:SetWorkNo('w1')
@@ -189,6 +195,8 @@ print('uid=' .. info:GetVal('uid') .. ' missing=' .. tostring(info:GetVal('nope'
                 string wrong = Util.MD5String("other");
                 Put("Android/res/" + wrong, "not what the name says");
                 Put("Android/res/cfg.txt", "a.bin|" + ma);
+                Directory.CreateDirectory(res + "tmp");
+                File.WriteAllText(res + "tmp/" + mc, "gam");    // left by an interrupted download
 
                 // From Lua: the config (and a missing one), a single download, a batch.
                 LuaClient.GetMainState().DoString(string.Format(@"
@@ -199,12 +207,15 @@ m:DownloadRemoteResource('one/a.bin', 'single', '{0}', function(ok) print('one '
 local good = MultiplyRemoteResourceDownloadTask.New('batch', function(ok) print('good ' .. tostring(ok)) end, function(p) print('progress ' .. p) end)
 good:Push('b.bin', '{1}')
 good:Push('sub/c.bin', '{2}')
-good:Start()", ma, mb, mc));
-                string[] answers = { "cfg a.bin|" + ma, "missing nil", "one true", "good true", "progress 1.0" };
+good:Push('d.bin', '{1}')
+good:Start()
+MultiplyRemoteResourceDownloadTask.New('none', function(ok) print('none ' .. tostring(ok)) end, nil):Start()", ma, mb, mc));
+                string[] answers = { "cfg a.bin|" + ma, "missing nil", "one true", "good true", "progress 1.0", "none true" };
                 Assert.True(host.RunUntil(() => Array.TrueForAll(answers, host.Log.Contains)), host.Log);
                 Assert.Equal("alpha", File.ReadAllText(res + "single/one/a.bin"));
                 Assert.Equal("beta", File.ReadAllText(res + "batch/b.bin"));
                 Assert.Equal("gamma", File.ReadAllText(res + "batch/sub/c.bin"));
+                Assert.Equal("beta", File.ReadAllText(res + "batch/d.bin"));
 
                 // A part whose bytes do not match its MD5 fails the batch: nothing is moved.
                 RemoteResourceManager manager = RemoteResourceManager.Instance;
@@ -250,6 +261,19 @@ good:Start()", ma, mb, mc));
                 File.Delete(Path.Combine(root, "img", md5));
                 Assert.Equal(4, Slot(md5).texture.width);
                 Assert.Equal(1, Served("GET /img/" + md5));
+
+                // A slot renamed while its image downloads keeps the new one, here read from disk.
+                Clear(typeof(RemoteImageManager), "_instance");
+                File.Delete(cache + md5);
+                Put("img/", png);
+                byte[] dot = Convert.FromBase64String(Dot);
+                File.WriteAllBytes(cache + Util.MD5File(dot), dot);
+                RawImage renamed = Slot(md5);
+                renamed.GetComponent<RemoteImage>().imgName = Util.MD5File(dot);
+                renamed.GetComponent<RemoteImage>().Refresh();
+                Assert.True(host.RunUntil(() => File.Exists(cache + md5)));
+                host.Frames(2);
+                Assert.Equal(1, renamed.texture.width);
 
                 RawImage bad = Slot(wrong);
                 Assert.True(host.RunUntil(() => Served("GET /img/" + wrong) == 1));

@@ -58,7 +58,7 @@ public class GPSLocationManager : MonoBehaviour
             success = false;
         }
 
-        if (maxWait < 1 || Input.location.status == LocationServiceStatus.Failed)
+        if (maxWait < 1 || Input.location.status != LocationServiceStatus.Running)
         {
             success = false;
         }

@@ -65,6 +65,6 @@ public class LinkText : MonoBehaviour
     void OnDestroy()
     {
         if(underline != null)
-            Destroy(underline);
+            Destroy(underline.gameObject);
     }
 }

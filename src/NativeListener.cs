@@ -27,6 +27,8 @@ public class NativeListener : MonoBehaviour {
         if (lua != null) {
             LuaFunction func = lua.GetFunction("LuaBridge.OnShareSuccees", true);
             func.Call(platform);
+            func.Dispose();
+            func = null;
         }
     }
 

@@ -97,16 +97,15 @@ public class SelectorContent : MonoBehaviour, IBeginDragHandler, IDragHandler, I
                     // Rotating the first child to the end moves every row up one slot, so
                     // repeating this currentIndex - defaultIndex times brings the chosen text into
                     // the highlighted slot.
-                    contentRect.GetChild(0).SetSiblingIndex(dataList.Count - 1);
+                    contentRect.GetChild(0).SetSiblingIndex(contentRect.childCount - 1);
                 }
             }
             else if (currentIndex < defaultIndex)
             {
                 for (int i = 0; i < (defaultIndex - currentIndex); i++)
                 {
-                    // Uses dataList.Count as the last child index, so this assumes the list and
-                    // the child count are the same length.
-                    contentRect.GetChild(dataList.Count - 1).SetSiblingIndex(0);
+                    // Rotating the last child to the front moves every row down one slot.
+                    contentRect.GetChild(contentRect.childCount - 1).SetSiblingIndex(0);
                 }
             }
             ResetChooseItemColor();
@@ -159,11 +158,11 @@ public class SelectorContent : MonoBehaviour, IBeginDragHandler, IDragHandler, I
     {
         if (isIncreaseOrDecrease)
         {
-            contentRect.GetChild(0).SetSiblingIndex(dataList.Count - 1);
+            contentRect.GetChild(0).SetSiblingIndex(contentRect.childCount - 1);
         }
         else
         {
-            contentRect.GetChild(dataList.Count - 1).SetSiblingIndex(0);
+            contentRect.GetChild(contentRect.childCount - 1).SetSiblingIndex(0);
         }
         ResetChooseItemColor();
     }

@@ -40,7 +40,7 @@ public class VuforiaManager : MonoBehaviour {
 
     /// <summary>
     /// Runs every frame, so a held touch or pressed button keeps reapplying autofocus, and dataset
-    /// setup is retried until Load succeeds.
+    /// setup is retried until the tracker exists.
     /// </summary>
     private void Update()
     {
@@ -71,6 +71,12 @@ public class VuforiaManager : MonoBehaviour {
                 }
                 //加载数据集
                 isLoaded = m_Dataset.Load(xmlPath, VuforiaUnity.StorageType.STORAGE_ABSOLUTE);
+                if (!isLoaded)
+                {
+                    // A dataset that does not load is neither activated nor tried again.
+                    targetCount = 0;
+                    return;
+                }
                 tracker.ActivateDataSet(m_Dataset);
 
                 //为标靶添加组件
@@ -87,8 +93,8 @@ public class VuforiaManager : MonoBehaviour {
                         //为包含标靶的游戏对象添加对应的组件
                         AddComponentByType(tb.gameObject, info.type);
                     }
-                    // Dictionary.Add throws if two behaviours share a name.
-                    dicTB.Add(tb.name, tb.gameObject);
+                    // Of two behaviours that share a name, the later one is kept.
+                    dicTB[tb.name] = tb.gameObject;
                 }
 
                 // Tells LoadDataset's caller once the dataset is in.

@@ -13,6 +13,7 @@ public class VuforiaScreenCapture : MonoBehaviour
     private RawImage img;
     private RenderTexture rt;
     private Texture2D texture;
+    private Texture2D screenTex;
 
     void Awake()
     {
@@ -54,10 +55,9 @@ public class VuforiaScreenCapture : MonoBehaviour
     //保存      
     public void SaveImg(Action cb)
     {
-        string date = System.DateTime.Now.ToString("dd-MM-yy");
-        // The name joins the day with only the seconds field, e.g. Screenshot_05-03-2417.png, so
-        // saves on one day with the same seconds value reuse the name.
-        string name = "Screenshot_" + date + DateTime.Now.Second + ".png";
+        // The name holds the day and the time to the millisecond, e.g. Screenshot_05-03-24_101517123.jpg.
+        string date = System.DateTime.Now.ToString("dd-MM-yy_HHmmssfff");
+        string name = "Screenshot_" + date + ".jpg";
         string path = ShareUtil.GetSaveImgPath() + "/" + name;
         string dirpath = Path.GetDirectoryName(path);
         if (!Directory.Exists(dirpath))
@@ -75,7 +75,7 @@ public class VuforiaScreenCapture : MonoBehaviour
     public void ShareImg()
     {
         string date = System.DateTime.Now.ToString("dd-MM-yy");
-        string name = "Tmp_" + date + DateTime.Now.Second + ".png";
+        string name = "Tmp_" + date + DateTime.Now.Second + ".jpg";
         string path = ShareUtil.GetSaveImgPath() + "Tmp/" + name;
         string dirpath = Path.GetDirectoryName(path);
         if (!Directory.Exists(dirpath))
@@ -102,13 +102,14 @@ public class VuforiaScreenCapture : MonoBehaviour
     {
         // Waits until the current frame has finished rendering before pixels are read.
         yield return new WaitForEndOfFrame();
-        // The camera draws into rt instead of the screen; targetTexture is cleared after the read
-        // so it draws to the screen again.
+        // The camera draws into rt instead of the screen; targetTexture and the active render
+        // texture are cleared after the read so drawing and reading go to the screen again.
         Camera.main.targetTexture = rt;
         Camera.main.Render();
         RenderTexture.active = rt;
         // ReadPixels reads from RenderTexture.active, so rt must be made active first.
         texture.ReadPixels(new Rect(0, 0, rt.width, rt.height), 0, 0);
+        RenderTexture.active = null;
         texture.Apply();
         img.texture = texture;
         Camera.main.targetTexture = null;
@@ -131,8 +132,11 @@ public class VuforiaScreenCapture : MonoBehaviour
             transform.GetChild(i).gameObject.SetActive(false);
         }
         yield return new WaitForEndOfFrame();
-        // A new texture is made for each capture, unlike the camera path, which reuses one.
-        Texture2D tex = new Texture2D(Screen.width, Screen.height);
+        // A new texture is made for each capture, unlike the camera path, which reuses one; the
+        // previous capture's texture is destroyed.
+        if (screenTex != null)
+            Destroy(screenTex);
+        Texture2D tex = screenTex = new Texture2D(Screen.width, Screen.height);
         tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);
         tex.Apply();
         img.texture = tex;

@@ -27,6 +27,9 @@ namespace App.Tests
                     + "<ImageTarget name=\"a\" size=\"0.2 0.1\"/><CylinderTarget name=\"b\" sideLength=\"0.1\" "
                     + "topDiameter=\"0.05\" bottomDiameter=\"0.08\"/><ImageTarget name=\"c\" size=\"0.3 0.3\"/>"
                     + "</Tracking></QCARConfig>");
+                // Two scene targets of no loaded dataset keep the same default name.
+                new GameObject("ImageTarget", typeof(ImageTargetBehaviour));
+                new GameObject("ImageTarget", typeof(ImageTargetBehaviour));
                 lua.DoString("function cb(what) return function(code) print(what .. ' ' .. code) end end "
                     + "NativeBridge.InitVuforia(cb('init')) NativeBridge.LoadQCAR('qcar/set.xml', 'set', cb('load'))");
                 Assert.True(host.RunUntil(() => host.Log.Contains("init 0") && host.Log.Contains("load 0"), 30));

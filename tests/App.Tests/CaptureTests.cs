@@ -61,6 +61,7 @@ namespace App.Tests
 
                 lua.DoString("c = UnityEngine.GameObject.Find('Capture'):GetComponent('VuforiaScreenCapture') c:CaptureMain()");
                 host.Frames(1);
+                Assert.Null(RenderTexture.active);
                 Texture first = photo.texture;
                 lua.DoString("c:CaptureMain()");
                 host.Frames(1);
@@ -84,6 +85,9 @@ namespace App.Tests
                     Assert.True(decoded.LoadImage(bytes));
                     Assert.Equal((1080, 1920), (decoded.width, decoded.height));
                 }
+                // A second save keeps the first.
+                lua.DoString("c:SaveImg(nil)");
+                Assert.Equal(2, Directory.GetFiles(ShareUtil.GetSaveImgPath()).Length);
             }
         }
 

@@ -229,12 +229,15 @@ public class SceneTests
         LuaBinder.Bind(lua);
         lua.DoString(@"function pick(p) P = p p:SetChooseItemIndexFromDataList(4) local i = p:GetChooseIndex()
             p:SetChooseItemIndexFromDataList(0) p:SetRowData('z', 0) print('picked', i, p:GetChooseText())
-            p:AddRowData('f') p:RemoveRowData(1) end");
+            p:AddRowData('f') p:SetChooseItemIndexFromDataList(4) p:RemoveRowData(1) end");
         lua.GetFunction("pick").Call(picker);
         Assert.Contains("picked\t4\tz", host.Log);
+        Assert.Equal("e", picker.GetChooseText());
         Assert.Equal(new[] { "z", "c", "d", "e", "f" }, picker.dataList);
         lua.DoString("P:ClearData()");
         Assert.Equal(0, picker.GetRowCount());
+        picker.OnDrag(At(-80f));
+        Assert.Equal("d", content.transform.GetChild(2).GetComponent<Text>().text);
     }
 
     // Job 27: the underline is as wide as the text, a button is added, a click opens the URL.

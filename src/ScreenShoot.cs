@@ -84,7 +84,9 @@ public class ScreenShoot : MonoBehaviour
         print("接收到的路径为：******" + path);
         //释放上一次的加载
         if (www != null)
+        {
             www.Dispose();
+        }
         www = new WWW("file://" + path);
         //图片转Texture2D
         print("还没有接收到WWW******");
@@ -107,10 +109,12 @@ public class ScreenShoot : MonoBehaviour
         // ReadPixels needs the finished frame, so reading waits for end of frame.
         yield return new WaitForEndOfFrame();
         // The texture is square with side equal to screen width. Only widths 1080 and 750 have a
-        // capture area; at other widths nothing is read before Apply. The previous capture's texture
-        // is destroyed.
+        // capture area; at other widths nothing is read before Apply.
+        // The previous capture's texture is destroyed.
         if (shotTexture != null)
+        {
             Destroy(shotTexture);
+        }
         Texture2D t = shotTexture = new Texture2D(Screen.width, Screen.width, TextureFormat.RGB24, false);
         if (Screen.width == 1080)
         {

@@ -90,11 +90,11 @@ NetWork.Request('sys/notice.html', 'GET', nil, show('plain'), show('fail'))
 NetWork.Request('user/list', 'GET', '{""a"":""1"",""n"":3,""b"":""2""}', show('query'), show('fail'))
 NetWork.Request('no/such', 'GET', nil, show('plain'), show('missing'))
 NetWork.Request('user/accessToken.html', 'POST', {accessToken = 'tok'}, show('post'), show('fail'))
-NetWork.Request('user/info', 'DELETE', {id = '42'}, show('deleted'), show('refused'))");
+NetWork.Request('user/item', 'DELETE', {id = '42'}, show('deleted'), show('refused'))");
                 string[] answers = { "single {\"name\":\"ann\"}", "plain notice", "query [1,2]", "missing 404", "post {\"success\":true,\"data\":{\"uid\":\"7\"}}", "refused 404" };
                 Assert.True(host.RunUntil(() => Array.TrueForAll(answers, host.Log.Contains)), host.Log);
                 Assert.Equal(1, Served("GET /user/list/?a=1&b=2& -> 200"));
-                Assert.Equal(1, Served("DELETE /user/info/42 -> 404"));
+                Assert.Equal(1, Served("DELETE /user/item/42 -> 404"));
                 Assert.DoesNotContain("no request waits", host.Log);
             }
         }

@@ -15,7 +15,7 @@ namespace App.Tests
 {
     public class ARTests
     {
-        /// <summary>Job 14 from Lua through NativeBridge: start, a dataset made for the run, device calls.</summary>
+        /// <summary>From Lua through NativeBridge: start, a dataset made for the run, device calls.</summary>
         [Fact]
         public void VuforiaFromLua()
         {
@@ -98,7 +98,7 @@ namespace App.Tests
         }
 
         /// <summary>
-        /// Job 15: a find shows the content, resumes a ready, paused, stopped or ended video and pauses
+        /// A find shows the content, resumes a ready, paused, stopped or ended video and pauses
         /// other playing ones; a loss hides it and pauses the video after 2 s unless found again before.
         /// </summary>
         [Fact]
@@ -147,7 +147,7 @@ namespace App.Tests
             }
         }
 
-        /// <summary>Job 15: the ForLy handler tells Lua and switches its filter; the wireframe one reaches inactive children.</summary>
+        /// <summary>The ForLy handler tells Lua and switches its filter; the wireframe one reaches inactive children.</summary>
         [Fact]
         public void LyTellsLuaWireframeReachesInactive()
         {

@@ -43,7 +43,7 @@ namespace App.Tests
             return (string)AndroidJavaObject.Calls.Last(c => c.MethodName == method).Args[0];
         }
 
-        // Job 18: camera capture reuses its texture, screen capture hides the child UI; save and share write the one JPG.
+        // Camera capture reuses its texture, screen capture hides the child UI; save and share write the one JPG.
         [Fact]
         public void CaptureSaveAndShareWriteOneScreenJpgForThePhone()
         {
@@ -91,7 +91,7 @@ namespace App.Tests
             }
         }
 
-        // Job 19: a picked picture comes as SelectiveCompletion, laid out by shape; the square capture lands on the model.
+        // A picked picture comes as SelectiveCompletion, laid out by shape; the square capture lands on the model.
         [Fact]
         public void PickedPictureLayoutAndSquareCapture()
         {
@@ -142,7 +142,7 @@ namespace App.Tests
             }
         }
 
-        // Job 20: start and stop alternate the recorder; the last video loads, plays, ends and is saved.
+        // Start and stop alternate the recorder; the last video loads, plays, ends and is saved.
         [Fact]
         public void ScreenVideoLoadsPlaysEndsAndIsSavedAndWebViewFits()
         {
@@ -201,7 +201,7 @@ namespace App.Tests
             }
         }
 
-        // Job 21: one recorder until Release, none before Init; set up, stopped early and saved from Lua, a real GIF, events in order.
+        // One recorder until Release, none before Init; set up, stopped early and saved from Lua, a real GIF, events in order.
         [Fact]
         public void GifFromTheArCameraSavedFromLuaIsARealGif()
         {
@@ -248,7 +248,7 @@ function Save(r) r:SaveGif(false, 60, 0) end");
             }
         }
 
-        // Job 23: ShareUtil calls from Lua reach the phone's activity; a callback gets the phone's answer.
+        // ShareUtil calls from Lua reach the phone's activity; a callback gets the phone's answer.
         [Fact]
         public void ShareUtilCallsFromLuaReachThePhone()
         {

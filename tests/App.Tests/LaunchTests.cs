@@ -11,7 +11,7 @@ using Xunit;
 namespace App.Tests
 {
     /// <summary>
-    /// Jobs 1-5 and 25: the launch from the start component to OnLaunchEnd, on a package copied by the
+    /// The launch from the start component to OnLaunchEnd, on a package copied by the
     /// test and a server root the test makes.
     /// </summary>
     public class LaunchTests
@@ -56,7 +56,7 @@ namespace App.Tests
             }
         }
 
-        /// <summary>Job 1 (and 2, 4, 5, 25): the five tasks in order, Lua's Main, the end and Vuforia's start.</summary>
+        /// <summary>The five tasks in order, Lua's Main, the end and Vuforia's start.</summary>
         [Fact]
         public void LaunchRunsTheFiveTasksToOnLaunchEnd()
         {
@@ -88,7 +88,7 @@ namespace App.Tests
         }
 
         /// <summary>
-        /// Job 2: an installed copy is replaced when the bundled main number differs, its minor number
+        /// An installed copy is replaced when the bundled main number differs, its minor number
         /// is greater, or equal with a greater last number; otherwise it stays.
         /// </summary>
         [Theory]
@@ -120,7 +120,7 @@ namespace App.Tests
             }
         }
 
-        /// <summary>Job 3: a newer server version downloads the one changed file and writes the version.</summary>
+        /// <summary>A newer server version downloads the one changed file and writes the version.</summary>
         [Fact]
         public void VersionUpdateDownloadsTheChangedFile()
         {
@@ -148,7 +148,7 @@ namespace App.Tests
             }
         }
 
-        /// <summary>Job 3's error paths: the task fails with its code, the package keeps its version and nothing later starts.</summary>
+        /// <summary>The version update's error paths: the task fails with its code, the package keeps its version and nothing later starts.</summary>
         [Theory]
         [InlineData("md5", 107)]
         [InlineData("repeat", 104)]
@@ -171,7 +171,7 @@ namespace App.Tests
             }
         }
 
-        /// <summary>Job 25: the loading layer from Lua through LoadingLayerWrap.</summary>
+        /// <summary>The loading layer from Lua through LoadingLayerWrap.</summary>
         [Fact]
         public void LoadingLayerFromLua()
         {

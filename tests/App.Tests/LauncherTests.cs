@@ -7,7 +7,7 @@ namespace App.Tests
     public class LauncherTests
     {
         /// <summary>
-        /// Job 1: the start component runs the launch tasks in order; the first failed one stops
+        /// The start component runs the launch tasks in order; the first failed one stops
         /// the launch with its code and no later task starts.
         /// </summary>
         [Fact]

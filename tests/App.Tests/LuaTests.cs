@@ -40,7 +40,7 @@ namespace App.Tests
             return lua;
         }
 
-        /// <summary>Job 5: the Lua client starts from a lua bundle of the test's own and runs its Main(); its modules are found as a/b.lua and a/b.lua.bytes.</summary>
+        /// <summary>The Lua client starts from a lua bundle of the test's own and runs its Main(); its modules are found as a/b.lua and a/b.lua.bytes.</summary>
         [Fact]
         public void LuaClientRunsMainFromTheBundle()
         {
@@ -142,7 +142,7 @@ namespace App.Tests
             }
         }
 
-        /// <summary>Job 22: a phone event sent to NativeListener reaches LuaBridge with its argument.</summary>
+        /// <summary>A phone event sent to NativeListener reaches LuaBridge with its argument.</summary>
         [Fact]
         public void PhoneEventReachesLuaBridge()
         {
@@ -154,7 +154,7 @@ namespace App.Tests
             }
         }
 
-        /// <summary>Job 32: each class that has a wrap has its table under its full name, and one of its members answers from Lua.</summary>
+        /// <summary>Each class that has a wrap has its table under its full name, and one of its members answers from Lua.</summary>
         [Fact]
         public void EveryWrapIsBoundAndCallable()
         {

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace App.Tests
 {
-    /// <summary>Jobs 7-11 against an in-process server stand-in on a free port.</summary>
+    /// <summary>Requests, sessions, user info, remote resources and images against an in-process server stand-in on a free port.</summary>
     public class NetworkTests
     {
         // A 4x2 PNG.
@@ -72,7 +72,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void Job9_LuaRequestsReachTheServerAndAnswerTheLuaCallbacks()
+        public void LuaRequestsReachTheServerAndAnswerTheLuaCallbacks()
         {
             using (TestHost host = new TestHost())
             using (Server server = Start(host))
@@ -100,7 +100,7 @@ NetWork.Request('user/item', 'DELETE', {id = '42'}, show('deleted'), show('refus
         }
 
         [Fact]
-        public void Job10_VerifySessionAndSessionKeeper()
+        public void VerifySessionAndSessionKeeper()
         {
             using (TestHost host = new TestHost())
             using (Server server = Start(host))
@@ -160,7 +160,7 @@ NetWork.Request('user/item', 'DELETE', {id = '42'}, show('deleted'), show('refus
         }
 
         [Fact]
-        public void Job11_UserInfoFileRoundTripAndPrefsFromLua()
+        public void UserInfoFileRoundTripAndPrefsFromLua()
         {
             using (TestHost host = new TestHost())
             using (Server server = Start(host))
@@ -185,7 +185,7 @@ print('uid=' .. info:GetVal('uid') .. ' missing=' .. tostring(info:GetVal('nope'
         }
 
         [Fact]
-        public void Job7_RemoteResourceAndBatchesThroughTmp()
+        public void RemoteResourceAndBatchesThroughTmp()
         {
             using (TestHost host = new TestHost())
             using (Server server = Start(host))
@@ -238,7 +238,7 @@ MultiplyRemoteResourceDownloadTask.New('none', function(ok) print('none ' .. tos
         }
 
         [Fact]
-        public void Job8_RemoteImageServedByMd5NameAndCachedOnDisk()
+        public void RemoteImageServedByMd5NameAndCachedOnDisk()
         {
             using (TestHost host = new TestHost())
             using (Server server = Start(host))

@@ -14,7 +14,7 @@ namespace App.Tests
     public class ResourceTests
     {
         /// <summary>
-        /// Job 6: resources by name from the runtime package, with the main manifest's dependencies,
+        /// Resources by name from the runtime package, with the main manifest's dependencies,
         /// one async, a batch from Lua at once and async; a resource whose bundle is missing fails.
         /// </summary>
         [Fact]
@@ -42,7 +42,7 @@ namespace App.Tests
         }
 
         /// <summary>
-        /// Job 6 with the server: downloaded bundles come by MD5 (one with a package dependency,
+        /// With the server: downloaded bundles come by MD5 (one with a package dependency,
         /// then a batch with a sub-app's) and are cached; bytes that miss their MD5 fail and are not written; a
         /// cached file with the right MD5 is read without the server.
         /// </summary>
@@ -87,7 +87,7 @@ namespace App.Tests
         }
 
         /// <summary>
-        /// Job 12 from Lua: a sub-app loads (its Lua requirable, its resources mapped, its Build
+        /// From Lua: a sub-app loads (its Lua requirable, its resources mapped, its Build
         /// manifest registered so a resource brings its dependency), its configs are written and
         /// read but not outside its folder, it unloads and its cache clears.
         /// </summary>
@@ -130,7 +130,7 @@ namespace App.Tests
         }
 
         /// <summary>
-        /// Job 29: ReplacePublicUI gives its texts the font at once, then its images and buttons'
+        /// ReplacePublicUI gives its texts the font at once, then its images and buttons'
         /// named sprite states the atlas sprites (an empty name keeps the state), and removes itself.
         /// </summary>
         [Fact]

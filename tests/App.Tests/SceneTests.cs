@@ -29,7 +29,7 @@ public class SceneTests
         return new PointerEventData(null) { position = new Vector2(0f, y), delta = new Vector2(30f, dy) };
     }
 
-    // Job 13 from Lua: renderers of direct children only, loop and layer through the tree, dropdown, AddTextLink reuse.
+    // From Lua: renderers of direct children only, loop and layer through the tree, dropdown, AddTextLink reuse.
     [Fact]
     public void NativeBridgeHelpersFromLua()
     {
@@ -61,7 +61,7 @@ public class SceneTests
         Assert.Equal(1, text.transform.childCount);
     }
 
-    // Job 13: search order, raycast layer mask, animator helpers, types, templates (the list and UI types from Lua).
+    // Search order, raycast layer mask, animator helpers, types, templates (the list and UI types from Lua).
     [Fact]
     public void NativeBridgeFindsRaysAnimatorsAndTemplates()
     {
@@ -105,7 +105,7 @@ public class SceneTests
         Assert.Contains("ui\t1\tDialog (UITemplateFlag)\tUnityEngine.UI.Text\tnil", host.Log);
     }
 
-    // Job 16: CanRecognize after and before Start; drag phases in z; swipe by the 0.8/0.2 thresholds; pinch updates only.
+    // CanRecognize after and before Start; drag phases in z; swipe by the 0.8/0.2 thresholds; pinch updates only.
     [Fact]
     public void GesturesReachTheHandlers()
     {
@@ -138,7 +138,7 @@ public class SceneTests
         Assert.True(early.GetComponent<FingerGestures>().enabled);
     }
 
-    // Job 17 from Lua: the location service's fix once it runs; timing out or refused gives false.
+    // From Lua: the location service's fix once it runs; timing out or refused gives false.
     [Fact]
     public void GpsLocation()
     {
@@ -164,7 +164,7 @@ public class SceneTests
         Input.location.framesToRun = 1;
     }
 
-    // Job 24 from Lua: background sound and effects by name; a one-time effect loses its source once played.
+    // From Lua: background sound and effects by name; a one-time effect loses its source once played.
     [Fact]
     public void SoundsByName()
     {
@@ -200,7 +200,7 @@ public class SceneTests
         Assert.Contains("audio clip not found: missing", host.Log);
     }
 
-    // Job 26: the middle row is chosen; one row turns per item height of drag; choose, read and edit rows from Lua.
+    // The middle row is chosen; one row turns per item height of drag; choose, read and edit rows from Lua.
     [Fact]
     public void PickerWheel()
     {
@@ -240,7 +240,7 @@ public class SceneTests
         Assert.Equal("d", content.transform.GetChild(2).GetComponent<Text>().text);
     }
 
-    // Job 27: the underline is as wide as the text, a button is added, a click opens the URL.
+    // The underline is as wide as the text, a button is added, a click opens the URL.
     [Fact]
     public void LinkTextOpensItsUrl()
     {
@@ -264,7 +264,7 @@ public class SceneTests
         Assert.Single(host.Log.Split('\n'), line => line.Contains("/page"));
     }
 
-    // Job 28 (and NativeBridge's delay helpers): delayed show, particle replay, scaling.
+    // Delayed show (and NativeBridge's delay helpers), particle replay, scaling.
     [Fact]
     public void DelaysAndParticles()
     {
@@ -313,7 +313,7 @@ public class SceneTests
         Assert.Equal(new[] { 2f, 10f }, new[] { ps.startSize, light.range });
     }
 
-    // Job 30: set up from Lua, drags move the page within bounds on enabled axes; a long pull down is a drop-down.
+    // Set up from Lua, drags move the page within bounds on enabled axes; a long pull down is a drop-down.
     [Fact]
     public void FullPageDragFollowsDrags()
     {
@@ -367,7 +367,7 @@ public class SceneTests
         }
     }
 
-    // Job 31: the running branch keeps running while it passes; once it finishes, or fails, priority picks again.
+    // The running branch keeps running while it passes; once it finishes, or fails, priority picks again.
     [Fact]
     public void NonePrioritySelectorKeepsTheRunningBranch()
     {

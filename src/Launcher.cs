@@ -127,7 +127,7 @@ public class Launcher : MonoBehaviour
 
         Global.MainTick.gameObject.AddComponent<NativeListener>();
 
-        LuaClient luaClient = Global.MainTick.gameObject.AddComponent<LuaClient>();
+        Global.MainTick.gameObject.AddComponent<LuaClient>();
 
         UnityEngine.Object.Destroy(this.gameObject);
     }

@@ -24,7 +24,7 @@ public class LinkText : MonoBehaviour
         if (text == null)
             return;
 
-        underline = Instantiate(text) as Text;
+        underline = Instantiate(text);
         // The clone copies this component; removing it at once keeps the clone from running Start
         // and cloning itself again.
         DestroyImmediate(underline.GetComponent<LinkText>());

@@ -289,8 +289,7 @@ public class LocalFileManager
     {
         if (File.Exists(path))
         {
-            string jsonText = File.ReadAllText(path);
-            return jsonText;
+            return File.ReadAllText(path);
         }
         else
         {

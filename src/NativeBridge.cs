@@ -15,16 +15,14 @@ public static class NativeBridge
     {
         // Builds an assembly-qualified name such as "UnityEngine.Rigidbody,UnityEngine";
         // Type.GetType returns null when no such type is found in that assembly.
-        System.Type t = System.Type.GetType(string.Format("UnityEngine.{0},UnityEngine", name));
-        return t;
+        return System.Type.GetType(string.Format("UnityEngine.{0},UnityEngine", name));
     }
 
     public static System.Type GetUGUIType(string name)
     {
         // Asks the UI types' own assembly (UnityEngine.UI in the engine) for "UnityEngine.UI.<name>";
         // null when there is no such type.
-        System.Type t = typeof(Text).Assembly.GetType("UnityEngine.UI." + name);
-        return t;
+        return typeof(Text).Assembly.GetType("UnityEngine.UI." + name);
     }
 
     public static void RemoveComponentByName(GameObject go, string componentName)
@@ -207,7 +205,6 @@ public static class NativeBridge
             DebugConsole.Log(file);
             return null;
         }
-        string[] names = assetBundleInfo.m_AssetBundle.GetAllAssetNames();
         return assetBundleInfo.m_AssetBundle.LoadAsset(assetName);
     }
 

@@ -45,13 +45,11 @@ public static class RecordTheScreen {
     }
 
     public static void PushVideo() {
-        string path = null;
-        path = GetLastViedo()+".mp4";
+        string path = GetLastViedo()+".mp4";
     }
 
     private static void Init() {
         GameObject camera = GameObject.Find("Camera");
-        string PackageName = AppPlatform.GetModelPackageName();
         ShareREC rec = camera.GetComponent<ShareREC>();
         if (null == rec)
         {
@@ -100,10 +98,8 @@ public static class RecordTheScreen {
     }
 
     public static string GetLastVideoPath() {
-        string path = string.Empty;
         long id = GetLastViedo();
-        path = ShareREC.GetLocalVideoPath(id);
-        return path;
+        return ShareREC.GetLocalVideoPath(id);
     }
 
     public static void SaveVideo()

@@ -11,10 +11,10 @@ public class ReplacePublicUI : MonoBehaviour {
         ResourceManager.Instance.SetResRegular("ARBrowser/Atlas/arBrowser");
         ResourceManager.Instance.RequeseResourceAsync("ARBrowser/Atlas/arBrowser", (res) => {
             if (res == 1) {
-                var _appDataString = string.Empty;
-                var _appData = Global.AssetLoadManager.GetDownloadedAssetBundle("arbrowser", out _appDataString);
+                string atlasError;
+                var atlasBundle = Global.AssetLoadManager.GetDownloadedAssetBundle("arbrowser", out atlasError);
 
-                var sprs = _appData.m_AssetBundle.LoadAllAssets<Sprite>();
+                var sprs = atlasBundle.m_AssetBundle.LoadAllAssets<Sprite>();
                 Dictionary<string, Sprite> dicSpr = new Dictionary<string, Sprite>();
                 for (int i = 0; i < sprs.Length; i++) {
                     // Add throws if two sprites in the bundle share a name.
@@ -46,12 +46,11 @@ public class ReplacePublicUI : MonoBehaviour {
         });
 
         // Runs at once in Awake, not waiting for the atlas load.
-        var _fontDataString = string.Empty;
-        var _fontData = Global.AssetLoadManager.GetDownloadedAssetBundle("msyh", out _fontDataString);
-        var mr = _fontData.m_AssetBundle;
-        var fontAB = mr.LoadAsset<Font>("msyh");
+        string fontError;
+        var fontBundle = Global.AssetLoadManager.GetDownloadedAssetBundle("msyh", out fontError);
+        var font = fontBundle.m_AssetBundle.LoadAsset<Font>("msyh");
         for (int i = 0; i < texts.Count; i++) {
-            texts[i].font = fontAB;
+            texts[i].font = font;
         }
     }
 }

@@ -147,10 +147,10 @@ public class TrackableEventHandlerForLy : MonoBehaviour,
         {
             // The Lua function is fetched and disposed on every event, so no reference is held
             // between events.
-            LuaFunction funcOnStartVideo = LuaClient.GetMainState().GetFunction("YLVuforiaManager.OnTrackable", true);
-            funcOnStartVideo.Call(gameObject.name);
-            funcOnStartVideo.Dispose();
-            funcOnStartVideo = null;
+            LuaFunction funcOnTrackable = LuaClient.GetMainState().GetFunction("YLVuforiaManager.OnTrackable", true);
+            funcOnTrackable.Call(gameObject.name);
+            funcOnTrackable.Dispose();
+            funcOnTrackable = null;
         }
 		
 		// If the player was playing, resume playback
@@ -210,10 +210,10 @@ public class TrackableEventHandlerForLy : MonoBehaviour,
 
         if (LuaClient.GetMainState() != null)
         {
-            LuaFunction funcOnStartVideo = LuaClient.GetMainState().GetFunction("YLVuforiaManager.OnLostTrackable", true);
-            funcOnStartVideo.Call(gameObject.name);
-            funcOnStartVideo.Dispose();
-            funcOnStartVideo = null;
+            LuaFunction funcOnLostTrackable = LuaClient.GetMainState().GetFunction("YLVuforiaManager.OnLostTrackable", true);
+            funcOnLostTrackable.Call(gameObject.name);
+            funcOnLostTrackable.Dispose();
+            funcOnLostTrackable = null;
         }
 
 

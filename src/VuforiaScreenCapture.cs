@@ -18,7 +18,6 @@ public class VuforiaScreenCapture : MonoBehaviour
     void Awake()
     {
         img = transform.GetComponentInChildren<RawImage>();
-        Canvas canvas = GetComponentInParent<Canvas>();
 
         // Sized once from the screen at Awake; a later resolution or orientation change does not
         // resize it. The 24-bit depth buffer lets the camera render depth-test.

@@ -62,7 +62,7 @@ namespace com.melbevex.framework
             // DialogBoxTemplate gets a DialogBox and is registered.
             for (int i = 0; i < prefabs.Length; i++)
             {
-                temp = GameObject.Instantiate(prefabs[i], parent) as GameObject;
+                temp = GameObject.Instantiate(prefabs[i], parent);
                 if (prefabs[i].name == "DialogBoxTemplate")
                 {
                     DialogBox dialog = temp.AddComponent<DialogBox>();
@@ -101,7 +101,7 @@ namespace com.melbevex.framework
             TSingleton<ManagerCollect>.Instance.AddManager<GPSLocationManager>("Loaction");
 
             GameObject comObject = (GameObject)Resources.Load("FingerGestures");
-            GameObject com = GameObject.Instantiate(comObject) as GameObject;
+            GameObject com = GameObject.Instantiate(comObject);
             com.name = "FingerGestures";
             Global.GestureManager = com.GetComponent<GestureManager>();
             // Gesture recognition starts off and stays off until something sets CanRecognize

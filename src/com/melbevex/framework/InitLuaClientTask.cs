@@ -21,7 +21,7 @@ namespace com.melbevex.framework
             LuaFileUtils.Instance.AddSearchBundle("lua", assetBundle);
 
             Global.MainTick.gameObject.AddComponent<NativeListener>();
-            LuaClient lua= Global.MainTick.gameObject.AddComponent<LuaClient>();
+            Global.MainTick.gameObject.AddComponent<LuaClient>();
             TaskEnd();
         }
     }

@@ -126,8 +126,8 @@ public class ScreenShoot : MonoBehaviour
             t.ReadPixels(new Rect(0, 443, 750, 750), 0, 0, false);
         }
         t.Apply();
-        Text p = transform.FindChild("MakeGIF/CameraBtn/Text").gameObject.GetComponent<Text>();
-        p.text = "单击预览";
+        Text cameraBtnText = transform.FindChild("MakeGIF/CameraBtn/Text").gameObject.GetComponent<Text>();
+        cameraBtnText.text = "单击预览";
         makeGIFPanel.gameObject.SetActive(true);
         albumPanel.gameObject.SetActive(false);
         adjustmentObject.gameObject.SetActive(true);

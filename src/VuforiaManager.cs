@@ -98,10 +98,7 @@ public class VuforiaManager : MonoBehaviour {
                 }
 
                 // Tells LoadDataset's caller once the dataset is in.
-                if (isLoaded)
-                {
-                    OnDatasetLoaded();
-                }
+                OnDatasetLoaded();
             }
 
         }
